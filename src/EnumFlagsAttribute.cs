@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.AttributeUsage(System.AttributeTargets.Field |
+                       System.AttributeTargets.Parameter)]
+public sealed class EnumFlagsAttribute : PropertyAttribute
+{
+	public EnumFlagsAttribute()
+	{
+	}
+}
