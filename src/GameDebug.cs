@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Text;
-using Common;
+using static Common;
 using UnityEngine;
 
 [ExecuteInEditMode]

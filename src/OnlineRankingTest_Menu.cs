@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using NetSys;        // for debug
+using static NetSys;        // for debug
 
 /// <summary>
 /// Debug menu for leaderboard tests. Up/Down moves between three rows (score, register, fetch top

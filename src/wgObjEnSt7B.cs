@@ -3,7 +3,6 @@
 //////////////////////////////////////////////////////////////////////
 
 using UnityEngine;
-using DG.Tweening;
 
 //北東7雲3体目（風船の袋）
 public class wgObjEnSt7B : wgObjEnemy {

@@ -6,7 +6,6 @@
 
 using UnityEngine;
 using System.Linq;
-using DG.Tweening;
 
 //--------------------------------------------------
 //北東第7エリア雲2体目（羽根のある雲）本体
