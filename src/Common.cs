@@ -1112,7 +1112,7 @@ public class Common : MonoBehaviour
                 SingletonMonoBehaviour<NetManager>.instance.CheckAvailability(NetSys.Mode.RegisterScore);
                 while (SingletonMonoBehaviour<NetManager>.instance.state == NetManager.State.Working) yield return null;
 
-                if (SingletonMonoBehaviour<NetManager>.instance.result == NetManager.Result.Available)
+                if (SingletonMonoBehaviour<NetManager>.instance.result == NetSys.Result.OK)
                 {
                     bool Succeed = true;
 
@@ -1121,7 +1121,7 @@ public class Common : MonoBehaviour
                         SingletonMonoBehaviour<NetManager>.instance.RegisterScore(result);
                         while (SingletonMonoBehaviour<NetManager>.instance.state == NetManager.State.Working) yield return null;
 
-                        if (SingletonMonoBehaviour<NetManager>.instance.result == NetManager.Result.Successful)
+                        if (SingletonMonoBehaviour<NetManager>.instance.result == NetSys.Result.OK)
                         {
                             break;
                         }

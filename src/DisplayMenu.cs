@@ -104,7 +104,7 @@ public class DisplayMenu : MenuBase
 			// 入力キュー取得
 			if (m_Input.TrgCancel()) 
 			{
-				SoundManager.StartSound(SOUND.CANCEL);
+				SoundManager.StartSound(16464);
 				m_MainMenu.ChangeMenu (MainMenu.MenuType.Option);
 			} 
 			else if (m_Input.TrgSubmit ()) 
@@ -112,7 +112,7 @@ public class DisplayMenu : MenuBase
 
 				if (m_Cursor == (int)PnlIdx.Resolution || m_Cursor == (int)PnlIdx.WindowMode )
 				{
-					SoundManager.StartSound(SOUND.SUBMIT);
+					SoundManager.StartSound(16389);
 					StartCoroutine ("GoApply");
 					// The step goes to Wait so input is ignored while the 0.5 s submit animation
 					// runs; the coroutine sets it back to Operation.
@@ -120,7 +120,7 @@ public class DisplayMenu : MenuBase
 				}
 				else if (m_Cursor == (int)PnlIdx.Defult)
 				{
-					SoundManager.StartSound(SOUND.SUBMIT);
+					SoundManager.StartSound(16389);
 					StartCoroutine ("GoDefult");
 					m_Step = Step.Wait;
 				}

@@ -186,7 +186,7 @@ public class Ending : wgObjBase
 		//ミニキャラ表示
 		for (int i = 0; i < 4; i++) {
 			if (i < GameMain.m_StartPlayerNum && GameMain.GetPlayerInfo(i).isGameOver == false &&
-				GameMain.GetPlayerInfo(i).m_ChrIndex != GameMain.ChrIndex.None) {
+				GameMain.GetPlayerInfo(i).m_ChrIndex != GameMain.ChrIndex.Non) {
 				GameObject obj = (GameObject)Instantiate(m_PlayerMini, new Vector3(0, 60, 250), Quaternion.identity);
 				obj.SetActive(true);
 				ObjEndingMiniChr chr = obj.GetComponent<ObjEndingMiniChr>();
@@ -220,7 +220,7 @@ public class Ending : wgObjBase
 		//配置位置等設定
 		for (int i = 0; i < 4; i++) {
 			if (i < GameMain.m_StartPlayerNum && GameMain.GetPlayerInfo(i).isGameOver == false &&
-				GameMain.GetPlayerInfo(i).m_ChrIndex != GameMain.ChrIndex.None) {
+				GameMain.GetPlayerInfo(i).m_ChrIndex != GameMain.ChrIndex.Non) {
 				// The row is chosen by player count and the column by slot. With 2 players, slots
 				// 0 and 1 stand at x -30 and 30.
 				Vector3 pos = new Vector3(DemoPlPos[GameMain.m_StartPlayerNum-1][i], 60, 0);
@@ -251,7 +251,7 @@ public class Ending : wgObjBase
 
 		for (int i = 0; i < 4; i++) {
 			// Only slots that spawned a player are set, since empty slots stay null.
-			if (m_ObjPlayer[i] != null) m_ObjPlayer[i].Step0Set((int)wgObjPlayer.Step.ENDING_B);
+			if (m_ObjPlayer[i] != null) m_ObjPlayer[i].Step0Set(12);
 		}
 
 		yield return new WaitForSeconds(1.5f);

@@ -132,7 +132,7 @@ public class GameDebug : MonoBehaviour
 			DebugWindow = false;
 			GameMain.EnablePadActive(true);
 			// Timer stages clear by running the timer to zero; others force the boss clear.
-			if (GameMain._GameMain.m_StageClearType == GameMain.GameStageClear.TimerClear)
+			if (GameMain._GameMain.m_StageClearType == GameMain.STAGE_CLEAR_TYPE.Time)
 			{
 				GameMain.SetGameTimer(0f);
 			}

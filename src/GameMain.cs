@@ -638,7 +638,7 @@ public class GameMain : wgObjBase
 			}
 			int			Pri;
 			wgObjSys.CrawObjectFunc Func;
-			Pri				= (int)wgObjSys.PRIO.EnSt;
+			Pri				= 1 << (int)wgObjSys.OBJ_STAGE.Enemy;
 			// The delegate is cached statically so it is not rebuilt every frame. It deals 1000
 			// damage to bosses or wgObjEnSt6_1D not already flagged Clear. It repeats each frame
 			// until the stage clear flag is set.
@@ -832,7 +832,7 @@ public class GameMain : wgObjBase
 	{
 		List<wgObjPlayer>		_PlList	= new List<wgObjPlayer>();
 		{
-			wgObjSys.CrawObject((int)wgObjSys.PRIO.Player, (wgObjBase wgObj, object Data) => {
+			wgObjSys.CrawObject(1 << (int)wgObjSys.OBJ_STAGE.Player, (wgObjBase wgObj, object Data) => {
 				wgObjPlayer		pl;
 				pl				= wgObj as wgObjPlayer;
 				if(pl == null)
@@ -1363,7 +1363,7 @@ public class GameMain : wgObjBase
 	{
 		int			Pri;
 		wgObjSys.CrawObjectFunc Func;
-		Pri				= (int)wgObjSys.PRIO.EnSt;
+		Pri				= 1 << (int)wgObjSys.OBJ_STAGE.Enemy;
 		if(m_EnemyClearFunc == null)
 		{
 			m_EnemyClearFunc = delegate (wgObjBase wgObj, object Data) {
@@ -1389,7 +1389,7 @@ public class GameMain : wgObjBase
 	{
 		int			Pri;
 		wgObjSys.CrawObjectFunc Func;
-		Pri				= (int)wgObjSys.PRIO.EnShot;
+		Pri				= 1 << (int)wgObjSys.OBJ_STAGE.EnemyShot;
 		if(m_EnShotClearFunc == null)
 		{
 			m_EnShotClearFunc = delegate (wgObjBase wgObj, object Data) {

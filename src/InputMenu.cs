@@ -40,7 +40,7 @@ public class InputMenu : MenuBase
 		// moved, so plain cursor movement never rebinds anything.
 		if (m_Panel [m_Cursor].m_Mode == MenuPanelA.Mode.Pad && currCursor == m_Cursor && value != m_Panel [m_Cursor].GetValue ())
 		{
-			SoundManager.StartSound(SOUND.DECIDE);
+			SoundManager.StartSound(16389);
 			int index = m_Panel[0].GetValue()-1;
 			int[] keys = {
 				Common.m_SaveData.m_PlayerData[index].m_KeyShot,
@@ -76,7 +76,7 @@ public class InputMenu : MenuBase
 			// 入力キュー取得
 			if (m_Input.TrgCancel ()) 
 			{
-				SoundManager.StartSound(SOUND.CANCEL);
+				SoundManager.StartSound(16464);
 				m_MainMenu.ChangeMenu (MainMenu.MenuType.Option);
 				return;
 			}
@@ -93,13 +93,13 @@ public class InputMenu : MenuBase
 		{
 			if (m_Cursor == 4)
 			{
-				SoundManager.StartSound(SOUND.SUBMIT);
+				SoundManager.StartSound(16389);
 				StartCoroutine ("GoDefult");
 				m_Step = Step.Wait;
 			}
 			else if (m_Cursor == 5)
 			{
-				SoundManager.StartSound(SOUND.CANCEL);
+				SoundManager.StartSound(16464);
 				m_MainMenu.ChangeMenu (MainMenu.MenuType.Option);
 			}
 		}

@@ -47,7 +47,7 @@ public class KeyboardMenu : MenuBase
 
 		if (m_Panel [m_Cursor].m_Mode == MenuPanelA.Mode.Keyboard && currCursor == m_Cursor && value != m_Panel [m_Cursor].GetKeyCode ())
 		{
-			SoundManager.StartSound(SOUND.DECIDE);
+			SoundManager.StartSound(16389);
 			KeyCode[] keys = {
 				Common.m_SaveData.m_PlayerData[0].m_KeyCodeShot,
 				Common.m_SaveData.m_PlayerData[0].m_KeyCodeJump,
@@ -83,7 +83,7 @@ public class KeyboardMenu : MenuBase
 			// 入力キュー取得
 			if (m_Input.TrgCancel ()) 
 			{
-				SoundManager.StartSound(SOUND.CANCEL);
+				SoundManager.StartSound(16464);
 				m_MainMenu.ChangeMenu (MainMenu.MenuType.Option);
 				return;
 			}
@@ -100,13 +100,13 @@ public class KeyboardMenu : MenuBase
 		{
 			if (m_Cursor == (int)PnlIdx.Defult)
 			{
-				SoundManager.StartSound(SOUND.SUBMIT);
+				SoundManager.StartSound(16389);
 				StartCoroutine ("GoDefult");
 				m_Step = Step.Wait;
 			}
 			else if (m_Cursor == (int)PnlIdx.Back)
 			{
-				SoundManager.StartSound(SOUND.CANCEL);
+				SoundManager.StartSound(16464);
 				m_MainMenu.ChangeMenu (MainMenu.MenuType.Option);
 			}
 		}

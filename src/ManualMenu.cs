@@ -40,7 +40,7 @@ public class ManualMenu : MenuBase {
 
 			if( m_Input.TrgCancel() ){
 				// キャンセル音
-				SoundManager.StartSound( SE.CANCEL );
+				SoundManager.StartSound( 16464 );
 				m_MainMenu.ChangeMenu( MainMenu.MenuType.Option );
 				break;
 			}
@@ -79,7 +79,7 @@ public class ManualMenu : MenuBase {
 		}
 	}
 	void SetManualPanel() {
-		m_ManualPanel = ( LocalizeStrArray.m_AutoMode == LocalizeStrArray.Language.Japanese ) ?
+		m_ManualPanel = ( LocalizeStrArray.m_AutoMode == LocalizeStrArray.AutoMode.JP ) ?
             m_ManualPanelJp : m_ManualPanelEn;
 	}
 	public override void FadeInStart() {

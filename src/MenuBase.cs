@@ -58,7 +58,7 @@ public class MenuBase : MonoBehaviour {
 	public virtual void UpdateCursor() {
 		m_ObjCursor.SetActive( true );
 		if( m_Input.RptUp() ){
-			SoundManager.StartSound( SE.SELECTCHANGE );
+			SoundManager.StartSound( 16388 );
 			// Up and down wrap around between the first and last panel.
 			m_Cursor--;
 			if( m_Cursor < 0 ){
@@ -66,7 +66,7 @@ public class MenuBase : MonoBehaviour {
 			}
 		}
 		if( m_Input.RptDown() ){
-			SoundManager.StartSound( SE.SELECTCHANGE );
+			SoundManager.StartSound( 16388 );
 			m_Cursor++;
 			if( m_Cursor >= m_Panel.Length ){
 				m_Cursor = 0;

@@ -134,7 +134,7 @@ public class MenuPanelA	: MonoBehaviour
 				
 		if(m_Text == null)
 		{
-			m_Text.text = text;
+			return;
 		}
 		if(!string.IsNullOrEmpty(text))
 		{
@@ -211,7 +211,7 @@ public class MenuPanelA	: MonoBehaviour
 			{
 				if(m_Value != 0)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_CURSOR);
+					SoundManager.StartSound(16388);
 					m_Value = 0;
 				}
 			}
@@ -219,7 +219,7 @@ public class MenuPanelA	: MonoBehaviour
 			{
 				if(m_Value != 1)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_CURSOR);
+					SoundManager.StartSound(16388);
 					m_Value = 1;
 				}
 			}
@@ -234,7 +234,7 @@ public class MenuPanelA	: MonoBehaviour
 				// m_MaxValue]. The cursor sound only plays when the value actually changes.
 				if(m_Value > m_MinValue)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_CURSOR);
+					SoundManager.StartSound(16388);
 					m_Value--;
 				}
 			}
@@ -242,7 +242,7 @@ public class MenuPanelA	: MonoBehaviour
 			{
 				if(m_Value < m_MaxValue)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_CURSOR);
+					SoundManager.StartSound(16388);
 					m_Value++;
 				}
 			}
@@ -505,7 +505,7 @@ public class KeyAssign
 			if(Tbl[i].m_KeyCode == KeyCode)
 			{
 				// Any language other than Japanese uses the US caption.
-				return LocalizeStrArray.m_AutoMode == LocalizeStrArray.AutoMode.JAPANESE ? Tbl[i].m_JpCaption : Tbl[i].m_UsCaption;
+				return LocalizeStrArray.m_AutoMode == LocalizeStrArray.AutoMode.JP ? Tbl[i].m_JpCaption : Tbl[i].m_UsCaption;
 			}
 		}
 		// A null here leaves the row's earlier text in place, because RefreshSub only writes text

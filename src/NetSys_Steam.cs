@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Steamworks;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public class NetSys_Steam : NetSys
 {
@@ -109,10 +110,10 @@ public class NetSys_Steam : NetSys
 			case Step.Error:
 				return NetSys.Result.Error;
 			default:
-				// Finding, uploading and downloading steps report Doing. A finished request
+				// Finding, uploading and downloading steps report Unknown. A finished request
 				// reports OK through Initialized, and a failure reports Error until a new request
 				// changes the step.
-				return (state != NetSys.State.Working) ? NetSys.Result.None : NetSys.Result.Doing;
+				return NetSys.Result.Unknown;
 			}
 		}
 	}

@@ -134,7 +134,7 @@ public class ObjAnm
     //--------------------------------------------------------------------------
     // 駆動
     //--------------------------------------------------------------------------
-    public void AnmDrive( bool AnmCommandSkip )
+    public void AnmDrive( bool AnmCommandSkip = false )
     {
         if (this.m_Base.m_AnmData == null) return;                      // データがない
         if ( this.m_Base.m_AnmTblNum == 0) return;                      // データが初期化されていない

@@ -67,7 +67,7 @@ public class OptionMenu : MenuBase
 	{
 		switch(m_Step)
 		{
-		case Step.Display:
+		case Step.Operation:
 			//	カーソル処理
 			UpdateCursor();
 			
@@ -78,7 +78,7 @@ public class OptionMenu : MenuBase
 				
 			//	言語選択
 			int OldSel = m_Panel[(int)PnlIdx.Localize].GetValue() == 0 ? 
-				(int)LocalizeStrArray.AutoMode.JAPANESE : (int)LocalizeStrArray.AutoMode.ENGLISH;
+				(int)LocalizeStrArray.AutoMode.JP : (int)LocalizeStrArray.AutoMode.US;
 			LocalizeStrArray.m_AutoMode = (LocalizeStrArray.AutoMode)OldSel;
 			// Button captions are rebuilt only when the language has actually changed.
 			if(m_AutoModeBackup != LocalizeStrArray.m_AutoMode)
@@ -89,8 +89,8 @@ public class OptionMenu : MenuBase
 
 			//	キャンセル処理
 			if(m_Input.TrgCancel()){
-				SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_SEL);
-				if(MainMenu.m_Mode == MainMenu.Mode.Normal){
+				SoundManager.StartSound(16464);
+				if(MainMenu.m_Mode == MainMenu.Mode.Title){
 					m_MainMenu.UnLoadScene();
 				} else {
 					m_MainMenu.ChangeMenu(MainMenu.MenuType.Pause);
@@ -104,7 +104,7 @@ public class OptionMenu : MenuBase
 			{
 				if(m_Cursor == (int)PnlIdx.Display)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_DECIDE);
+					SoundManager.StartSound(16389);
 					StartCoroutine("GoDisplay");
 					// Step.Wait stops this menu reading input while the coroutine plays the 0.5 s
 					// confirm flash before switching menus.
@@ -112,19 +112,19 @@ public class OptionMenu : MenuBase
 				}
 				if(m_Cursor == (int)PnlIdx.Input)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_DECIDE);
+					SoundManager.StartSound(16389);
 					StartCoroutine("GoInput");
 					m_Step = Step.Wait;
 				}
 				if(m_Cursor == (int)PnlIdx.Keyboard)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_DECIDE);
+					SoundManager.StartSound(16389);
 					StartCoroutine("GoKeyboard");
 					m_Step = Step.Wait;
 				}
 				if(m_Cursor == (int)PnlIdx.Manual)
 				{
-					SoundManager.StartSound(SoundACB.SOUNDCUE.INIT_EFF_MENU_DECIDE);
+					SoundManager.StartSound(16389);
 					StartCoroutine("GoManual");
 					m_Step = Step.Wait;
 				}

@@ -101,7 +101,7 @@ public class PlayerSelectMulti : MonoBehaviour
 
 	public IEnumerator SubmitSeq()
 	{
-		SoundManager.StartSound(GameSoundIndex.SYsel_hazime01);
+		SoundManager.StartSound(16389);
 
 		yield return new WaitForSeconds(1.0f);			// セレクト終了の言葉が聞こえるまでちょっと待つ
 
@@ -138,7 +138,7 @@ public class PlayerSelectMulti : MonoBehaviour
 	{
 		Common.ClearButtonCaption();
 
-		SoundManager.StartSound(GameSoundIndex.SYback01);
+		SoundManager.StartSound(16464);
 		SoundManager.StopByCategory(SoundCategory.BGM, .5f);
 
 		Common.SubFadeOut(.5f);

@@ -80,7 +80,7 @@ public class PlayerSelectSingle : MonoBehaviour
 
 	public IEnumerator SubmitSeq()
 	{
-		SoundManager.StartSound(GameSoundIndex.SYstart);
+		SoundManager.StartSound(16389);
 		m_Color.SetActive(false);
 
 		yield return new WaitForSeconds(1.0f);			// セレクト終了の言葉が聞こえるまでちょっと待つ
@@ -125,7 +125,7 @@ public class PlayerSelectSingle : MonoBehaviour
 	{
 		Common.ClearButtonCaption();
 		m_Color.SetActive(false);
-		SoundManager.StartSound(GameSoundIndex.SYback01);
+		SoundManager.StartSound(16464);
 		SoundManager.StopByCategory(SoundCategory.BGM, .5f);
 
 		Common.SubFadeOut(.5f);
@@ -163,7 +163,7 @@ public class PlayerSelectSingle : MonoBehaviour
 					// when it actually moves.
 					if (m_CursorIndex > 0)
 					{
-						SoundManager.StartSound(GameSoundIndex.SYsel_scroll);
+						SoundManager.StartSound(16388);
 						m_CursorIndex--;
 					}
 				}
@@ -172,7 +172,7 @@ public class PlayerSelectSingle : MonoBehaviour
 				{
 					if (m_CursorIndex < m_Player.Length - 1)
 					{
-						SoundManager.StartSound(GameSoundIndex.SYsel_scroll);
+						SoundManager.StartSound(16388);
 						m_CursorIndex++;
 					}
 				}

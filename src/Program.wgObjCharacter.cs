@@ -24,6 +24,11 @@ public class wgObjCharacter : wgObjEffect {
 		Clear		=(1<< 4),
 		Boss		=(1<< 5),		//	ボスキャラ属性.
 		Guard		=(1<< 6),		// ガード単語やられ.
+		Sutegoma	=(1<< 7),
+		NoFruit		=(1<< 8),
+		Hit			=(1<< 9),
+		NoWay		=(1<<10),
+		NoJump		=(1<<11),
 		Anm0		=(1<<12),
 		Anm1		=(1<<13),
 		Anm2		=(1<<14),
@@ -40,6 +45,11 @@ public class wgObjCharacter : wgObjEffect {
 		Dead		=(1<<21),
 		NoUchikomiScore=(1<<22),	// 内部ではシべるだけの人かの判定用
 		Map			=(1<<23),
+		MsOnGround	=(1<<24),
+		MsOnFloor	=(1<<25),
+		Player		=(1<<26),
+		Hori		=(1<<27),
+		Verti		=(1<<28),
 		Init		=(0),
 		/// <summary>
 		/// Cleared by AnmSet, so animation and attack flags never carry over into the next

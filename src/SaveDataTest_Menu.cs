@@ -48,8 +48,8 @@ public class SaveDataTest_Menu : MonoBehaviour {
 			}
 			break;
 		case Step.Saving:
-			// Wait here until the save system reports Idle before reading the result.
-			if (SaveDataManager.state == SaveDataSys.State.Idle) {
+			// Wait here until the save system reports None before reading the result.
+			if (SaveDataManager.state == SaveDataSys.State.None) {
 				_step = Step.Saved;
 			}
 			break;
@@ -58,7 +58,7 @@ public class SaveDataTest_Menu : MonoBehaviour {
 			_step = Step.None;
 			break;
 		case Step.Loading:
-			if (SaveDataManager.state == SaveDataSys.State.Idle) {
+			if (SaveDataManager.state == SaveDataSys.State.None) {
 				_step = Step.Loaded;
 			}
 			break;

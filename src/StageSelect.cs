@@ -189,7 +189,7 @@ public class StageSelect : MonoBehaviour
 		// プレイヤー数に合わせた色を表示
 		for(int i = 0; i < 4; i++)
 		{
-			if(GameMain.GetPlayerInfo(i).m_ChrIndex == GameMain.PlayerCharacter.NULL)
+			if(GameMain.GetPlayerInfo(i).m_ChrIndex == GameMain.ChrIndex.Non)
 		    	m_PlayerFace[i].enabled = false;
 		    else
 			{

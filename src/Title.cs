@@ -259,14 +259,14 @@ public class Title : MonoBehaviour
 				if( m_Input.TrgUp() )
 				{
 					m_WasitTimer = 0;
-					SoundManager.StartSound( SndSys.m_MenuCu );
+					SoundManager.StartSound( 16388 );
 
 					m_MainCursor = ( m_MainCursor + m_MainPanel.Length - 1 ) % m_MainPanel.Length;
 				}
 				if( m_Input.TrgDown() )
 				{
 					m_WasitTimer = 0;
-					SoundManager.StartSound( SndSys.m_MenuCu );
+					SoundManager.StartSound( 16388 );
 					
 					m_MainCursor = ( m_MainCursor + 1 ) % m_MainPanel.Length;
 				}
@@ -274,7 +274,7 @@ public class Title : MonoBehaviour
 				{
 					m_WasitTimer = 0;
 					m_isDialogOpen = true;
-					SoundManager.StartSound( SndSys.m_MenuCa );
+					SoundManager.StartSound( 16464 );
 					Common.ClearButtonCaption();
 					Common.SetDialogText("DialogGameQuit");
 					return;
@@ -283,7 +283,7 @@ public class Title : MonoBehaviour
 				if ( m_Input.TrgSubmit() )
 				{
 					m_WasitTimer = 0;
-					SoundManager.StartSound( SndSys.m_MenuOk );
+					SoundManager.StartSound( 16389 );
 					m_Step = Step.Wait;
 
 					switch ( m_MainCursor )
@@ -325,7 +325,7 @@ public class Title : MonoBehaviour
 			if ( m_Input.TrgUp() )
 			{
 				m_WasitTimer = 0;
-				SoundManager.StartSound( SndSys.m_MenuCu );
+				SoundManager.StartSound( 16388 );
 
 				m_SingleCursor--;
 				if ( m_SingleCursor < 0 )
@@ -336,20 +336,20 @@ public class Title : MonoBehaviour
 			if ( m_Input.TrgDown() )
 			{
 				m_WasitTimer = 0;
-				SoundManager.StartSound( SndSys.m_MenuCu );
+				SoundManager.StartSound( 16388 );
 
 				m_SingleCursor = ( m_SingleCursor + 1 ) % (m_SinglePanel.Length + ((Common.m_SaveData.m_HardModeDisclosure)?0:-1));
 			}
 
 			if (m_Input.TrgSubmit())
 			{
-				SoundManager.StartSound ( SndSys.m_MenuOk );
+				SoundManager.StartSound ( 16389 );
 				StartCoroutine ( "DecideGameStartSeq" );
 				m_Step = Step.Wait;
 			}
 			else if ( m_Input.TrgCancel() )
 			{
-				SoundManager.StartSound ( SndSys.m_MenuCa );
+				SoundManager.StartSound ( 16464 );
 				m_Step = Step.MainInit;
 			}
 			break;
@@ -376,24 +376,24 @@ public class Title : MonoBehaviour
 
 			if ( m_Input.TrgUp() )
 			{
-				SoundManager.StartSound ( SndSys.m_MenuCu );
+				SoundManager.StartSound ( 16388 );
 				m_MultiCursor = ( m_MultiCursor + m_MultiPanel.Length - 1 ) % m_MultiPanel.Length;
 			}
 			if ( m_Input.TrgDown() )
 			{
-				SoundManager.StartSound ( SndSys.m_MenuCu );
+				SoundManager.StartSound ( 16388 );
 				m_MultiCursor = ( m_MultiCursor + 1 ) % m_MultiPanel.Length;
 			}
 
 			if ( m_Input.TrgSubmit() )
 			{
-				SoundManager.StartSound ( SndSys.m_MenuOk );
+				SoundManager.StartSound ( 16389 );
 				StartCoroutine ( "DecideGameStartSeq" );
 				m_Step = Step.Wait;
 			}
 			else if ( m_Input.TrgCancel() )
 			{
-				SoundManager.StartSound ( SndSys.m_MenuCa );
+				SoundManager.StartSound ( 16464 );
 				m_Step = Step.MainInit;
 			}
 			break;
@@ -530,7 +530,7 @@ public class Title : MonoBehaviour
 	public IEnumerator DebugAllUnlockSeq()
 	{
 		m_Input.m_Enabled = false;
-		SoundManager.StartSound ( SndSys.m_Anm );
+		SoundManager.StartSound ( 49171 );
 		for ( int i=0; i<4; i+=1 )
 		{
 			Common.m_SaveData.m_ColorMax[i] = 8;
@@ -577,7 +577,7 @@ public class Title : MonoBehaviour
 	private IEnumerator FlagSaveSeq()
 	{
 		m_Input.m_Enabled = false;
-		SoundManager.StartSound ( SndSys.m_Anm );
+		SoundManager.StartSound ( 49171 );
 		Common.EnableSaveAnm(true);
 		SaveDataManager.Save();
 		while ( SaveDataManager.state == SaveDataSys.State.Working ) { yield return null; }

@@ -47,7 +47,7 @@ public class wgObjEnSt3Boss : wgObjEnemy
         Step0TblJumpEnemy(Table);
 
         // ダメージ状態だとダメージのアニメパレットに移行
-        m_ObjPaletteAnm.m_Mode = ChkAtb(AtbBit.Anm3) ? wgObjPaletteAnm.MODE.St3BossD : wgObjPaletteAnm.MODE.St3BossN;
+        m_ObjPaletteAnm.m_Mode = ChkAtb(AtbBit.Anm3) ? wgObjPaletteAnm.MODE.St3_BossFlash : wgObjPaletteAnm.MODE.St3_Boss;
     }
 
     public override void GoDead()

@@ -31,7 +31,7 @@ public class wgObjEnSt6_2TyuuBoss : wgObjEnemy {
 		case 1:
 			m_wait -= 1;
 			if(m_wait <= 0) {
-				SoundManager.StartSound(SoundTable.em_coin);
+				SoundManager.StartSound(16474);
 				Step0Inc();
 			}
 			break;
@@ -41,7 +41,7 @@ public class wgObjEnSt6_2TyuuBoss : wgObjEnemy {
 			// Rises 0.5 per frame until above 80 and falls 0.3 per frame until below -32; each end
 			// plays a quake and then waits 80 frames.
 			if(pos.y > 80) {
-				SoundManager.StartSound(SoundTable.quake01);
+				SoundManager.StartSound(12333);
 				GameMain.SetQuake(4);
 				m_wait = 80;
 				Step0Inc();
@@ -50,14 +50,14 @@ public class wgObjEnSt6_2TyuuBoss : wgObjEnemy {
 		case 3:
 			m_wait -= 1;
 			if(m_wait <= 0) {
-				SoundManager.StartSound(SoundTable.em_coin);
+				SoundManager.StartSound(16474);
 				Step0Inc();
 			}
 			break;
 		case 4:
 			transform.AddPosY(-0.3f);
 			if(transform.position.y < -32) {
-				SoundManager.StartSound(SoundTable.quake01);
+				SoundManager.StartSound(12333);
 				GameMain.SetQuake(4);
 				m_wait = 80;
 				// Goes back to the wait in step 1, so the rise and fall repeat without end.

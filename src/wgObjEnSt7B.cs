@@ -116,7 +116,7 @@ public class wgObjEnSt7B : wgObjEnemy {
         if (ChkAtb(AtbBit.Anm3))
         {
             ResetAtb(AtbBit.Anm3);
-            GameObject obj = ObjGen("ObjEnST3CShot", transform.position + new Vector3(-18.0f, 12, -1), Action0: 0);
+            GameObject obj = ObjGen("ObjEnST3CShot", transform.position + new Vector3(-18.0f, 12, -1), 0);
             obj.GetComponent<wgObjEnShot>().m_Spd.x = -0.1f;
         }
     }

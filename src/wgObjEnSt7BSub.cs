@@ -54,10 +54,10 @@ public class wgObjEnSt7BSub : wgObjEnemy {
 
             GameObject obj = ParentEnemy.ObjGen("ObjEffNew"
                 , ParentEnemy.transform.position + m_StartPos
-                , Action0: 0);
+                , 0);
             wgObjEffNew eff = obj.GetComponent<wgObjEffNew>();
             eff.SetPram(ParentEnemy,0, new Vector3(0, 1,0), Vector3.zero
-                , 124, Force0: 0, Force1: 0, Force2: 0);
+                , 124, 0, 0, 0);
             return true;
         }
     }
@@ -136,7 +136,7 @@ public class wgObjEnSt7BSub : wgObjEnemy {
                 {
                     BalloonCount--;
 
-                    SoundManager.StartSound(SoundTable.shot_bomb);
+                    SoundManager.StartSound(16495);
                 }
             }
         }

@@ -148,12 +148,12 @@ public class wgObjEnSt7Boss : wgObjEnemy {
             if(m_DmgEffectCount == 0)
             {
                 m_DmgEffectCount = 6;
-                SoundManager.StartSound(SoundTable.em_barrier);
-            GameObject objEffect1 = ObjGen("ObjEffNew", transform.position, Action0: 0);
+                SoundManager.StartSound(16513);
+            GameObject objEffect1 = ObjGen("ObjEffNew", transform.position, 0);
             wgObjEffNew effect = objEffect1.GetComponent<wgObjEffNew>();
             effect.SetPram(null, 0, new Vector3(0, 1, 0), Vector3.zero
                 , 151
-                , Force0: 0, Force1: 0, Force2: 0);
+                , 0, 0, 0);
             }
         }
     }

@@ -79,7 +79,7 @@ public class wgObjEnSt7BossBall : wgObjEnemy {
 
     public override void SetDamage(wgObjPlayer m_Player, float Damage, wgObjCharacter.AtbBit Bit, int Combo = 1)
     {
-        SoundManager.StartSound(SoundTable.shot_bomb2);
+        SoundManager.StartSound(32798);
 
         // Hitting a ball deals no damage; it only pulls a shot-state ball back out while the
         // barrier is still fully up.

@@ -50,7 +50,7 @@ public class wgObjEnSt7ShipC : wgObjEnemy {
         //----
         wgObjPaletteAnm _wgObj = gameObject.GetComponent<wgObjPaletteAnm>();
 
-        _wgObj.m_Mode = (!ChkAtb(AtbBit.Anm3)) ? (wgObjPaletteAnm.MODE.MODE_730_0) : (wgObjPaletteAnm.MODE.MODE_731_0);
+        _wgObj.m_Mode = (!ChkAtb(AtbBit.Anm3)) ? (wgObjPaletteAnm.MODE.St7_3BossOff) : (wgObjPaletteAnm.MODE.St7_3BossOn);
     }
     //--------------------------------------------------------------------------
     void _StepInit() {

@@ -175,7 +175,7 @@ public class wgObjGameOver : wgObjBase
 
 				if( Common.TrgRight )
 				{
-					SoundManager.StartSound(SOUND_LABEL.SC_DECIDE_SE);
+					SoundManager.StartSound(16388);
 					m_Fade = 0;
 					// The speed is set for one frame of deltaTime, so the 10-frame slide is only
 					// exact when the frame rate stays steady.
@@ -193,7 +193,7 @@ public class wgObjGameOver : wgObjBase
 				
 				if( Common.TrgLeft )
 				{
-					SoundManager.StartSound(SOUND_LABEL.SC_DECIDE_SE);
+					SoundManager.StartSound(16388);
 					m_Fade = 1;
 					m_FadeSpd = -(Time.deltaTime*60)/(30/3);
 				}
@@ -205,7 +205,7 @@ public class wgObjGameOver : wgObjBase
 				// mid-slide is ignored.
 				if( m_FadeSpd < 0 && m_Fade <= 0 )
 				{
-					SoundManager.StartSound(SOUND_LABEL.SC_DECIDE_ACCEPT_SE);
+					SoundManager.StartSound(16389);
 					m_MeshRendererFlash.enabled = true;
 					wgTransformExtension.SetPosX( m_MeshRendererFlash.transform, -128 );
 					Common.SetCaptionText(string.Empty,-400);
@@ -216,7 +216,7 @@ public class wgObjGameOver : wgObjBase
 				}
 				else if( m_FadeSpd > 0 && m_Fade >= 1 )
 				{
-					SoundManager.StartSound(SOUND_LABEL.SC_DECIDE_ACCEPT_SE);
+					SoundManager.StartSound(16389);
 					m_MeshRendererFlash.enabled = true;
 					wgTransformExtension.SetPosX( m_MeshRendererFlash.transform, 128 );
 					Common.SetCaptionText(string.Empty,-400);

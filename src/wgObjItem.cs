@@ -207,7 +207,7 @@ public class wgObjItem : wgObjEnemy
 						}
 						else
 						{
-							SoundManager.StartSound(SOUND_LABEL.SE_ALLOC18);
+							SoundManager.StartSound(28688);
 							// The gun items' enum values are assumed to start at 10 and follow
 							// _GunTbl order.
 							m_Player.SetGun( _GunTbl[((int)m_ItemType)-10], 50);// GetPowerGun
@@ -224,7 +224,7 @@ public class wgObjItem : wgObjEnemy
 						}
 						else
 						{
-							SoundManager.StartSound(SOUND_LABEL.SE_ALLOC18);
+							SoundManager.StartSound(28688);
 							// Gives a random gun three times in four; otherwise a PGun with its
 							// own sound.
 							if (GameMain.GetRandom(4) > 0)
@@ -233,13 +233,13 @@ public class wgObjItem : wgObjEnemy
 							}
 							else
 							{
-								SoundManager.StartSound(SOUND_LABEL.APP_17);
+								SoundManager.StartSound(28689);
 								m_Player.SetGun( wgObjPlayer.GunType.PGun, 50);// GetPowerGun
 							}
 						}
 						break;
 					case ItemType.Bomb:
-						SoundManager.StartSound(SOUND_LABEL.SE_ALLOC25);
+						SoundManager.StartSound(47122);
 						m_Player.AddBomb();
 						break;
 				}

@@ -143,7 +143,7 @@ public class wgObjItemCollBag : wgObjEnemy
 
 		Player.AddScore( 10 );	//  スコア計算もする
 		
-		SoundManager.StartSound(SOUND_LABEL.SE_ALLOC24);
+		SoundManager.StartSound(36874);
 		
 		//　ダメージ蓄積処理
 		m_Dmg += Damage;

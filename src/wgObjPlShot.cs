@@ -139,7 +139,7 @@ public class wgObjPlShot : wgObjCharacter
 			if(!Enemy.isInit)			return false;
 			if(Enemy.ChkAtb(AtbBit.Lasso))		return false;
 			// Only enemies with some stun type set can be lassoed.
-			if(Enemy.m_ShibireType == wgObjEnemy.ShibireType.None)		return false;
+			if(Enemy.m_ShibireType == wgObjEnemy.ShibireType.Nop)		return false;
 			
 			// Zサーチ範囲は広めにというか無制限にして処理軽量化
 			if(Enemy.ChkDefRect(rect, float.MaxValue))

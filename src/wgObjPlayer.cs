@@ -916,7 +916,7 @@ public class wgObjPlayer : wgObjCharacter
 				vector.z += 3f;
 				GameObject gameObject = ObjGen("ObjEffOld", vector);
 				wgObjEffOld component = gameObject.GetComponent<wgObjEffOld>();
-				component.SetPram((string)null, 50, 72, 0, 0, 0);
+				component.SetPram(null, 50, 72, 0, 0, 0);
 				GameMain.DecGameTimer(1f, true);
 				enemy.AddScore(this, 1);
 				enemy.GoStrike(this);

@@ -367,7 +367,7 @@ public class wgObjPlayerDoris : wgObjPlayer
         rect.x = ((DFlagHRev) ? (-rect.x) : (rect.x)) + _Pos.x;
         rect.y = ((DFlagVRev) ? (-rect.y) : (rect.y)) + _Pos.y;
 
-        wgObjSys.CrawObject(wgObjSys.GROUP.Enemy, delegate(wgObjBase wgObj, object Data)
+        wgObjSys.CrawObject(1 << (int)wgObjSys.OBJ_STAGE.EnemyShot, delegate(wgObjBase wgObj, object Data)
         {
             wgObjEnShotNormal _Enemy = wgObj as wgObjEnShotNormal;
             if (_Enemy == null)

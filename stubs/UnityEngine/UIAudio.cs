@@ -1,27 +1,210 @@
 // Stand-in for the Unity engine: UI and audio components, which hold values (nothing is shown or heard).
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Audio;
 namespace UnityEngine
 {
 	public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
-	public class AudioClip : Object { }
-	public class AudioSource : Behaviour { }
+	public enum AudioClipLoadType { DecompressOnLoad, CompressedInMemory, Streaming }
+
+	/// <summary>A blank clip: one second long, its data always there.</summary>
+	public class AudioClip : Object
+	{
+		public float length
+		{
+			get { return 1f; }
+		}
+
+		public AudioClipLoadType loadType
+		{
+			get { return AudioClipLoadType.DecompressOnLoad; }
+		}
+
+		public AudioDataLoadState loadState
+		{
+			get { return AudioDataLoadState.Loaded; }
+		}
+
+		public bool LoadAudioData()
+		{
+			return true;
+		}
+	}
+
+	/// <summary>Plays on the unscaled clock: it is playing from Play until the clip's length has passed, unless it loops.</summary>
+	public class AudioSource : Behaviour
+	{
+		private bool m_Started;
+		private bool m_Paused;
+		private float m_StartTime;
+		private float m_PauseTime;
+
+		public AudioClip clip { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public bool loop { get; set; }
+		public int priority { get; set; } = 128;
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public float panStereo { get; set; }
+		public AudioMixerGroup outputAudioMixerGroup { get; set; }
+
+		private float Elapsed
+		{
+			get { return (m_Paused ? m_PauseTime : Time.unscaledTime) - m_StartTime; }
+		}
+
+		public bool isPlaying
+		{
+			get { return m_Started && !m_Paused && clip != null && (loop || Elapsed < clip.length); }
+		}
+
+		/// <summary>The play position in seconds: it wraps when looping and is 0 once the clip has ended.</summary>
+		public float time
+		{
+			get
+			{
+				if (!m_Started || clip == null)
+				{
+					return 0f;
+				}
+				float elapsed = Elapsed;
+				if (loop)
+				{
+					return elapsed % clip.length;
+				}
+				return elapsed < clip.length ? elapsed : 0f;
+			}
+		}
+
+		public void Play()
+		{
+			m_Started = true;
+			m_Paused = false;
+			m_StartTime = Time.unscaledTime;
+		}
+
+		public void Stop()
+		{
+			m_Started = false;
+			m_Paused = false;
+		}
+
+		public void Pause()
+		{
+			if (m_Started && !m_Paused)
+			{
+				m_Paused = true;
+				m_PauseTime = Time.unscaledTime;
+			}
+		}
+
+		public void UnPause()
+		{
+			if (m_Paused)
+			{
+				m_Paused = false;
+				m_StartTime += Time.unscaledTime - m_PauseTime;
+			}
+		}
+	}
+
+	public class Canvas : Behaviour
+	{
+	}
 }
 namespace UnityEngine.Audio
 {
-	public class AudioMixer : Object { }
-	public class AudioMixerGroup : Object { }
+	/// <summary>Its groups are the paths that its asset file lists ("Master/BGM"); exposed values are kept by name.</summary>
+	public class AudioMixer : Object
+	{
+		[SerializeField] private string[] m_Groups = new string[0];
+		private AudioMixerGroup[] m_GroupObjects;
+		private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+
+		/// <summary>The groups whose path holds subPath; an empty one matches all.</summary>
+		public AudioMixerGroup[] FindMatchingGroups(string subPath)
+		{
+			if (m_GroupObjects == null)
+			{
+				m_GroupObjects = m_Groups.Select(path => new AudioMixerGroup { name = path.Substring(path.LastIndexOf('/') + 1) }).ToArray();
+			}
+			return m_GroupObjects.Where((group, i) => m_Groups[i].Contains(subPath)).ToArray();
+		}
+
+		public bool SetFloat(string name, float value)
+		{
+			m_Floats[name] = value;
+			return true;
+		}
+
+		public bool GetFloat(string name, out float value)
+		{
+			return m_Floats.TryGetValue(name, out value);
+		}
+	}
+
+	public class AudioMixerGroup : Object
+	{
+	}
 }
 namespace UnityEngine.UI
 {
-	public class Graphic : Behaviour { }
-	public class Text : Graphic { }
-	public class Image : Graphic { }
-	public class Slider : Behaviour { }
-	public class Button : Behaviour { }
-	public class Toggle : Behaviour { }
-	public class Canvas : Behaviour { }
+	[RequireComponent(typeof(RectTransform))]
+	public class Graphic : Behaviour
+	{
+		private static Material s_DefaultMaterial;
+		private Material m_Material;
+
+		public Color color { get; set; } = Color.white;
+
+		/// <summary>The material set on it, else the shared default UI material.</summary>
+		public Material material
+		{
+			get
+			{
+				if (m_Material != null)
+				{
+					return m_Material;
+				}
+				if (s_DefaultMaterial == null)
+				{
+					s_DefaultMaterial = new Material(Shader.Find("UI/Default"));
+				}
+				return s_DefaultMaterial;
+			}
+			set { m_Material = value; }
+		}
+
+		public RectTransform rectTransform
+		{
+			get { return GetComponent<RectTransform>(); }
+		}
+	}
+
+	public class Text : Graphic
+	{
+		public string text { get; set; } = "";
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite { get; set; }
+	}
+
+	public class Slider : Behaviour
+	{
+		public bool interactable { get; set; } = true;
+	}
 }
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : Behaviour { }
+	public class EventSystem : Behaviour
+	{
+		public GameObject currentSelectedGameObject { get; private set; }
+
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			currentSelectedGameObject = selected;
+		}
+	}
 }

@@ -1,0 +1,172 @@
+// The host's part: what the engine's scene files hold, made in code. A builder makes the scene's
+// controllers on inactive objects, fills their serialized references with blank placeholders, then
+// activates them together, so that Awake runs once the whole scene is there, as on the engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class SceneKit
+{
+	private static readonly List<GameObject> s_Roots = new List<GameObject>();
+	private static readonly List<Component> s_Made = new List<Component>();
+
+	/// <summary>A new inactive root object holding T, whose references Activate fills.</summary>
+	public static T Add<T>(string name) where T : Component
+	{
+		GameObject obj = new GameObject(name);
+		obj.SetActive(false);
+		s_Roots.Add(obj);
+		return (T)AddWithRequired(obj, typeof(T));
+	}
+
+	/// <summary>Fills what the made components reference, then activates the scene's roots in order.</summary>
+	public static void Activate()
+	{
+		for (int i = 0; i < s_Made.Count; i++)
+		{
+			Fill(s_Made[i], s_Made[i].gameObject, 0);
+		}
+		List<GameObject> roots = new List<GameObject>(s_Roots);
+		s_Roots.Clear();
+		s_Made.Clear();
+		foreach (GameObject root in roots)
+		{
+			root.SetActive(true);
+		}
+	}
+
+	private static Component AddWithRequired(GameObject obj, Type type)
+	{
+		foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+		{
+			if (obj.GetComponent(require.m_Type0) == null)
+			{
+				AddWithRequired(obj, require.m_Type0);
+			}
+		}
+		Component component = obj.GetComponent(type) ?? obj.AddComponent(type);
+		s_Made.Add(component);
+		return component;
+	}
+
+	/// <summary>Gives every empty serialized reference of target a blank placeholder.</summary>
+	public static void Fill(object target, GameObject owner, int depth)
+	{
+		for (Type type = target.GetType(); type != null && type.Assembly != typeof(GameObject).Assembly; type = type.BaseType)
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true) || field.IsNotSerialized || field.IsInitOnly)
+				{
+					continue;
+				}
+				object value = field.GetValue(target);
+				Type fieldType = field.FieldType;
+				if (fieldType.IsArray && Placeable(fieldType.GetElementType()))
+				{
+					Array array = (Array)value ?? Array.CreateInstance(fieldType.GetElementType(), 1);
+					for (int i = 0; i < array.Length; i++)
+					{
+						if (IsEmpty(array.GetValue(i)))
+						{
+							array.SetValue(Make(fieldType.GetElementType(), field.Name + i, owner, depth), i);
+						}
+					}
+					field.SetValue(target, array);
+				}
+				else if (IsEmpty(value) && Placeable(fieldType))
+				{
+					field.SetValue(target, Make(fieldType, field.Name, owner, depth));
+				}
+			}
+		}
+	}
+
+	private static bool IsEmpty(object value)
+	{
+		UnityEngine.Object obj = value as UnityEngine.Object;
+		return value == null || (obj is object && obj == null);
+	}
+
+	private static bool Placeable(Type type)
+	{
+		return typeof(UnityEngine.Object).IsAssignableFrom(type) || type == typeof(string) || type == typeof(AnimationCurve)
+			|| (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type));
+	}
+
+	private static object Make(Type type, string name, GameObject owner, int depth)
+	{
+		if (type == typeof(string))
+		{
+			return "";
+		}
+		if (type == typeof(GameObject))
+		{
+			return Child(name, owner);
+		}
+		if (typeof(Component).IsAssignableFrom(type))
+		{
+			foreach (Component made in s_Made)
+			{
+				if (type.IsInstanceOfType(made) && made.gameObject != owner && type.Assembly != typeof(Component).Assembly)
+				{
+					return made;
+				}
+			}
+			GameObject child = Child(name, owner);
+			if (type == typeof(Transform))
+			{
+				return child.transform;
+			}
+			child.SetActive(false);
+			Component component = AddWithRequired(child, type);
+			child.SetActive(true);
+			return component;
+		}
+		if (typeof(ScriptableObject).IsAssignableFrom(type))
+		{
+			return ScriptableObject.CreateInstance(type);
+		}
+		object placeholder = Placeholder(type);
+		if (placeholder is UnityEngine.Object)
+		{
+			((UnityEngine.Object)placeholder).name = name;
+		}
+		else if (depth < 3 && placeholder != null)
+		{
+			Fill(placeholder, owner, depth + 1);
+		}
+		return placeholder;
+	}
+
+	private static GameObject Child(string name, GameObject owner)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(owner.transform, false);
+		return child;
+	}
+
+	/// <summary>A blank piece of art or data: made with its plainest constructor.</summary>
+	private static object Placeholder(Type type)
+	{
+		if (type == typeof(Material))
+		{
+			return new Material(Shader.Find("Placeholder"));
+		}
+		if (type == typeof(Texture2D) || type == typeof(Texture))
+		{
+			return new Texture2D(16, 16);
+		}
+		if (type == typeof(RenderTexture))
+		{
+			return new RenderTexture(16, 16, 0);
+		}
+		if (type == typeof(Sprite))
+		{
+			return Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f));
+		}
+		return type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : null;
+	}
+}

@@ -1,0 +1,156 @@
+// Stand-in for the Unity engine: the frame driver and the host's calls (Engine, which the real engine doesn't have), and Time.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+namespace UnityEngine
+{
+	/// <summary>What the Player and the tests call: scenes to build, frames to run, quit and reset.</summary>
+	public static class Engine
+	{
+		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
+		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+		internal static readonly List<Object> s_Destroy = new List<Object>();
+		// While above 0 (a scene builder or an Instantiate at work), Awake and OnEnable wait.
+		internal static int s_Defer;
+		internal static bool s_InFrame;
+
+		public static bool QuitRequested { get; private set; }
+
+		/// <summary>The builder that makes the scene's objects when the scene loads.</summary>
+		public static void RegisterScene(string name, Action build)
+		{
+			SceneManager.s_Builders[name] = build;
+		}
+
+		/// <summary>The scene names in build order, for LoadScene(int) and buildIndex.</summary>
+		public static void SetBuildScenes(params string[] names)
+		{
+			SceneManager.s_BuildScenes = names;
+		}
+
+		/// <summary>Runs frames: Start for new scripts, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, then scene loads.</summary>
+		public static void RunFrames(int frames, float deltaTime = 1f / 60f)
+		{
+			for (int i = 0; i < frames && !QuitRequested; i++)
+			{
+				s_InFrame = true;
+				try
+				{
+					Input.NextFrame();
+					Time.Advance(deltaTime);
+					for (int k = 0; k < s_Behaviours.Count; k++)
+					{
+						MonoBehaviour b = s_Behaviours[k];
+						if (!b.m_Started && b.CanRun)
+						{
+							b.m_Started = true;
+							b.Send("Start");
+						}
+					}
+					Send("Update");
+					Coroutine.Run(false);
+					Send("LateUpdate");
+					Coroutine.Run(true);
+					while (s_Destroy.Count > 0)
+					{
+						Object[] list = s_Destroy.ToArray();
+						s_Destroy.Clear();
+						foreach (Object o in list)
+						{
+							Object.DestroyImmediate(o);
+						}
+					}
+				}
+				finally
+				{
+					s_InFrame = false;
+				}
+				SceneManager.ProcessLoads();
+				s_Objects.RemoveAll(o => o.m_Destroyed);
+				s_Behaviours.RemoveAll(b => b.m_Destroyed);
+			}
+		}
+
+		static void Send(string message)
+		{
+			int n = s_Behaviours.Count;
+			for (int k = 0; k < n; k++)
+			{
+				MonoBehaviour b = s_Behaviours[k];
+				if (b.m_Started && b.CanRun)
+				{
+					b.Send(message);
+				}
+			}
+		}
+
+		/// <summary>Application.Quit: RunFrames stops and the Player ends.</summary>
+		public static void Quit()
+		{
+			QuitRequested = true;
+		}
+
+		/// <summary>Destroys everything and forgets scenes, time and input (between tests).</summary>
+		public static void Reset()
+		{
+			SceneManager.DestroyRoots(null);
+			Coroutine.s_All.Clear();
+			foreach (Object o in Object.AllLive())
+			{
+				o.Kill();
+			}
+			s_Objects.Clear();
+			s_Behaviours.Clear();
+			s_Destroy.Clear();
+			s_Defer = 0;
+			SceneManager.Clear();
+			Time.Reset();
+			Input.Clear();
+			QuitRequested = false;
+		}
+	}
+
+	/// <summary>Frame time, advanced by Engine.RunFrames; realtimeSinceStartup follows the frames too.</summary>
+	public static class Time
+	{
+		internal static double s_Time;
+		static double s_Unscaled;
+
+		public static float deltaTime { get; private set; }
+
+		public static float time
+		{
+			get { return (float)s_Time; }
+		}
+
+		public static float unscaledTime
+		{
+			get { return (float)s_Unscaled; }
+		}
+
+		public static float realtimeSinceStartup
+		{
+			get { return (float)s_Unscaled; }
+		}
+
+		public static float timeScale { get; set; } = 1f;
+
+		public static int frameCount { get; private set; }
+
+		internal static void Advance(float unscaledDelta)
+		{
+			frameCount++;
+			deltaTime = unscaledDelta * timeScale;
+			s_Time += deltaTime;
+			s_Unscaled += unscaledDelta;
+		}
+
+		internal static void Reset()
+		{
+			s_Time = s_Unscaled = 0;
+			deltaTime = 0f;
+			timeScale = 1f;
+			frameCount = 0;
+		}
+	}
+}
