@@ -355,7 +355,7 @@ public class wgObjEnSt3Boss : wgObjEnemy
 //==============================================================
 // 大ボス本体の弾
 //==============================================================
-public class wgObjEnSt3BossShot : wgObjEnShot
+public class wgObjEnSt3BossShot : wgObjEnShotNormal
 {
     public override void _Init()
     {

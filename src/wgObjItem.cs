@@ -195,13 +195,13 @@ public class wgObjItem : wgObjEnemy
 					case ItemType.PowLGun:
 						if (m_Player.m_ChrIndex == GameMain.ChrIndex.Dolis)
 						{
-							if (GameMain.GetClearType() != wgObjClearType.ClearType.Os)
+							if (GameMain.GetClearType() != GameMain.STAGE_CLEAR_TYPE.Boss)
 							{
 								GetScore(ItemType.Bonus1000);// スコア計算もする
 								Step1Inc();
 							}
-							// Dolis cannot take guns and gets 1000 points instead; with ClearType
-							// Os it gets nothing. Return skips Release and leaves the item where
+							// Dolis cannot take guns and gets 1000 points instead; in a boss-clear
+							// stage it gets nothing. Return skips Release and leaves the item where
 							// it is.
 							return;
 						}
@@ -216,7 +216,7 @@ public class wgObjItem : wgObjEnemy
 					case ItemType.PowHatena:
 						if (m_Player.m_ChrIndex == GameMain.ChrIndex.Dolis) // 良く考えたらドリスの銃なんぞ強くても AtackPower関数が書いてない上にそこまでいく前に消える　まぁいいか
 						{
-							if (GameMain.GetClearType() != wgObjClearType.ClearType.Os)
+							if (GameMain.GetClearType() != GameMain.STAGE_CLEAR_TYPE.Boss)
 							{
 								GetScore(ItemType.Bonus1000);// スコア計算もする
 								Step1Inc();

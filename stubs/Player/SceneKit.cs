@@ -58,7 +58,7 @@ public static class SceneKit
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true) || field.IsNotSerialized || field.IsInitOnly)
+				if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true) || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly)
 				{
 					continue;
 				}
@@ -93,7 +93,7 @@ public static class SceneKit
 	private static bool Placeable(Type type)
 	{
 		return typeof(UnityEngine.Object).IsAssignableFrom(type) || type == typeof(string) || type == typeof(AnimationCurve)
-			|| (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type));
+			|| (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type));
 	}
 
 	private static object Make(Type type, string name, GameObject owner, int depth)
@@ -120,10 +120,7 @@ public static class SceneKit
 			{
 				return child.transform;
 			}
-			child.SetActive(false);
-			Component component = AddWithRequired(child, type);
-			child.SetActive(true);
-			return component;
+			return AddWithRequired(child, type == typeof(Renderer) ? typeof(MeshRenderer) : type);
 		}
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
 		{

@@ -78,9 +78,9 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				if (GetComponent(req.m_Type) == null)
+				if (GetComponent(req.m_Type0) == null)
 				{
-					AddComponent(req.m_Type);
+					AddComponent(req.m_Type0);
 				}
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);

@@ -362,9 +362,14 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
+		public static ScriptableObject CreateInstance(Type type)
+		{
+			return (ScriptableObject)Activator.CreateInstance(type, true);
+		}
+
 		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			return (T)Activator.CreateInstance(typeof(T), true);
+			return (T)CreateInstance(typeof(T));
 		}
 	}
 
@@ -404,11 +409,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal Type m_Type;
+		public Type m_Type0;
 
 		public RequireComponent(Type requiredComponent)
 		{
-			m_Type = requiredComponent;
+			m_Type0 = requiredComponent;
 		}
 	}
 
