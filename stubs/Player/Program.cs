@@ -41,10 +41,8 @@ public static class Program
 	/// <summary>Registers every scene builder and loads the first scene, as the engine does at start.</summary>
 	public static void Start(string scene)
 	{
-		Engine.Reset();
 		Scenes.Register();
 		SceneManager.LoadScene(scene);
-		Engine.RunFrames(0);
 	}
 
 	/// <summary>Runs frames until Application.Quit or the count, pressing what the script says on each frame.</summary>
@@ -63,7 +61,7 @@ public static class Program
 		List<string> texts = new List<string>();
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
 		{
-			if (text.enabled && !string.IsNullOrEmpty(text.text))
+			if (text.enabled && text.color.a > 0.0f && !string.IsNullOrEmpty(text.text))
 			{
 				texts.Add(text.text);
 			}

@@ -1,6 +1,8 @@
 // The host's part: what the engine's scene files hold, made in code. A builder makes the scene's
 // controllers on inactive objects, fills their serialized references with blank placeholders, then
 // activates them together, so that Awake runs once the whole scene is there, as on the engine.
+// A reference to a project component that a root holds (a controller made with Add) is that
+// component; every other reference gets its own placeholder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +21,29 @@ public static class SceneKit
 		obj.SetActive(false);
 		s_Roots.Add(obj);
 		return (T)AddWithRequired(obj, typeof(T));
+	}
+
+	/// <summary>A new child of parent holding T, made and filled like a root's component (for what a scene holds several of).</summary>
+	public static T Child<T>(Component parent, string name) where T : Component
+	{
+		return (T)AddWithRequired(Child(name, parent.gameObject), typeof(T));
+	}
+
+	/// <summary>count children of parent, each holding its own T.</summary>
+	public static T[] Children<T>(Component parent, string name, int count) where T : Component
+	{
+		T[] children = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			children[i] = Child<T>(parent, name + i);
+		}
+		return children;
+	}
+
+	/// <summary>Adds T to the object that holds other.</summary>
+	public static T On<T>(Component other) where T : Component
+	{
+		return (T)AddWithRequired(other.gameObject, typeof(T));
 	}
 
 	/// <summary>Fills what the made components reference, then activates the scene's roots in order.</summary>
@@ -80,6 +105,11 @@ public static class SceneKit
 				{
 					field.SetValue(target, Make(fieldType, field.Name, owner, depth));
 				}
+				else if (value == null && (fieldType.IsArray || fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>)))
+				{
+					// The engine never leaves a serialized array or list null: it is empty.
+					field.SetValue(target, fieldType.IsArray ? Array.CreateInstance(fieldType.GetElementType(), 0) : Activator.CreateInstance(fieldType));
+				}
 			}
 		}
 	}
@@ -110,7 +140,7 @@ public static class SceneKit
 		{
 			foreach (Component made in s_Made)
 			{
-				if (type.IsInstanceOfType(made) && made.gameObject != owner && type.Assembly != typeof(Component).Assembly)
+				if (type.IsInstanceOfType(made) && made.gameObject != owner && s_Roots.Contains(made.gameObject) && type.Assembly != typeof(Component).Assembly)
 				{
 					return made;
 				}
@@ -122,16 +152,12 @@ public static class SceneKit
 			}
 			return AddWithRequired(child, type == typeof(Renderer) ? typeof(MeshRenderer) : type);
 		}
-		if (typeof(ScriptableObject).IsAssignableFrom(type))
-		{
-			return ScriptableObject.CreateInstance(type);
-		}
-		object placeholder = Placeholder(type);
+		object placeholder = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Placeholder(type);
 		if (placeholder is UnityEngine.Object)
 		{
 			((UnityEngine.Object)placeholder).name = name;
 		}
-		else if (depth < 3 && placeholder != null)
+		if ((placeholder is ScriptableObject || !(placeholder is UnityEngine.Object)) && depth < 3 && placeholder != null)
 		{
 			Fill(placeholder, owner, depth + 1);
 		}

@@ -1,9 +1,172 @@
-// The host's part: builders of the stage scenes and the prefab templates that the stages spawn by name.
+// The host's part: builders of the stage scenes (one shape for all; no level design) and the prefab
+// templates that the stages spawn by name (StagePrefabs).
+using System.Collections.Generic;
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
 
 public static class StageScenes
 {
+	// Every stage scene that StageSelect, CutInOpDemo/CutInDemo and StageSelectDebug load.
+	static readonly string[] s_Names =
+	{
+		"Stage1_1", "Stage1_2", "Stage1_Boss", "Stage2_1", "Stage2_2", "Stage2_Boss", "Stage3_1", "Stage3_2",
+		"Stage3_Boss", "Stage4_1", "Stage4_2", "Stage4_Boss", "Stage5_1", "Stage6_1", "Stage7_1", "Stage8_1",
+	};
+
+	// The ground at the bottom edge of the play screen (GameMain's 216-high Org mode).
+	const int Ground = -108;
+
 	public static void Register()
 	{
+		foreach (string name in s_Names)
+		{
+			string scene = name;
+			Engine.RegisterScene(scene, () => Build(scene));
+		}
+	}
+
+	static void Build(string scene)
+	{
+		// wgObjSys comes first: every wgObjBase joins its lists in Awake.
+		SceneKit.Add<wgObjSys>("wgObjSys");
+		StageRoot root = SceneKit.Add<StageRoot>("StageRoot");
+		root.m_Ground = Ground;
+		root.m_BombGround = Ground;
+		root.m_MapW = 426;
+		root.m_MapH = 270;
+		GroundLine line = new GroundLine();
+		line.m_Curve = new AnimationCurve(new Keyframe(0, Ground));
+		root.m_GroundLine = new GroundLine[] { line };
+
+		Camera mainCam = SceneKit.Add<Camera>("MainCamera");
+		Camera subCam = SceneKit.Add<Camera>("SubCamera");
+		subCam.gameObject.AddComponent<wgImageEffectSepia>();
+		Camera barCam = SceneKit.Add<Camera>("BarCamera");
+
+		BarBase bar = SceneKit.Add<BarBase>("BarBase");
+		bar.m_Camera = barCam;
+		bar.m_BarTimer = StagePrefabs.Part<BarTimer>(bar, "BarTimer");
+		bar.m_BarTimer.m_Flash = StagePrefabs.Part<MeshRenderer>(bar.m_BarTimer, "Flash");
+		bar.m_BarTimer.m_Keta = StagePrefabs.Parts<SFCGSpriteRenderer>(bar.m_BarTimer, "Keta", 2);
+		bar.m_MultiPlayerLife = StagePrefabs.Part<SFCGAsciiRenderer>(bar, "MultiPlayerLife");
+		bar.m_MultiPlayerScore = StagePrefabs.Part<SFCGAsciiRenderer>(bar, "MultiPlayerScore");
+		for (int i = 0; i < bar.m_BarPlayer.Length; i++)
+		{
+			bar.m_BarPlayer[i] = BarPlayer(bar, i);
+		}
+
+		wgObjGameOver gameOver = SceneKit.Add<wgObjGameOver>("wgObjGameOver");
+		gameOver.m_SubCamera = subCam;
+		wgObjPause pause = SceneKit.Add<wgObjPause>("wgObjPause");
+
+		wgObjBG bg = SceneKit.Add<wgObjBG>("BG");
+		bg.transform.SetPosZ((int)GameMain.DISP_PRI.BGA);
+		bg.m_SFCBG = BlankBG(bg.gameObject);
+
+		if (scene.StartsWith("Stage7"))
+		{
+			// Stage 7's wgObjEnSt7A follows curves of the stage's list: one blank curve.
+			HermiteCurve curve = new HermiteCurve();
+			curve.m_Points = new Vector3[2];
+			curve.m_Tangents = new Vector3[2];
+			SceneKit.Add<HermiteCurveList>("HermiteCurveList").m_CurveArray = new HermiteCurve[] { curve };
+		}
+
+		GameMain main = SceneKit.Add<GameMain>("GameMain");
+		main.m_MainCam = mainCam;
+		main.m_SFCPixelBloom = mainCam.gameObject.AddComponent<SFCPixelBloom>();
+		main.m_SubCam = subCam.gameObject.AddComponent<wgObjCamera>();
+		main.m_BarCam = barCam;
+		main.m_BarBase = bar;
+		main.m_ObjGameOver = gameOver;
+		main._RenderMesh = StagePrefabs.Part<MeshRenderer>(main, "RenderMesh").gameObject;
+		main.m_Players = new wgObjPlayer[0];
+		main._BGArray = new wgObjBG[] { bg };
+		// A stage started on its own plays slot 0 as the debug character.
+		main.m_DebugPlayerChr = GameMain.ChrIndex.Clint;
+		main.m_ReplayData = new ReplayData[4];
+		for (int i = 0; i < main.m_ReplayData.Length; i++)
+		{
+			main.m_ReplayData[i] = ScriptableObject.CreateInstance<ReplayData>();
+			main.m_ReplayData[i].m_ReplayKey1P = new ReplayKey[0];
+			main.m_ReplayData[i].m_ReplayKey2P = new ReplayKey[0];
+		}
+		main.m_MaterialCollection = ScriptableObject.CreateInstance<MaterialCollection>();
+		main.m_MaterialCollection.m_MaterialArray = new Material[0];
+		main.m_SpriteCollection = ScriptableObject.CreateInstance<SpriteCollection>();
+		main.m_SpriteCollection.m_SpriteArray = new SFCGSpriteArray[0];
+		StagePrefabs.Make(main);
+
+		wgObjGen gen = SceneKit.Add<wgObjGen>("Generator");
+		gen.m_AnmData = StageScript(scene[5] - '1', scene.EndsWith("_Boss"));
+		gen.m_AnmTblNum = 1;
+
+		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, main, gen })
+		{
+			obj.m_ObjStage = wgObjSys.OBJ_STAGE.System;
+		}
+		bg.m_ObjStage = wgObjSys.OBJ_STAGE.Stage;
+		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, bg, main })
+		{
+			StagePrefabs.Blank(obj);
+		}
+		SceneKit.Activate();
+		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
+		Common.LoadScene();
+	}
+
+	static BarPlayer BarPlayer(BarBase bar, int index)
+	{
+		BarPlayer player = StagePrefabs.Part<BarPlayer>(bar, "BarPlayer" + index);
+		player.m_PlIndex = index;
+		player.m_SprScore = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Score", player.m_SprScore.Length);
+		player.m_SprBomb = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Bomb", player.m_SprBomb.Length);
+		SFCGSpriteRenderer[] parts = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Sprite", 9);
+		player.m_SprWindow = parts[0];
+		player.m_GunWindow = parts[1];
+		player.m_Bullet10 = parts[2];
+		player.m_Bullet01 = parts[3];
+		player.m_SprPlIndex = parts[4];
+		player.m_SprPlNum = parts[5];
+		player.m_SprGatlingIcon = parts[6];
+		player.m_SprGatlingGauge = parts[7];
+		player.m_7KetaZero = parts[8];
+		player.m_TexScore = StagePrefabs.Part<SFCGAsciiRenderer>(player, "TexScore");
+		return player;
+	}
+
+	// A blank background layer: a 16x16 index image of 2x2 empty cells, no palette animation.
+	static SFCBG BlankBG(GameObject obj)
+	{
+		obj.AddComponent<MeshFilter>();
+		SFCBG sfc = obj.AddComponent<SFCBG>();
+		sfc.m_IndexTex = new Texture2D(16, 16);
+		sfc.m_LUTTex = new Texture2D(256, 1);
+		sfc.m_CellW = 2;
+		sfc.m_CellH = 2;
+		sfc.m_CellBuf = new SFCBG.Cell[] { new SFCBG.Cell(), new SFCBG.Cell(), new SFCBG.Cell(), new SFCBG.Cell() };
+		sfc.m_PalAnm = new List<SFCBG.PalAnm>();
+		return sfc;
+	}
+
+	/// <summary>
+	/// The generator's script, the stage's flow: scene 0 tells GameMain which stage this is (0 is
+	/// Stage1) and its clear type, starts the timer (timed stages) and the pad; every other scene,
+	/// and the game over (AnmSet(-1)), ends at once.
+	/// </summary>
+	static AnmIntArray StageScript(int stage, bool boss)
+	{
+		const int Scene = 0x200;
+		AnmIntArray script = ScriptableObject.CreateInstance<AnmIntArray>();
+		script.m_IntBuf = new int[]
+		{
+			0, 3 * 4, 0, 7 * 4, 0, 0, 0,
+			Scene, 0x0f, 11, stage,
+			Scene, 0x00, 15, boss ? 1 : 0,
+			Scene, 0x02, 19, boss ? 0 : 1,
+			Scene, 0x03, 23, 1,
+			0,
+		};
+		return script;
 	}
 }

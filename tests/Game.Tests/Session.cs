@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine is one process-wide state, as on the real player: the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game as the Player does (its scene builders, the frame driver and input), in one
+/// session for all tests, and keeps the log to check that nothing threw.
+/// </summary>
+public static class Session
+{
+	public static readonly List<string> Log = new List<string>();
+
+	static Session()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+		Debug.logger.logHandler = new Capture(Debug.logger.logHandler);
+	}
+
+	/// <summary>Loads a scene as the game does (everything but DontDestroyOnLoad objects goes).</summary>
+	public static void Load(string scene)
+	{
+		Log.Clear();
+		Program.Start(scene);
+	}
+
+	public static void Frames(int frames)
+	{
+		Engine.RunFrames(frames);
+	}
+
+	/// <summary>Runs frames until done() holds; false if it didn't within the frames.</summary>
+	public static bool Until(Func<bool> done, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (done())
+			{
+				return true;
+			}
+			Engine.RunFrames(1);
+		}
+		return done();
+	}
+
+	/// <summary>Holds a button or axis for a few frames, then lets it go.</summary>
+	public static void Press(string name, float value = 1.0f, int frames = 2)
+	{
+		Input.Set(name, value);
+		Engine.RunFrames(frames);
+		Input.Set(name, 0.0f);
+		Engine.RunFrames(1);
+	}
+
+	public static bool Loaded(string scene)
+	{
+		return SceneManager.GetSceneByName(scene).isLoaded;
+	}
+
+	public static void NoErrors()
+	{
+		Assert.DoesNotContain(Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
+	}
+
+	private class Capture : ILogHandler
+	{
+		private readonly ILogHandler m_Out;
+
+		public Capture(ILogHandler output)
+		{
+			m_Out = output;
+		}
+
+		public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args)
+		{
+			Log.Add(logType + ": " + string.Format(format, args));
+			m_Out.LogFormat(logType, context, format, args);
+		}
+
+		public void LogException(Exception exception, UnityEngine.Object context)
+		{
+			Log.Add("Exception: " + exception);
+			m_Out.LogException(exception, context);
+		}
+	}
+}
