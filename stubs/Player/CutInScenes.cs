@@ -9,15 +9,22 @@ public static class CutInScenes
 		Engine.RegisterScene("CutInOpDemo", () => { Charas(SceneKit.Add<CutInOpDemo>("CutInOpDemo")); SceneKit.Activate(); });
 		Engine.RegisterScene("CutInEdDemo", () => { Charas(SceneKit.Add<CutInEdDemo>("CutInEdDemo")); SceneKit.Activate(); });
 		Engine.RegisterScene("CutInStageClear", BuildStageClear);
+		Engine.RegisterScene("Ending", BuildEnding);
 	}
 
-	/// <summary>The five characters of an opening or ending cut-in (pictures), on the controller's fields of their names.</summary>
+	/// <summary>Sets each named field of owner to what make gives for the name.</summary>
+	private static void Fields(Component owner, Func<string, object> make, params string[] names)
+	{
+		foreach (string name in names)
+		{
+			owner.GetType().GetField(name).SetValue(owner, make(name));
+		}
+	}
+
+	/// <summary>The five characters of an opening or ending cut-in: pictures that the controller moves.</summary>
 	private static void Charas(Component demo)
 	{
-		foreach (string name in new[] { "m_Clint", "m_Annie", "m_Doris", "m_Bullet", "m_Kid" })
-		{
-			demo.GetType().GetField(name).SetValue(demo, SceneKit.On<CutInOpChara>(SceneKit.Child<MeshRenderer>(demo, name)));
-		}
+		Fields(demo, name => SceneKit.On<CutInOpChara>(SceneKit.Child<MeshRenderer>(demo, name)), "m_Clint", "m_Annie", "m_Doris", "m_Bullet", "m_Kid");
 	}
 
 	/// <summary>One mask and one character picture per GameMode, one material per CharacterType.</summary>
@@ -34,5 +41,59 @@ public static class CutInScenes
 		}
 		clear.m_CharMaterial = new Material[Enum.GetNames(typeof(CutInStageClear.CharacterType)).Length];
 		SceneKit.Activate();
+	}
+
+	/// <summary>
+	/// The ending on the stage's object system: the explosion and map pictures (what it shows later starts hidden), the
+	/// result window, the credit roll with its logos, the true-end pictures, the mini character that it clones and the
+	/// player templates that it spawns, kept under an inactive holder as the engine keeps prefabs out of the scene.
+	/// </summary>
+	private static void BuildEnding()
+	{
+		// The game comes here from CutInEdDemo with Common loaded; started on its own, the scene asks for it.
+		Common.LoadScene();
+		SceneKit.Add<wgObjSys>("wgObjSys");
+		Ending ending = SceneKit.Add<Ending>("Ending");
+		Transform prefabs = SceneKit.Child<Transform>(ending, "Prefabs");
+		prefabs.gameObject.SetActive(false);
+		Fields(ending, name => Hidden(ending, name), "m_BombA", "m_BombB", "m_Map1BDMG", "m_TrueEnd");
+		ending.m_TrueEndSprA = SceneKit.Child<SFCGSpriteRenderer>(ending.m_TrueEnd.transform, "SprA");
+		ending.m_TrueEndSprB = SceneKit.Child<SFCGSpriteRenderer>(ending.m_TrueEnd.transform, "SprB");
+		ObjEndingMiniChr mini = SceneKit.On<ObjEndingMiniChr>(SceneKit.Child<SFCGSpriteRenderer>(ending, "PlayerMini"));
+		mini.m_SpriteRenderer = mini.GetComponent<SFCGSpriteRenderer>();
+		mini.gameObject.SetActive(false);
+		ending.m_PlayerMini = mini.gameObject;
+
+		Transform credit = SceneKit.Child<Transform>(ending, "CreditMain");
+		ending.m_CreditMain = credit.gameObject;
+		ending.m_Credit = SceneKit.Child<EndingRoll>(credit, "EndingRoll");
+		ending.m_Credit.m_EndRollText = new TextAsset(">CREDITS\n\n\t(placeholder)\n");
+		ending.m_Credit.m_EndRollAsciiRenderer = SceneKit.Child<SFCGAsciiRenderer>(prefabs, "EndRollAscii").gameObject;
+		Fields(ending, name => SceneKit.Child<MeshRenderer>(credit, name).gameObject, "m_LogoGaldeVan", "m_LogoIxnoRo", "m_LogoTeldanoInc", "m_LogoTheEnd");
+
+		ending.m_PlayerPrefabClint = Player<wgObjPlayer>(prefabs, GameMain.ChrIndex.Clint);
+		ending.m_PlayerPrefabAnnie = Player<wgObjPlayer>(prefabs, GameMain.ChrIndex.Annie);
+		ending.m_PlayerPrefabDolis = Player<wgObjPlayerDoris>(prefabs, GameMain.ChrIndex.Dolis);
+		ending.m_PlayerPrefabBullet = Player<wgObjPlayerBullet>(prefabs, GameMain.ChrIndex.Bullet);
+		SceneKit.Activate();
+	}
+
+	private static GameObject Hidden(Component parent, string name)
+	{
+		GameObject obj = SceneKit.Child<Transform>(parent, name).gameObject;
+		obj.SetActive(false);
+		return obj;
+	}
+
+	/// <summary>A player template: the object that links the player (its child) with what it carries.</summary>
+	private static GameObject Player<T>(Transform prefabs, GameMain.ChrIndex chr) where T : wgObjPlayer
+	{
+		wgObjPlayerBase link = SceneKit.Child<wgObjPlayerBase>(prefabs, "Player" + chr);
+		T player = SceneKit.On<T>(SceneKit.Child<SFCGSpriteRenderer>(link, "Player"));
+		player.m_SpriteRenderer = player.GetComponent<SFCGSpriteRenderer>();
+		player.m_ChrIndex = chr;
+		player.m_ObjStage = wgObjSys.OBJ_STAGE.Player;
+		link.m_Player = player;
+		return link.gameObject;
 	}
 }

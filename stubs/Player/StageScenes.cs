@@ -35,7 +35,7 @@ public static class StageScenes
 		root.m_MapW = 426;
 		root.m_MapH = 270;
 		GroundLine line = new GroundLine();
-		line.m_Curve = new AnimationCurve(new Keyframe(0, Ground));
+		line.m_Curve = AnimationCurve.Linear(0, Ground, 1, Ground);
 		root.m_GroundLine = new GroundLine[] { line };
 
 		Camera mainCam = SceneKit.Add<Camera>("MainCamera");
@@ -48,8 +48,11 @@ public static class StageScenes
 		bar.m_BarTimer = StagePrefabs.Part<BarTimer>(bar, "BarTimer");
 		bar.m_BarTimer.m_Flash = StagePrefabs.Part<MeshRenderer>(bar.m_BarTimer, "Flash");
 		bar.m_BarTimer.m_Keta = StagePrefabs.Parts<SFCGSpriteRenderer>(bar.m_BarTimer, "Keta", 2);
-		bar.m_MultiPlayerLife = StagePrefabs.Part<SFCGAsciiRenderer>(bar, "MultiPlayerLife");
-		bar.m_MultiPlayerScore = StagePrefabs.Part<SFCGAsciiRenderer>(bar, "MultiPlayerScore");
+		bar.m_StageFadeMaskB = StagePrefabs.Part<MeshRenderer>(bar, "StageFadeMaskB").gameObject;
+		Transform multi = StagePrefabs.Part<Transform>(bar, "MultiPlayer");
+		bar.m_MultiPlayer = multi.gameObject;
+		bar.m_MultiPlayerLife = StagePrefabs.Part<SFCGAsciiRenderer>(multi, "Life");
+		bar.m_MultiPlayerScore = StagePrefabs.Part<SFCGAsciiRenderer>(multi, "Score");
 		for (int i = 0; i < bar.m_BarPlayer.Length; i++)
 		{
 			bar.m_BarPlayer[i] = BarPlayer(bar, i);

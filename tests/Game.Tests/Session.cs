@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -55,6 +56,26 @@ public static class Session
 		Engine.RunFrames(frames);
 		Input.Set(name, 0.0f);
 		Engine.RunFrames(1);
+	}
+
+	/// <summary>Starts the game as the Player does and waits for the title's main menu.</summary>
+	public static Title ToTitleMenu()
+	{
+		Load("MakerLogo");
+		Assert.True(Until(() => Loaded("Title"), 900));
+		Title title = Object.FindObjectOfType<Title>();
+		Assert.True(Until(() => title.m_MainMenu.activeInHierarchy && title.m_MainPanel[0].m_Dmg + title.m_MainPanel[1].m_Dmg + title.m_MainPanel[2].m_Dmg + title.m_MainPanel[3].m_Dmg > 0.0f, 600));
+		return title;
+	}
+
+	/// <summary>Moves the title's cursor down to the item (the highlighted panel has attribute 1) and submits it.</summary>
+	public static void ChooseOnTitle(Title title, int item)
+	{
+		for (int i = 0; i < 4 && title.m_MainPanel[item].m_Atb != 1; i++)
+		{
+			Press("Vertical", -1.0f);
+		}
+		Press("Submit");
 	}
 
 	public static bool Loaded(string scene)

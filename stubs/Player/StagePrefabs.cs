@@ -1,0 +1,189 @@
+// The host's part: the prefab templates of a stage (players, shots, items, effects, enemy bullets and
+// the enemies that code spawns by name), kept active under an inactive holder, with blank art.
+using System;
+using UnityEngine;
+
+public static class StagePrefabs
+{
+	static SFCGSpriteArray s_Sprites;
+	static AnmIntArray s_Anm;
+
+	// Each name that the code spawns (ObjGen, GetPrefab) with the class it stands for.
+	static readonly object[] s_Prefabs =
+	{
+		"ObjEffBGB", typeof(wgObjEffBGB), "ObjEffFlash", typeof(wgObjEffFlash), "ObjEffNew", typeof(wgObjEffNew),
+		"ObjEffOld", typeof(wgObjEffOld), "ObjEffTileLight", typeof(wgObjEffTileLight), "ObjEffYakyou", typeof(wgObjEffYakyou),
+		"ObjEffect1", typeof(wgObjEffect), "ObjScoreChip", typeof(wgObjScoreChip),
+		"ObjItem", typeof(wgObjItem), "ObjItemBill", typeof(wgObjItemBill), "ObjItemCollBag", typeof(wgObjItemCollBag),
+		"ObjEnShotNormal", typeof(wgObjEnShotNormal), "ObjEnDynamite", typeof(wgObjEnDynamite),
+		"ObjEnST3BossShot", typeof(wgObjEnSt3BossShot), "ObjEnST3CShot", typeof(wgObjEnSt3CShot),
+		"ObjEnST3DBossShot", typeof(wgObjEnSt3DShot), "ObjEnST5E", typeof(wgObjEnSt5DE), "ObjEnST62A", typeof(wgObjEnSt6_2A),
+		"ObjEnST62CSub", typeof(wgObjEnSt6_2CSub), "ObjEnST6_2AShot", typeof(wgObjEnSt6_2AShot), "ObjEnST7A", typeof(wgObjEnSt7A),
+		"ObjPlShotNormal", typeof(wgObjPlShotNormal), "ObjPlShotSGun", typeof(wgObjPlShotSGun),
+		"ObjPlShotSGunSub", typeof(wgObjPlShotSGunSub), "ObjPlShotMGun", typeof(wgObjPlShotMGun),
+		"ObjPlShotGGun", typeof(wgObjPlShotGGun), "ObjPlShotPGun", typeof(wgObjPlShotPGun), "ObjPlShotVGun", typeof(wgObjPlShotVGun),
+		"ObjPlShotLasso", typeof(wgObjPlShotLasso), "ObjPlShotBomber", typeof(wgObjPlShotBomber),
+		"ObjPlShotBomberSub", typeof(wgObjPlShotBomberSub), "ObjPlShotDynamite", typeof(wgObjPlShotDynamite),
+		"ObjPlShotDoris", typeof(wgObjPlShotDoris), "ObjPlShotDroneBomb", typeof(wgObjPlShotDroneBomb),
+	};
+
+	/// <summary>The templates under an inactive holder: the player prefabs in GameMain, the rest in its PrefabCollect.</summary>
+	public static void Make(GameMain main)
+	{
+		GameObject holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		main.m_PlayerPrefabClint = Player(holder, GameMain.ChrIndex.Clint, typeof(wgObjPlayer));
+		main.m_PlayerPrefabAnnie = Player(holder, GameMain.ChrIndex.Annie, typeof(wgObjPlayer));
+		main.m_PlayerPrefabDolis = Player(holder, GameMain.ChrIndex.Dolis, typeof(wgObjPlayerDoris));
+		main.m_PlayerPrefabBullet = Player(holder, GameMain.ChrIndex.Bullet, typeof(wgObjPlayerBullet));
+		main.m_PrefabCollect = ScriptableObject.CreateInstance<PrefabCollect>();
+		main.m_PrefabCollect.m_PrefabArray = new GameObject[s_Prefabs.Length / 2];
+		for (int i = 0; i < s_Prefabs.Length; i += 2)
+		{
+			wgObjBase obj = Template((Type)s_Prefabs[i + 1], (string)s_Prefabs[i], holder);
+			main.m_PrefabCollect.m_PrefabArray[i / 2] = obj.gameObject;
+			wgObjPlShotLasso lasso = obj as wgObjPlShotLasso;
+			if (lasso)
+			{
+				lasso.m_Disk = Part<MeshRenderer>(lasso, "Disk");
+			}
+			wgObjEnSt6_2A st6 = obj as wgObjEnSt6_2A;
+			if (st6)
+			{
+				st6.m_Sub = Part<MeshRenderer>(st6, "Sub").gameObject;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A player prefab: the linking root (wgObjPlayerBase) over the player, its cursor, gatling and
+	/// laser (and Bullet's drone). The walk speed and fall come from the prefab, as the blank
+	/// animations set none.
+	/// </summary>
+	static GameObject Player(GameObject holder, GameMain.ChrIndex chr, Type type)
+	{
+		GameObject root = new GameObject("Player" + chr);
+		root.transform.SetParent(holder.transform, false);
+		wgObjPlayer player = (wgObjPlayer)Template(type, "Player", root);
+		player.m_ChrIndex = chr;
+		player.m_Spd = new Vector3(1, 0, 0);
+		player.m_Acc = new Vector3(0, -1, 0);
+		player.m_LookOutMeshRendere = Part<MeshRenderer>(player, "LookOut");
+		root.AddComponent<wgObjPlayerBase>().m_Player = player;
+
+		wgObjCursor cursor = (wgObjCursor)Template(typeof(wgObjCursor), "Cursor", root);
+		cursor.m_Player = player;
+		cursor.m_CursorIndex = Part<SFCGSpriteRenderer>(cursor, "CursorIndex");
+		cursor.m_BulletRangeCursor = Part<SFCGSpriteRenderer>(cursor, "BulletRange");
+		cursor.m_DorisSubCnt = Part<Transform>(cursor, "DorisSub").gameObject;
+		// Dolis aims with up to seven sub cursors.
+		cursor.m_DorisSub = Parts<SFCGSpriteRenderer>(cursor.m_DorisSubCnt.transform, "DorisSub", 7);
+		player.m_ObjCurosr = cursor;
+
+		player.m_ObjGatling = (wgObjGatling)Template(typeof(wgObjGatling), "Gatling", root);
+		player.m_ObjGatling.m_Player = player;
+		player.m_LGun = (wgObjPlShotLGun)Template(typeof(wgObjPlShotLGun), "LGun", root);
+		player.m_LGun.m_Player = player;
+		player.m_LGun.m_Particle = (wgObjParticle)Template(typeof(wgObjParticle), "Particle", player.m_LGun.gameObject);
+		player.m_LGun.m_Particle.gameObject.AddComponent<ParticleSystem>();
+
+		wgObjPlayerBullet bullet = player as wgObjPlayerBullet;
+		if (bullet)
+		{
+			bullet.m_Drone = (wgObjPlDrone)Template(typeof(wgObjPlDrone), "Drone", root);
+			bullet.m_Drone.m_Player = player;
+			bullet.m_Drone.m_Cursor = cursor;
+		}
+		return root;
+	}
+
+	/// <summary>
+	/// A template object of the class: an SFCGSpriteRenderer where it draws a sprite (else a plain
+	/// renderer), the role that wgObjSys steps it in, a blank animation and no hit rects.
+	/// </summary>
+	static wgObjBase Template(Type type, string name, GameObject parent)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.SetParent(parent.transform, false);
+		bool sprite = typeof(wgObjEffect).IsAssignableFrom(type);
+		SFCGSpriteRenderer renderer = sprite ? Blank(obj.AddComponent<SFCGSpriteRenderer>()) : null;
+		if (!sprite)
+		{
+			obj.AddComponent<MeshRenderer>();
+		}
+		wgObjBase wg = (wgObjBase)obj.AddComponent(type);
+		wg.m_ObjStage = typeof(wgObjPlayer).IsAssignableFrom(type) ? wgObjSys.OBJ_STAGE.Player
+			: typeof(wgObjPlShot).IsAssignableFrom(type) ? wgObjSys.OBJ_STAGE.PlayerShot
+			: typeof(wgObjEnShot).IsAssignableFrom(type) ? wgObjSys.OBJ_STAGE.EnemyShot
+			: typeof(wgObjEnemy).IsAssignableFrom(type) ? wgObjSys.OBJ_STAGE.Enemy
+			: wgObjSys.OBJ_STAGE.Effect;
+		Blank(wg);
+		wgObjEffect effect = wg as wgObjEffect;
+		if (effect)
+		{
+			effect.m_SpriteRenderer = renderer;
+		}
+		wgObjCharacter chara = wg as wgObjCharacter;
+		if (chara)
+		{
+			chara.m_DefRectArray = new Rect[0];
+		}
+		return wg;
+	}
+
+	/// <summary>
+	/// Gives the object the blank animation script: all zero words, so every table and entry leads
+	/// to word 0, the end command; as long as the highest animation number the code and the 8-bit
+	/// effect numbers ask for.
+	/// </summary>
+	public static void Blank(wgObjBase obj)
+	{
+		if (!s_Anm)
+		{
+			s_Anm = ScriptableObject.CreateInstance<AnmIntArray>();
+			s_Anm.m_IntBuf = new int[256];
+		}
+		obj.m_AnmData = s_Anm;
+		obj.m_AnmTblNum = 1;
+	}
+
+	static SFCGSpriteRenderer Blank(SFCGSpriteRenderer renderer)
+	{
+		if (!s_Sprites)
+		{
+			s_Sprites = ScriptableObject.CreateInstance<SFCGSpriteArray>();
+			s_Sprites.mSprites = new SFCGSprite[0];
+		}
+		renderer.m_SpriteArray = s_Sprites;
+		return renderer;
+	}
+
+	/// <summary>A child object of the owner holding T; sprites and texts come blank.</summary>
+	public static T Part<T>(Component owner, string name) where T : Component
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.SetParent(owner.transform, false);
+		T part = typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
+		SFCGSpriteRenderer sprite = part as SFCGSpriteRenderer;
+		if (sprite)
+		{
+			Blank(sprite);
+		}
+		SFCGAsciiRenderer ascii = part as SFCGAsciiRenderer;
+		if (ascii)
+		{
+			ascii.m_Text = "";
+		}
+		return part;
+	}
+
+	public static T[] Parts<T>(Component owner, string name, int count) where T : Component
+	{
+		T[] parts = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			parts[i] = Part<T>(owner, name + i);
+		}
+		return parts;
+	}
+}
