@@ -472,6 +472,7 @@ public class GameMain : wgObjBase
 		m_StageWork			= new int[4];
 
 		base._Init();
+		m_SceneNum			= m_StartSceneNum;
 
 		m_UserCount						= 0;
 		for(int i = 0 ; i < 4 ; i++)

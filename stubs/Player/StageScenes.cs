@@ -108,6 +108,9 @@ public static class StageScenes
 		{
 			obj.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		}
+		// The objects that ask for a pause are not held by it.
+		pause.m_PauseMask &= ~wgObjSys.PAUSE_MASK.Main;
+		gameOver.m_PauseMask &= ~wgObjSys.PAUSE_MASK.GameOver;
 		bg.m_ObjStage = wgObjSys.OBJ_STAGE.Stage;
 		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, bg, main })
 		{
@@ -155,7 +158,8 @@ public static class StageScenes
 	/// <summary>
 	/// The generator's script, the stage's flow: scene 0 tells GameMain which stage this is (0 is
 	/// Stage1) and its clear type, starts the timer (timed stages) and the pad; every other scene,
-	/// and the game over (AnmSet(-1)), ends at once.
+	/// and the game over (AnmSet(-1)), ends at once. Word 0 is the end, word 1 points at table 1
+	/// (word 3: scenes 0-3, with scene -1 before it), scene 0's commands start at word 7.
 	/// </summary>
 	static AnmIntArray StageScript(int stage, bool boss)
 	{
