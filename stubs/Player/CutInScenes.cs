@@ -50,8 +50,6 @@ public static class CutInScenes
 	/// </summary>
 	private static void BuildEnding()
 	{
-		// The game comes here from CutInEdDemo with Common loaded; started on its own, the scene asks for it.
-		Common.LoadScene();
 		SceneKit.Add<wgObjSys>("wgObjSys");
 		Ending ending = SceneKit.Add<Ending>("Ending");
 		Transform prefabs = SceneKit.Child<Transform>(ending, "Prefabs");
@@ -76,6 +74,8 @@ public static class CutInScenes
 		ending.m_PlayerPrefabDolis = Player<wgObjPlayerDoris>(prefabs, GameMain.ChrIndex.Dolis);
 		ending.m_PlayerPrefabBullet = Player<wgObjPlayerBullet>(prefabs, GameMain.ChrIndex.Bullet);
 		SceneKit.Activate();
+		// The game comes here from CutInEdDemo with Common loaded; started on its own, the scene asks for it.
+		Common.LoadScene();
 	}
 
 	private static GameObject Hidden(Component parent, string name)
@@ -85,28 +85,16 @@ public static class CutInScenes
 		return obj;
 	}
 
-	/// <summary>A player template: the object that links the player with its cursor, gatling, laser and (Bullet's) drone, which refer to each other.</summary>
+	/// <summary>A player template: the object that links the player (its child) with what it carries.</summary>
 	private static GameObject Player<T>(Transform prefabs, GameMain.ChrIndex chr) where T : wgObjPlayer
 	{
-		wgObjPlayerBase link = SceneKit.Child<wgObjPlayerBase>(prefabs, "Player" + chr);
-		T player = SceneKit.On<T>(SceneKit.Child<SFCGSpriteRenderer>(link, "Player"));
-		player.m_SpriteRenderer = player.GetComponent<SFCGSpriteRenderer>();
+		GameObject link = new GameObject("Player" + chr);
+		link.transform.SetParent(prefabs, false);
+		GameObject obj = new GameObject("Player");
+		obj.transform.SetParent(link.transform, false);
+		T player = obj.AddComponent<T>();
 		player.m_ChrIndex = chr;
-		player.m_ObjStage = wgObjSys.OBJ_STAGE.Player;
-		player.m_ObjCurosr = SceneKit.Child<wgObjCursor>(link, "Cursor");
-		player.m_ObjCurosr.m_Player = player;
-		player.m_ObjGatling = SceneKit.Child<wgObjGatling>(link, "Gatling");
-		player.m_ObjGatling.m_Player = player;
-		player.m_LGun = SceneKit.Child<wgObjPlShotLGun>(link, "LGun");
-		player.m_LGun.m_Player = player;
-		wgObjPlayerBullet bullet = player as wgObjPlayerBullet;
-		if (bullet != null)
-		{
-			bullet.m_Drone = SceneKit.Child<wgObjPlDrone>(link, "Drone");
-			bullet.m_Drone.m_Cursor = player.m_ObjCurosr;
-			bullet.m_Drone.m_Player = player;
-		}
-		link.m_Player = player;
-		return link.gameObject;
+		link.AddComponent<wgObjPlayerBase>().m_Player = player;
+		return link;
 	}
 }
