@@ -210,7 +210,7 @@ public class CutInOpDemo : MonoBehaviour
 
 		// タイトルへ
 		if (m_isCancel) {
-			yield return null;
+			yield break;
 		}
 
 		// Difficulty and the title-demo flag are set after InitGame.

@@ -44,9 +44,10 @@ public static class CutInScenes
 	}
 
 	/// <summary>
-	/// The ending on the stage's object system: the explosion and map pictures (what it shows later starts hidden), the
-	/// result window, the credit roll with its logos, the true-end pictures, the mini character that it clones and the
-	/// player templates that it spawns, kept under an inactive holder as the engine keeps prefabs out of the scene.
+	/// The ending over wgObjSys: the explosion and map pictures (what it shows later starts hidden), the result window,
+	/// the credit roll with its logos, the true-end pictures, the mini character that it clones and the player templates
+	/// that it spawns, kept under an inactive holder as the engine keeps prefabs out of the scene. With no GameMain here,
+	/// wgObjSys steps none of the spawned objects.
 	/// </summary>
 	private static void BuildEnding()
 	{
@@ -85,7 +86,7 @@ public static class CutInScenes
 		return obj;
 	}
 
-	/// <summary>A player template: the object that links the player (its child) with what it carries.</summary>
+	/// <summary>A player template: the linking object over a bare player (nothing steps it here).</summary>
 	private static GameObject Player<T>(Transform prefabs, GameMain.ChrIndex chr) where T : wgObjPlayer
 	{
 		GameObject link = new GameObject("Player" + chr);

@@ -20,13 +20,13 @@ public static class SceneKit
 		GameObject obj = new GameObject(name);
 		obj.SetActive(false);
 		s_Roots.Add(obj);
-		return (T)AddWithRequired(obj, typeof(T));
+		return Keep<T>(AddWithRequired(obj, typeof(T)));
 	}
 
 	/// <summary>A new child of parent holding T, made and filled like a root's component (for what a scene holds several of).</summary>
 	public static T Child<T>(Component parent, string name) where T : Component
 	{
-		return (T)AddWithRequired(Child(name, parent.gameObject), typeof(T));
+		return Keep<T>(AddWithRequired(Child(name, parent.gameObject), typeof(T)));
 	}
 
 	/// <summary>count children of parent, each holding its own T.</summary>
@@ -43,7 +43,7 @@ public static class SceneKit
 	/// <summary>Adds T to the object that holds other.</summary>
 	public static T On<T>(Component other) where T : Component
 	{
-		return (T)AddWithRequired(other.gameObject, typeof(T));
+		return Keep<T>(AddWithRequired(other.gameObject, typeof(T)));
 	}
 
 	/// <summary>Fills what the made components reference, then activates the scene's roots in order.</summary>
@@ -71,9 +71,14 @@ public static class SceneKit
 				AddWithRequired(obj, require.m_Type0);
 			}
 		}
-		Component component = obj.GetComponent(type) ?? obj.AddComponent(type);
+		return obj.GetComponent(type) ?? obj.AddComponent(type);
+	}
+
+	/// <summary>A component that the builder made, which Activate fills.</summary>
+	private static T Keep<T>(Component component) where T : Component
+	{
 		s_Made.Add(component);
-		return component;
+		return (T)component;
 	}
 
 	/// <summary>Gives every empty serialized reference of target a blank placeholder.</summary>
@@ -150,7 +155,14 @@ public static class SceneKit
 			{
 				return child.transform;
 			}
-			return AddWithRequired(child, type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+			Component component = AddWithRequired(child, type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+			// Filled at once, a few levels deep: parts that point back at their owner (a player's
+			// cursor) would otherwise make placeholders without end.
+			if (depth < 3)
+			{
+				Fill(component, child, depth + 1);
+			}
+			return component;
 		}
 		object placeholder = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Placeholder(type);
 		if (placeholder is UnityEngine.Object)
