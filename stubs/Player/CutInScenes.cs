@@ -44,14 +44,13 @@ public static class CutInScenes
 	}
 
 	/// <summary>
-	/// The ending over wgObjSys: the explosion and map pictures (what it shows later starts hidden), the result window,
+	/// The ending on a stage's objects (GameMain steps its players): the explosion and map pictures (what it shows later starts hidden), the result window,
 	/// the credit roll with its logos, the true-end pictures, the mini character that it clones and the player templates
-	/// that it spawns, kept under an inactive holder as the engine keeps prefabs out of the scene. With no GameMain here,
-	/// wgObjSys steps none of the spawned objects.
+	/// that it spawns, the stage's own.
 	/// </summary>
 	private static void BuildEnding()
 	{
-		SceneKit.Add<wgObjSys>("wgObjSys");
+		GameMain main = StageScenes.Rig("Ending");
 		Ending ending = SceneKit.Add<Ending>("Ending");
 		Transform prefabs = SceneKit.Child<Transform>(ending, "Prefabs");
 		prefabs.gameObject.SetActive(false);
@@ -60,6 +59,7 @@ public static class CutInScenes
 		ending.m_TrueEndSprB = SceneKit.Child<SFCGSpriteRenderer>(ending.m_TrueEnd.transform, "SprB");
 		ObjEndingMiniChr mini = SceneKit.On<ObjEndingMiniChr>(SceneKit.Child<SFCGSpriteRenderer>(ending, "PlayerMini"));
 		mini.m_SpriteRenderer = mini.GetComponent<SFCGSpriteRenderer>();
+		StagePrefabs.Blank(mini);
 		mini.gameObject.SetActive(false);
 		ending.m_PlayerMini = mini.gameObject;
 
@@ -70,10 +70,10 @@ public static class CutInScenes
 		ending.m_Credit.m_EndRollAsciiRenderer = SceneKit.Child<SFCGAsciiRenderer>(prefabs, "EndRollAscii").gameObject;
 		Fields(ending, name => SceneKit.Child<MeshRenderer>(credit, name).gameObject, "m_LogoGaldeVan", "m_LogoIxnoRo", "m_LogoTeldanoInc", "m_LogoTheEnd");
 
-		ending.m_PlayerPrefabClint = Player<wgObjPlayer>(prefabs, GameMain.ChrIndex.Clint);
-		ending.m_PlayerPrefabAnnie = Player<wgObjPlayer>(prefabs, GameMain.ChrIndex.Annie);
-		ending.m_PlayerPrefabDolis = Player<wgObjPlayerDoris>(prefabs, GameMain.ChrIndex.Dolis);
-		ending.m_PlayerPrefabBullet = Player<wgObjPlayerBullet>(prefabs, GameMain.ChrIndex.Bullet);
+		ending.m_PlayerPrefabClint = main.m_PlayerPrefabClint;
+		ending.m_PlayerPrefabAnnie = main.m_PlayerPrefabAnnie;
+		ending.m_PlayerPrefabDolis = main.m_PlayerPrefabDolis;
+		ending.m_PlayerPrefabBullet = main.m_PlayerPrefabBullet;
 		SceneKit.Activate();
 		// The game comes here from CutInEdDemo with Common loaded; started on its own, the scene asks for it.
 		Common.LoadScene();
@@ -84,18 +84,5 @@ public static class CutInScenes
 		GameObject obj = SceneKit.Child<Transform>(parent, name).gameObject;
 		obj.SetActive(false);
 		return obj;
-	}
-
-	/// <summary>A player template: the linking object over a bare player (nothing steps it here).</summary>
-	private static GameObject Player<T>(Transform prefabs, GameMain.ChrIndex chr) where T : wgObjPlayer
-	{
-		GameObject link = new GameObject("Player" + chr);
-		link.transform.SetParent(prefabs, false);
-		GameObject obj = new GameObject("Player");
-		obj.transform.SetParent(link.transform, false);
-		T player = obj.AddComponent<T>();
-		player.m_ChrIndex = chr;
-		link.AddComponent<wgObjPlayerBase>().m_Player = player;
-		return link;
 	}
 }

@@ -27,6 +27,19 @@ public static class StageScenes
 
 	static void Build(string scene)
 	{
+		Rig(scene);
+		wgObjGen gen = SceneKit.Add<wgObjGen>("Generator");
+		gen.m_AnmData = StageScript(scene[5] - '1', scene.EndsWith("_Boss"));
+		gen.m_AnmTblNum = 1;
+		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
+		SceneKit.Activate();
+		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
+		Common.LoadScene();
+	}
+
+	/// <summary>What a stage holds but its generator (the ending plays on it too); the caller activates it.</summary>
+	public static GameMain Rig(string scene)
+	{
 		// wgObjSys comes first: every wgObjBase joins its lists in Awake.
 		SceneKit.Add<wgObjSys>("wgObjSys");
 		StageRoot root = SceneKit.Add<StageRoot>("StageRoot");
@@ -100,11 +113,7 @@ public static class StageScenes
 		main.m_SpriteCollection.m_SpriteArray = new SFCGSpriteArray[0];
 		StagePrefabs.Make(main);
 
-		wgObjGen gen = SceneKit.Add<wgObjGen>("Generator");
-		gen.m_AnmData = StageScript(scene[5] - '1', scene.EndsWith("_Boss"));
-		gen.m_AnmTblNum = 1;
-
-		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, main, gen })
+		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, main })
 		{
 			obj.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		}
@@ -116,9 +125,7 @@ public static class StageScenes
 		{
 			StagePrefabs.Blank(obj);
 		}
-		SceneKit.Activate();
-		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
-		Common.LoadScene();
+		return main;
 	}
 
 	static BarPlayer BarPlayer(BarBase bar, int index)
