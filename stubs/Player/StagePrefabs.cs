@@ -45,12 +45,12 @@ public static class StagePrefabs
 			wgObjPlShotLasso lasso = obj as wgObjPlShotLasso;
 			if (lasso)
 			{
-				lasso.m_Disk = Part<MeshRenderer>(lasso, "Disk");
+				lasso.m_Disk = SceneKit.Child<MeshRenderer>(lasso, "Disk");
 			}
 			wgObjEnSt6_2A st6 = obj as wgObjEnSt6_2A;
 			if (st6)
 			{
-				st6.m_Sub = Part<MeshRenderer>(st6, "Sub").gameObject;
+				st6.m_Sub = SceneKit.Child<MeshRenderer>(st6, "Sub").gameObject;
 			}
 		}
 	}
@@ -68,16 +68,16 @@ public static class StagePrefabs
 		player.m_ChrIndex = chr;
 		player.m_Spd = new Vector3(1, 0, 0);
 		player.m_Acc = new Vector3(0, -1, 0);
-		player.m_LookOutMeshRendere = Part<MeshRenderer>(player, "LookOut");
+		player.m_LookOutMeshRendere = SceneKit.Child<MeshRenderer>(player, "LookOut");
 		root.AddComponent<wgObjPlayerBase>().m_Player = player;
 
 		wgObjCursor cursor = (wgObjCursor)Template(typeof(wgObjCursor), "Cursor", root);
 		cursor.m_Player = player;
-		cursor.m_CursorIndex = Part<SFCGSpriteRenderer>(cursor, "CursorIndex");
-		cursor.m_BulletRangeCursor = Part<SFCGSpriteRenderer>(cursor, "BulletRange");
-		cursor.m_DorisSubCnt = Part<Transform>(cursor, "DorisSub").gameObject;
+		cursor.m_CursorIndex = SceneKit.Child<SFCGSpriteRenderer>(cursor, "CursorIndex");
+		cursor.m_BulletRangeCursor = SceneKit.Child<SFCGSpriteRenderer>(cursor, "BulletRange");
+		cursor.m_DorisSubCnt = SceneKit.Child<Transform>(cursor, "DorisSub").gameObject;
 		// Dolis aims with up to seven sub cursors.
-		cursor.m_DorisSub = Parts<SFCGSpriteRenderer>(cursor.m_DorisSubCnt.transform, "DorisSub", 7);
+		cursor.m_DorisSub = SceneKit.Children<SFCGSpriteRenderer>(cursor.m_DorisSubCnt.transform, "DorisSub", 7);
 		player.m_ObjCurosr = cursor;
 
 		player.m_ObjGatling = (wgObjGatling)Template(typeof(wgObjGatling), "Gatling", root);
@@ -166,34 +166,5 @@ public static class StagePrefabs
 		}
 		renderer.m_SpriteArray = s_Sprites;
 		return renderer;
-	}
-
-	/// <summary>A child object of the owner holding T; sprites and texts come blank.</summary>
-	public static T Part<T>(Component owner, string name) where T : Component
-	{
-		GameObject obj = new GameObject(name);
-		obj.transform.SetParent(owner.transform, false);
-		T part = typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
-		SFCGSpriteRenderer sprite = part as SFCGSpriteRenderer;
-		if (sprite)
-		{
-			Blank(sprite);
-		}
-		SFCGAsciiRenderer ascii = part as SFCGAsciiRenderer;
-		if (ascii)
-		{
-			ascii.m_Text = "";
-		}
-		return part;
-	}
-
-	public static T[] Parts<T>(Component owner, string name, int count) where T : Component
-	{
-		T[] parts = new T[count];
-		for (int i = 0; i < count; i++)
-		{
-			parts[i] = Part<T>(owner, name + i);
-		}
-		return parts;
 	}
 }

@@ -58,14 +58,14 @@ public static class StageScenes
 
 		BarBase bar = SceneKit.Add<BarBase>("BarBase");
 		bar.m_Camera = barCam;
-		bar.m_BarTimer = StagePrefabs.Part<BarTimer>(bar, "BarTimer");
-		bar.m_BarTimer.m_Flash = StagePrefabs.Part<MeshRenderer>(bar.m_BarTimer, "Flash");
-		bar.m_BarTimer.m_Keta = StagePrefabs.Parts<SFCGSpriteRenderer>(bar.m_BarTimer, "Keta", 2);
-		bar.m_StageFadeMaskB = StagePrefabs.Part<MeshRenderer>(bar, "StageFadeMaskB").gameObject;
-		Transform multi = StagePrefabs.Part<Transform>(bar, "MultiPlayer");
+		bar.m_BarTimer = SceneKit.Child<BarTimer>(bar, "BarTimer");
+		bar.m_BarTimer.m_Flash = SceneKit.Child<MeshRenderer>(bar.m_BarTimer, "Flash");
+		bar.m_BarTimer.m_Keta = SceneKit.Children<SFCGSpriteRenderer>(bar.m_BarTimer, "Keta", 2);
+		bar.m_StageFadeMaskB = SceneKit.Child<MeshRenderer>(bar, "StageFadeMaskB").gameObject;
+		Transform multi = SceneKit.Child<Transform>(bar, "MultiPlayer");
 		bar.m_MultiPlayer = multi.gameObject;
-		bar.m_MultiPlayerLife = StagePrefabs.Part<SFCGAsciiRenderer>(multi, "Life");
-		bar.m_MultiPlayerScore = StagePrefabs.Part<SFCGAsciiRenderer>(multi, "Score");
+		bar.m_MultiPlayerLife = SceneKit.Child<SFCGAsciiRenderer>(multi, "Life");
+		bar.m_MultiPlayerScore = SceneKit.Child<SFCGAsciiRenderer>(multi, "Score");
 		for (int i = 0; i < bar.m_BarPlayer.Length; i++)
 		{
 			bar.m_BarPlayer[i] = BarPlayer(bar, i);
@@ -95,7 +95,7 @@ public static class StageScenes
 		main.m_BarCam = barCam;
 		main.m_BarBase = bar;
 		main.m_ObjGameOver = gameOver;
-		main._RenderMesh = StagePrefabs.Part<MeshRenderer>(main, "RenderMesh").gameObject;
+		main._RenderMesh = SceneKit.Child<MeshRenderer>(main, "RenderMesh").gameObject;
 		main.m_Players = new wgObjPlayer[0];
 		main._BGArray = new wgObjBG[] { bg };
 		// A stage started on its own plays slot 0 as the debug character.
@@ -130,11 +130,11 @@ public static class StageScenes
 
 	static BarPlayer BarPlayer(BarBase bar, int index)
 	{
-		BarPlayer player = StagePrefabs.Part<BarPlayer>(bar, "BarPlayer" + index);
+		BarPlayer player = SceneKit.Child<BarPlayer>(bar, "BarPlayer" + index);
 		player.m_PlIndex = index;
-		player.m_SprScore = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Score", player.m_SprScore.Length);
-		player.m_SprBomb = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Bomb", player.m_SprBomb.Length);
-		SFCGSpriteRenderer[] parts = StagePrefabs.Parts<SFCGSpriteRenderer>(player, "Sprite", 9);
+		player.m_SprScore = SceneKit.Children<SFCGSpriteRenderer>(player, "Score", player.m_SprScore.Length);
+		player.m_SprBomb = SceneKit.Children<SFCGSpriteRenderer>(player, "Bomb", player.m_SprBomb.Length);
+		SFCGSpriteRenderer[] parts = SceneKit.Children<SFCGSpriteRenderer>(player, "Sprite", 9);
 		player.m_SprWindow = parts[0];
 		player.m_GunWindow = parts[1];
 		player.m_Bullet10 = parts[2];
@@ -144,7 +144,7 @@ public static class StageScenes
 		player.m_SprGatlingIcon = parts[6];
 		player.m_SprGatlingGauge = parts[7];
 		player.m_7KetaZero = parts[8];
-		player.m_TexScore = StagePrefabs.Part<SFCGAsciiRenderer>(player, "TexScore");
+		player.m_TexScore = SceneKit.Child<SFCGAsciiRenderer>(player, "TexScore");
 		return player;
 	}
 
