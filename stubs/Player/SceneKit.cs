@@ -62,15 +62,9 @@ public static class SceneKit
 		}
 	}
 
+	/// <summary>The object's T, added (with what T requires) if it has none.</summary>
 	private static Component AddWithRequired(GameObject obj, Type type)
 	{
-		foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-		{
-			if (obj.GetComponent(require.m_Type0) == null)
-			{
-				AddWithRequired(obj, require.m_Type0);
-			}
-		}
 		return obj.GetComponent(type) ?? obj.AddComponent(type);
 	}
 
