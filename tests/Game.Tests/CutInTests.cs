@@ -7,11 +7,7 @@ public class CutInTests
 	[Fact]
 	public void TheStageClearTallyAddsTheBonusesGivesALifePerHundredThousandAndGoesToTheStageSelect()
 	{
-		Session.ToTitleMenu();
-		GameMain.m_StartPlayerNum = 1;
-		GameMain.InitGame();
-		GameMain.GetPlayerInfo(0).m_ChrIndex = GameMain.ChrIndex.Annie;
-		GameMain.GetPlayerInfo(0).m_Score = new ScrambleInt(95000);
+		Session.SingleGame(GameMain.ChrIndex.Annie, 95000);
 		int lives = GameMain.GetPlayerInfo(0).m_Zanki;
 		GameMain.m_StageClearBonus = 120000;
 		GameMain.m_StageItemBonus = 2;

@@ -6,12 +6,7 @@ public class RankingTests
 	[Fact]
 	public void AnEnteredScoreIsOnTheOnlineRanking()
 	{
-		Session.ToTitleMenu();
-		GameMain.m_StartPlayerNum = 1;
-		GameMain.m_GameDifficulty = 0;
-		GameMain.InitGame();
-		GameMain.GetPlayerInfo(0).m_ChrIndex = GameMain.ChrIndex.Clint;
-		GameMain.GetPlayerInfo(0).m_Score = new ScrambleInt(123450);
+		Session.SingleGame(GameMain.ChrIndex.Clint, 123450);
 		Common.ScoreEntryAndSave(true, true);
 		Assert.True(Session.Until(() => !Common.ScoreEntryAndSaveSync(), 600));
 

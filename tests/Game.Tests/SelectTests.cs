@@ -9,10 +9,7 @@ public class SelectTests
 	[Fact]
 	public void TheStageRouletteLandsOnAStageNotClearedYetAndRecordsIt()
 	{
-		Session.ToTitleMenu();
-		GameMain.m_StartPlayerNum = 1;
-		GameMain.InitGame();
-		GameMain.GetPlayerInfo(0).m_ChrIndex = GameMain.ChrIndex.Clint;
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
 		GameMain.isStageClear[0] = true;
 		try
 		{

@@ -68,6 +68,17 @@ public static class Session
 		return title;
 	}
 
+	/// <summary>From the title, a new single-player game of the character at the first difficulty, as the title and the player select set it.</summary>
+	public static void SingleGame(GameMain.ChrIndex character, int score)
+	{
+		ToTitleMenu();
+		GameMain.m_StartPlayerNum = 1;
+		GameMain.m_GameDifficulty = 0;
+		GameMain.InitGame();
+		GameMain.GetPlayerInfo(0).m_ChrIndex = character;
+		GameMain.GetPlayerInfo(0).m_Score = new ScrambleInt(score);
+	}
+
 	/// <summary>Moves the title's cursor down to the item (the highlighted panel has attribute 1) and submits it.</summary>
 	public static void ChooseOnTitle(Title title, int item)
 	{
