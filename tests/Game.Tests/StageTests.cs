@@ -23,6 +23,28 @@ public class StageTests
 		Assert.True(Session.Until(() => Session.Loaded("MainMenu"), 120));
 		Session.Frames(60);
 		Assert.Equal(timer, GameMain.GetGameTimer(), 1);
+		Session.Press("Cancel");
+		Assert.True(Session.Until(() => !Session.Loaded("MainMenu"), 300));
+		Session.Frames(120);
+		Assert.NotEqual(timer, GameMain.GetGameTimer(), 1);
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void QuittingToTheTitleFromThePauseMenuAsksFirst()
+	{
+		StartStageOne();
+		Session.Frames(60);
+		Session.Press("Start");
+		PauseMenu pause = null;
+		Assert.True(Session.Until(() => (pause = Object.FindObjectOfType<PauseMenu>()) != null && pause.m_Step == MenuBase.Step.Operation, 300));
+		Session.Frames(10);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => Program.ScreenTexts().Contains("Return to the title screen?"), 120));
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => Session.Loaded("Title"), 600));
 		Session.NoErrors();
 	}
 
