@@ -14,9 +14,15 @@ public class StageTests
 		Input.Set("P1 Horizontal", 0.0f);
 		Assert.True(player.transform.position.x > x + 20.0f);
 
+		// A shot is spawned by name (ObjGen), steps, moves and is released.
+		wgObjPlShotNormal shot = null;
 		Input.Set("Z", 1.0f);
-		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotNormal>() != null, 60));
+		Assert.True(Session.Until(() => (shot = Object.FindObjectOfType<wgObjPlShotNormal>()) != null, 60));
 		Input.Set("Z", 0.0f);
+		Vector3 from = shot.transform.position;
+		Session.Frames(1);
+		Assert.NotEqual(from, shot.transform.position);
+		Assert.True(Session.Until(() => shot == null, 120));
 
 		float timer = GameMain.GetGameTimer();
 		Session.Press("Start");
