@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
-	/// <summary>What the Player and the tests call: scenes to build, frames to run, quit and reset.</summary>
+	/// <summary>What the Player and the tests call: scenes to build, frames to run, quit.</summary>
 	public static class Engine
 	{
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
@@ -89,25 +89,6 @@ namespace UnityEngine
 		{
 			QuitRequested = true;
 		}
-
-		/// <summary>Destroys everything and forgets scenes, time and input (between tests).</summary>
-		public static void Reset()
-		{
-			SceneManager.DestroyRoots(null);
-			Coroutine.s_All.Clear();
-			foreach (Object o in Object.AllLive())
-			{
-				o.Kill();
-			}
-			s_Objects.Clear();
-			s_Behaviours.Clear();
-			s_Destroy.Clear();
-			s_Defer = 0;
-			SceneManager.Clear();
-			Time.Reset();
-			Input.Clear();
-			QuitRequested = false;
-		}
 	}
 
 	/// <summary>Frame time, advanced by Engine.RunFrames; realtimeSinceStartup follows the frames too.</summary>
@@ -143,14 +124,6 @@ namespace UnityEngine
 			deltaTime = unscaledDelta * timeScale;
 			s_Time += deltaTime;
 			s_Unscaled += unscaledDelta;
-		}
-
-		internal static void Reset()
-		{
-			s_Time = s_Unscaled = 0;
-			deltaTime = 0f;
-			timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 }

@@ -30,13 +30,6 @@ namespace UnityEngine
 			s_Now = new Dictionary<string, float>(s_Set, StringComparer.OrdinalIgnoreCase);
 		}
 
-		internal static void Clear()
-		{
-			s_Set.Clear();
-			s_Now.Clear();
-			s_Prev.Clear();
-		}
-
 		static float Value(Dictionary<string, float> state, string name)
 		{
 			float v;

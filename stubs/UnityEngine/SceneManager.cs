@@ -173,26 +173,16 @@ namespace UnityEngine.SceneManagement
 			Debug.Log("Scene loaded: " + name);
 		}
 
-		// Destroys the root objects (and all below) whose scene matches; null: all.
+		// Destroys the root objects (and all below) whose scene matches.
 		internal static void DestroyRoots(Predicate<string> scene)
 		{
 			foreach (GameObject go in Engine.s_Objects.ToArray())
 			{
-				if (!go.m_Destroyed && go.transform.m_Parent == null && (scene == null || scene(go.m_Scene)))
+				if (!go.m_Destroyed && go.transform.m_Parent == null && scene(go.m_Scene))
 				{
 					go.DestroyNow();
 				}
 			}
-		}
-
-		internal static void Clear()
-		{
-			s_Builders.Clear();
-			s_BuildScenes = new string[0];
-			s_Loaded.Clear();
-			s_Pending.Clear();
-			s_Active = "";
-			s_Building = null;
 		}
 	}
 }
