@@ -1,6 +1,7 @@
 // The host's part: the prefab templates of a stage (players, shots, items, effects, enemy bullets and
 // the enemies that code spawns by name), kept active under an inactive holder, with blank art.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class StagePrefabs
@@ -36,12 +37,11 @@ public static class StagePrefabs
 		main.m_PlayerPrefabAnnie = Player(holder, GameMain.ChrIndex.Annie, typeof(wgObjPlayer));
 		main.m_PlayerPrefabDolis = Player(holder, GameMain.ChrIndex.Dolis, typeof(wgObjPlayerDoris));
 		main.m_PlayerPrefabBullet = Player(holder, GameMain.ChrIndex.Bullet, typeof(wgObjPlayerBullet));
-		main.m_PrefabCollect = ScriptableObject.CreateInstance<PrefabCollect>();
-		main.m_PrefabCollect.m_PrefabArray = new GameObject[s_Prefabs.Length / 2];
+		List<GameObject> prefabs = new List<GameObject>();
 		for (int i = 0; i < s_Prefabs.Length; i += 2)
 		{
 			wgObjBase obj = Template((Type)s_Prefabs[i + 1], (string)s_Prefabs[i], holder);
-			main.m_PrefabCollect.m_PrefabArray[i / 2] = obj.gameObject;
+			prefabs.Add(obj.gameObject);
 			wgObjPlShotLasso lasso = obj as wgObjPlShotLasso;
 			if (lasso)
 			{
@@ -53,6 +53,47 @@ public static class StagePrefabs
 				st6.m_Sub = SceneKit.Child<MeshRenderer>(st6, "Sub").gameObject;
 			}
 		}
+		EnemyShot(prefabs.Find(prefab => prefab.name == "ObjEnShotNormal"));
+		Stages12.Prefabs(holder, prefabs);
+		main.m_PrefabCollect = ScriptableObject.CreateInstance<PrefabCollect>();
+		main.m_PrefabCollect.m_PrefabArray = prefabs.ToArray();
+	}
+
+	/// <summary>
+	/// An enemy's template: its class, script, HP and defence rects (centre and half size), with
+	/// blank art, for the stage scripts to spawn by name.
+	/// </summary>
+	public static T Enemy<T>(GameObject holder, List<GameObject> prefabs, string name, AnmIntArray anm, float hp, params Rect[] def) where T : wgObjEnemy
+	{
+		T enemy = (T)Template(typeof(T), name, holder);
+		enemy.m_AnmData = anm;
+		enemy.m_HP = hp;
+		enemy.m_DefRectArray = def;
+		prefabs.Add(enemy.gameObject);
+		return enemy;
+	}
+
+	/// <summary>
+	/// The death every enemy script shares (animation 3): a burst (the old effects' movement 50),
+	/// a wait, the end, after which the enemy is released.
+	/// </summary>
+	public static AnmScript Dead(AnmScript s, int frames)
+	{
+		return s.Anm(3).EffOld(50, 72, 0, -16).Wait(frames).End();
+	}
+
+	/// <summary>
+	/// The plain enemy bullet: a player shot can cancel it (its defence rect); on landing its
+	/// animation 5 raises the attack rect, a little below the point that 0x401 aims at, 40 above
+	/// the player's feet.
+	/// </summary>
+	static void EnemyShot(GameObject prefab)
+	{
+		wgObjEnShotNormal shot = prefab.GetComponent<wgObjEnShotNormal>();
+		shot.m_DefRectArray = new Rect[] { new Rect(0, 0, 6, 6) };
+		AnmScript s = new AnmScript();
+		s.Anm(5).Rect(2, 0, -24, 10, 12).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(8).End();
+		shot.m_AnmData = s.Build();
 	}
 
 	/// <summary>
@@ -69,6 +110,8 @@ public static class StagePrefabs
 		player.m_Spd = new Vector3(1, 0, 0);
 		player.m_Acc = new Vector3(0, -1, 0);
 		player.m_LookOutMeshRendere = SceneKit.Child<MeshRenderer>(player, "LookOut");
+		// The body that enemies and their shots hit, from the feet up.
+		player.m_DefRectArray = new Rect[] { new Rect(0, 16, 8, 16) };
 		root.AddComponent<wgObjPlayerBase>().m_Player = player;
 
 		wgObjCursor cursor = (wgObjCursor)Template(typeof(wgObjCursor), "Cursor", root);

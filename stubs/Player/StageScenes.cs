@@ -29,7 +29,7 @@ public static class StageScenes
 	{
 		Rig(scene);
 		wgObjGen gen = SceneKit.Add<wgObjGen>("Generator");
-		gen.m_AnmData = StageScript(scene[5] - '1', scene.EndsWith("_Boss"));
+		gen.m_AnmData = StageCourse.Script(scene);
 		gen.m_AnmTblNum = 1;
 		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		SceneKit.Activate();
@@ -59,7 +59,7 @@ public static class StageScenes
 		BarBase bar = SceneKit.Add<BarBase>("BarBase");
 		bar.m_Camera = barCam;
 		bar.m_BarTimer = SceneKit.Child<BarTimer>(bar, "BarTimer");
-		bar.m_BarTimer.m_Flash = SceneKit.Child<MeshRenderer>(bar.m_BarTimer, "Flash");
+		bar.m_BarTimer.m_Flash = SceneKit.Child<SFCGSpriteRenderer>(bar.m_BarTimer, "Flash").GetComponent<MeshRenderer>();
 		bar.m_BarTimer.m_Keta = SceneKit.Children<SFCGSpriteRenderer>(bar.m_BarTimer, "Keta", 2);
 		bar.m_StageFadeMaskB = SceneKit.Child<MeshRenderer>(bar, "StageFadeMaskB").gameObject;
 		Transform multi = SceneKit.Child<Transform>(bar, "MultiPlayer");
@@ -160,27 +160,5 @@ public static class StageScenes
 		sfc.m_CellBuf = new SFCBG.Cell[] { new SFCBG.Cell(), new SFCBG.Cell(), new SFCBG.Cell(), new SFCBG.Cell() };
 		sfc.m_PalAnm = new List<SFCBG.PalAnm>();
 		return sfc;
-	}
-
-	/// <summary>
-	/// The generator's script, the stage's flow: scene 0 tells GameMain which stage this is (0 is
-	/// Stage1) and its clear type, starts the timer (timed stages) and the pad; every other scene,
-	/// and the game over (AnmSet(-1)), ends at once. Word 0 is the end, word 1 points at table 1
-	/// (word 3: scenes 0-3, with scene -1 before it), scene 0's commands start at word 7.
-	/// </summary>
-	static AnmIntArray StageScript(int stage, bool boss)
-	{
-		const int Scene = 0x200;
-		AnmIntArray script = ScriptableObject.CreateInstance<AnmIntArray>();
-		script.m_IntBuf = new int[]
-		{
-			0, 3 * 4, 0, 7 * 4, 0, 0, 0,
-			Scene, 0x0f, 11, stage,
-			Scene, 0x00, 15, boss ? 1 : 0,
-			Scene, 0x02, 19, boss ? 0 : 1,
-			Scene, 0x03, 23, 1,
-			0,
-		};
-		return script;
 	}
 }
