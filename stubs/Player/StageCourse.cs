@@ -76,7 +76,21 @@ public static class StageCourse
 		case '1':
 		case '2':
 			return Stages12.Areas(scene);
+		case '3':
+		case '4':
+			return Stages34.Areas(scene);
+		case '5':
+		case '6':
+			return Stages56.Areas(scene);
 		}
-		return null;
+		return Stages78.Areas(scene);
+	}
+
+	/// <summary>The scene objects of the stage's enemies, from its stages' file.</summary>
+	public static void Objects(string scene)
+	{
+		Stages34.Objects(scene);
+		Stages56.Objects(scene);
+		Stages78.Objects(scene);
 	}
 }

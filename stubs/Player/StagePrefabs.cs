@@ -55,6 +55,9 @@ public static class StagePrefabs
 		}
 		EnemyShot(prefabs.Find(prefab => prefab.name == "ObjEnShotNormal"));
 		Stages12.Prefabs(holder, prefabs);
+		Stages34.Prefabs(holder, prefabs);
+		Stages56.Prefabs(holder, prefabs);
+		Stages78.Prefabs(holder, prefabs);
 		main.m_PrefabCollect = ScriptableObject.CreateInstance<PrefabCollect>();
 		main.m_PrefabCollect.m_PrefabArray = prefabs.ToArray();
 	}
@@ -145,7 +148,7 @@ public static class StagePrefabs
 	/// A template object of the class: an SFCGSpriteRenderer where it draws a sprite (else a plain
 	/// renderer), the role that wgObjSys steps it in, a blank animation and no hit rects.
 	/// </summary>
-	static wgObjBase Template(Type type, string name, GameObject parent)
+	public static wgObjBase Template(Type type, string name, GameObject parent)
 	{
 		GameObject obj = new GameObject(name);
 		obj.transform.SetParent(parent.transform, false);

@@ -32,6 +32,7 @@ public static class StageScenes
 		gen.m_AnmData = StageCourse.Script(scene);
 		gen.m_AnmTblNum = 1;
 		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
+		StageCourse.Objects(scene);
 		SceneKit.Activate();
 		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
 		Common.LoadScene();
