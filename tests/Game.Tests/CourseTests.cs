@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+public class CourseTests
+{
+	[Fact]
+	public void AStagePartClearedByTimeLeadsToItsBossWhoseFallClearsTheStageAndGoesToTheTally()
+	{
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		Session.Load("Stage1_2");
+		Input.Set("Z", 1.0f);
+		try
+		{
+			Assert.True(Session.Until(() => Session.Loaded("Stage1_Boss"), 9000));
+			Assert.False(GameMain.isStageClear[0]);
+			Assert.True(Session.Until(() => Session.Loaded("CutInStageClear"), 3000));
+		}
+		finally
+		{
+			Input.Set("Z", 0.0f);
+		}
+		Assert.True(GameMain.isStageClear[0]);
+		Assert.True((int)GameMain.GetPlayerInfo(0).m_Score > 0);
+		Assert.True(Session.Until(() => Session.Loaded("StageSelect"), 1200));
+		GameMain.isStageClear[0] = false;
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheLastStageLeadsToTheEnding()
+	{
+		Session.SingleGame(GameMain.ChrIndex.Annie, 0);
+		Session.Load("Stage8_1");
+		Session.Frames(10);
+		GameMain.SetGameTimer(1);
+		Assert.True(Session.Until(() => Session.Loaded("CutInEdDemo"), 1200));
+		Assert.True(GameMain.isStageClear[7]);
+		GameMain.isStageClear[7] = false;
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void APlayerWhoStandsStillUnderEnemyFireLosesHisLivesToTheContinue()
+	{
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		Session.Load("Stage1_1");
+		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
+		Assert.True(Session.Until(() => Program.ScreenTexts().Contains("Continue the game."), 3000));
+		Assert.True(GameMain.GetPlayerInfo(0).isGameOver);
+		Session.NoErrors();
+	}
+}
