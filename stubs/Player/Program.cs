@@ -1,5 +1,6 @@
 // The host's part of starting the game (what the Unity engine's player does): it registers the scene
-// builders, loads the first scene, runs frames with an input script and prints what the screen's texts hold.
+// builders, loads the first scene, runs frames with an input script and prints what the screen's texts
+// (and the OnGUI texts) hold.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -55,7 +56,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>The strings that the visible Text and SFCGAsciiRenderer components hold.</summary>
+	/// <summary>The strings that the visible Text and SFCGAsciiRenderer components hold, and what OnGUI drew in the last frame.</summary>
 	public static List<string> ScreenTexts()
 	{
 		List<string> texts = new List<string>();
@@ -73,6 +74,7 @@ public static class Program
 				texts.Add(ascii.m_Text);
 			}
 		}
+		texts.AddRange(Engine.GUITexts);
 		return texts;
 	}
 }

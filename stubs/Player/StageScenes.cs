@@ -32,6 +32,8 @@ public static class StageScenes
 		gen.m_AnmData = StageScript(scene[5] - '1', scene.EndsWith("_Boss"));
 		gen.m_AnmTblNum = 1;
 		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
+		// The stage's debug switch (its overlays), on with the setting GAME_DEBUG=1.
+		SceneKit.Add<GameDebug>("GameDebug")._isDebug = System.Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
 		SceneKit.Activate();
 		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
 		Common.LoadScene();
@@ -52,6 +54,7 @@ public static class StageScenes
 		root.m_GroundLine = new GroundLine[] { line };
 
 		Camera mainCam = SceneKit.Add<Camera>("MainCamera");
+		mainCam.gameObject.tag = "MainCamera";
 		Camera subCam = SceneKit.Add<Camera>("SubCamera");
 		subCam.gameObject.AddComponent<wgImageEffectSepia>();
 		Camera barCam = SceneKit.Add<Camera>("BarCamera");

@@ -152,20 +152,31 @@ namespace UnityEngine
 			StopAllCoroutines();
 		}
 
-		/// <summary>Calls the script's method of that name with no parameters, if it has one; an exception is logged.</summary>
-		internal void Send(string message)
+		/// <summary>Whether the script has a method of that name.</summary>
+		internal bool Has(string message)
+		{
+			MethodInfo m;
+			if (!s_Messages.TryGetValue((GetType(), message), out m))
+			{
+				s_Messages[(GetType(), message)] = m = FindMethod(GetType(), message, 0);
+			}
+			return m != null;
+		}
+
+		/// <summary>Calls the script's method of that name with the arguments (none if null), if it has one; an exception is logged.</summary>
+		internal void Send(string message, object[] args = null)
 		{
 			(Type, string) key = (GetType(), message);
 			MethodInfo m;
 			if (!s_Messages.TryGetValue(key, out m))
 			{
-				s_Messages[key] = m = FindMethod(GetType(), message, 0);
+				s_Messages[key] = m = FindMethod(GetType(), message, args == null ? 0 : args.Length);
 			}
 			if (m != null)
 			{
 				try
 				{
-					m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+					m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
 				}
 				catch (Exception e)
 				{

@@ -13,6 +13,8 @@ namespace UnityEngine
 		// While above 0 (a scene builder or an Instantiate at work), Awake and OnEnable wait.
 		internal static int s_Defer;
 		internal static bool s_InFrame;
+		// The source and destination that OnRenderImage gets: blank.
+		static readonly object[] s_Images = { new RenderTexture(Screen.width, Screen.height, 0), new RenderTexture(Screen.width, Screen.height, 0) };
 
 		public static bool QuitRequested { get; private set; }
 
@@ -28,7 +30,13 @@ namespace UnityEngine
 			SceneManager.s_BuildScenes = names;
 		}
 
-		/// <summary>Runs frames: Start for new scripts, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, then scene loads.</summary>
+		/// <summary>The texts that GUI and GUILayout drew in the last OnGUI pass.</summary>
+		public static List<string> GUITexts
+		{
+			get { return new List<string>(GUI.s_Texts); }
+		}
+
+		/// <summary>Runs frames: Start for new scripts, Update, coroutines, LateUpdate, the cameras' messages, OnGUI, end-of-frame coroutines, destroys, then scene loads.</summary>
 		public static void RunFrames(int frames, float deltaTime = 1f / 60f)
 		{
 			for (int i = 0; i < frames && !QuitRequested; i++)
@@ -50,6 +58,9 @@ namespace UnityEngine
 					Send("Update");
 					Coroutine.Run(false);
 					Send("LateUpdate");
+					Render();
+					GUI.s_Texts.Clear();
+					Send("OnGUI");
 					Coroutine.Run(true);
 					while (s_Destroy.Count > 0)
 					{
@@ -80,6 +91,52 @@ namespace UnityEngine
 				if (b.m_Started && b.CanRun)
 				{
 					b.Send(message);
+				}
+			}
+		}
+
+		// The renderer's part, with nothing drawn: per camera, Camera.onPreRender and OnPreRender, OnWillRenderObject
+		// on the scripts of objects that have a renderer, and OnRenderImage on the camera's scripts with blank textures.
+		static void Render()
+		{
+			List<MonoBehaviour> rendered = s_Behaviours.FindAll(b => b.Has("OnWillRenderObject") && b.m_Started && b.CanRun && b.GetComponent<Renderer>() != null && b.GetComponent<Renderer>().enabled);
+			Camera.s_All.RemoveAll(c => !c);
+			foreach (Camera cam in Camera.s_All.ToArray())
+			{
+				if (!cam.enabled || !cam.gameObject.activeInHierarchy)
+				{
+					continue;
+				}
+				Camera.s_Current = cam;
+				try
+				{
+					if (Camera.onPreRender != null)
+					{
+						Camera.onPreRender(cam);
+					}
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				Send(cam.gameObject, "OnPreRender", null);
+				foreach (MonoBehaviour b in rendered)
+				{
+					b.Send("OnWillRenderObject");
+				}
+				Send(cam.gameObject, "OnRenderImage", s_Images);
+				Camera.s_Current = null;
+			}
+		}
+
+		static void Send(GameObject obj, string message, object[] args)
+		{
+			foreach (Component c in obj.m_Components.ToArray())
+			{
+				MonoBehaviour b = c as MonoBehaviour;
+				if (b != null && b.m_Started && b.CanRun)
+				{
+					b.Send(message, args);
 				}
 			}
 		}

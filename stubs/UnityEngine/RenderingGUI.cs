@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine's immediate-mode GUI and gizmos: styles and skins hold their values;
-// GUI, GUILayout and Gizmos draw nothing.
+// GUI and GUILayout keep the texts that they draw for the frame (the Player prints them); Gizmos draw nothing.
 using System.Collections.Generic;
 namespace UnityEngine
 {
 	public static class GUI
 	{
 		static GUISkin s_Skin;
+		// What the OnGUI pass of this frame drew; the frame driver clears it before the pass.
+		internal static readonly List<string> s_Texts = new List<string>();
 		public static Color color = Color.white;
 		public static GUISkin skin
 		{
@@ -19,14 +21,21 @@ namespace UnityEngine
 			}
 			set { s_Skin = value; }
 		}
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Box(Rect position, string text) { }
+		public static void Label(Rect position, string text) { Keep(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Keep(text); }
+		public static void Box(Rect position, string text) { Keep(text); }
+		internal static void Keep(string text)
+		{
+			if (!string.IsNullOrEmpty(text))
+			{
+				s_Texts.Add(text);
+			}
+		}
 	}
 
 	public static class GUILayout
 	{
-		public static void Label(string text) { }
+		public static void Label(string text) { GUI.Keep(text); }
 		public static void Space(float pixels) { }
 		public static void BeginArea(Rect screenRect) { }
 		public static void EndArea() { }

@@ -1,11 +1,14 @@
 // Stand-in for the Unity engine's scene components: cameras, lights, particles, animation, terrain and
 // rigid bodies hold the values set on them; nothing is rendered, simulated or played.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Rendering;
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
+		// Every camera made, for the frame driver's render messages.
+		internal static readonly List<Camera> s_All = new List<Camera>();
 		public delegate void CameraCallback(Camera cam);
 		public static CameraCallback onPreRender;
 		public float orthographicSize = 5f;
@@ -13,8 +16,9 @@ namespace UnityEngine
 		public float depth;
 		public bool hdr;
 		public DepthTextureMode depthTextureMode;
-		// Set only while a camera renders, which never happens here.
-		public static Camera current { get { return null; } }
+		// Set only while the frame driver sends a camera's render messages.
+		internal static Camera s_Current;
+		public static Camera current { get { return s_Current; } }
 		// The first active, enabled camera tagged "MainCamera".
 		public static Camera main
 		{
@@ -29,6 +33,10 @@ namespace UnityEngine
 				}
 				return null;
 			}
+		}
+		public Camera()
+		{
+			s_All.Add(this);
 		}
 		public float aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
 		// Orthographic, between the engine's default clip planes 0.3 and 1000.
