@@ -9,5 +9,6 @@ public static class Scenes
 		MenuScenes.Register();
 		StageScenes.Register();
 		CutInScenes.Register();
+		ToolScenes.Register();
 	}
 }

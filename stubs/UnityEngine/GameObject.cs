@@ -152,9 +152,13 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The first active object with that name, or at the end of that path ("a/b"; "/a/b" from a root).</summary>
+		/// <summary>The first active object with that name, or at the end of that path ("a/b"; "/a/b" from a root); null for null.</summary>
 		public static GameObject Find(string name)
 		{
+			if (name == null)
+			{
+				return null;
+			}
 			string[] path = name.Split('/');
 			foreach (GameObject go in Engine.s_Objects)
 			{

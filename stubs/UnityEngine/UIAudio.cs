@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: UI and audio components, which hold values (nothing is shown or heard).
+// Stand-in for the Unity engine: UI and audio components, which hold values (nothing is shown or heard);
+// the event system clicks the selected button on Submit and moves the selection on Up/Down (UnityEvent for the click).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Audio;
@@ -195,16 +196,81 @@ namespace UnityEngine.UI
 	{
 		public bool interactable { get; set; } = true;
 	}
+
+	public class Button : Behaviour
+	{
+		public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
+	}
+}
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		private UnityAction m_Calls;
+
+		public void AddListener(UnityAction call)
+		{
+			m_Calls += call;
+		}
+
+		public void Invoke()
+		{
+			if (m_Calls != null)
+			{
+				m_Calls();
+			}
+		}
+	}
 }
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : Behaviour
+	/// <summary>With its input module: the first selected object once it runs, Submit clicks the selected button, Up/Down select the next active button among its siblings.</summary>
+	public class EventSystem : MonoBehaviour
 	{
+		private bool m_Moved;
+		private bool m_Activated;
+
+		public GameObject firstSelectedGameObject { get; set; }
+
 		public GameObject currentSelectedGameObject { get; private set; }
 
 		public void SetSelectedGameObject(GameObject selected)
 		{
 			currentSelectedGameObject = selected;
+		}
+
+		private void Update()
+		{
+			// The input module, on its first frame, selects the first object if nothing is.
+			if (!m_Activated && currentSelectedGameObject == null)
+			{
+				currentSelectedGameObject = firstSelectedGameObject;
+			}
+			m_Activated = true;
+			GameObject selected = currentSelectedGameObject;
+			float move = Input.GetAxis("Vertical");
+			if (selected != null && Input.GetButtonDown("Submit") && selected.GetComponent<UI.Button>() != null)
+			{
+				selected.GetComponent<UI.Button>().onClick.Invoke();
+			}
+			else if (selected != null && selected.transform.parent != null && move != 0f && !m_Moved)
+			{
+				// Down is the next sibling, Up the one before, around the ends.
+				List<Transform> siblings = selected.transform.parent.m_Children;
+				int index = siblings.IndexOf(selected.transform);
+				for (int i = 1; i < siblings.Count; i++)
+				{
+					GameObject next = siblings[(index + (move < 0f ? i : siblings.Count - i)) % siblings.Count].gameObject;
+					if (next.activeInHierarchy && next.GetComponent<UI.Button>() != null)
+					{
+						currentSelectedGameObject = next;
+						break;
+					}
+				}
+			}
+			m_Moved = move != 0f;
 		}
 	}
 }

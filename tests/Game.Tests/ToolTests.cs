@@ -6,6 +6,60 @@ using Xunit;
 public class ToolTests
 {
 	[Fact]
+	public void TheSoundTestShowsTheChosenBankAndItemAndTheInitializeTestItsState()
+	{
+		Session.Load("SoundBankPreviewer_Menu");
+		Session.Frames(30);
+		Session.Press("S");
+		Session.Press("RightArrow");
+		Session.Press("Z");
+		Assert.Contains("2/2 wgSoundBank01", Program.ScreenTexts());
+		Assert.Contains(Program.ScreenTexts(), text => text.StartsWith("2/146 "));
+
+		Session.Load("SoundManagerInitializeTest_Menu");
+		Session.Press("P1 RR");
+		Assert.True(Session.Until(() => Program.ScreenTexts().Contains("初期化しました！"), 120));
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheSaveTestSavesAndLoadsAndTheRankingTestRegistersAndFetchesTheTopTen()
+	{
+		Session.Load("SaveDataTest_Menu");
+		Session.Press("P1 RR");
+		Assert.True(Session.Until(() => Session.Log.Contains("Log: result = OK"), 300));
+		Session.Press("P1 RU");
+		Assert.True(Session.Until(() => Session.Log.FindAll(line => line == "Log: result = OK").Count == 2, 300));
+		Assert.Contains("SaveDataSys.result = OK", Program.ScreenTexts());
+
+		Session.Load("OnlineRankingTest_Menu");
+		Session.Frames(30);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Submit");
+		Session.Frames(60);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => Program.ScreenTexts().Exists(text => text.StartsWith("#") && text.Contains(" 12345 ")), 300));
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheDebugStageSelectLoadsTheChosenStageOrGoesBackToTheTitle()
+	{
+		Session.Load("StageSelectDebug");
+		Session.Frames(30);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => Session.Loaded("Stage1_2"), 300));
+
+		Session.Load("StageSelectDebug");
+		Session.Frames(30);
+		Session.Press("Cancel");
+		Assert.True(Session.Until(() => Session.Loaded("Title"), 300));
+		Session.NoErrors();
+	}
+
+	[Fact]
 	public void GameDebugShowsTheStageAndPlayerOverlays()
 	{
 		Environment.SetEnvironmentVariable("GAME_DEBUG", "1");
