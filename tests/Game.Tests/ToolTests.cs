@@ -80,4 +80,25 @@ public class ToolTests
 		Session.Frames(2);
 		Assert.DoesNotContain(Program.ScreenTexts(), text => text.Contains("BossCount:"));
 	}
+
+	[Fact]
+	public void TheEffectViewerSpawnsAnEffectThatMovesByItsCurvesAndEnds()
+	{
+		Session.Load("nnEffTestEmitter");
+		Session.Frames(2);
+		Assert.Empty(Object.FindObjectsOfType<nnEffect>());
+		FogPreferences fog = Object.FindObjectOfType<FogPreferences>();
+		fog.ED = 5;
+		RenderTexture.active = null;
+		Session.Press("Space");
+		nnEffAnmTransform node = Object.FindObjectOfType<nnEffAnmTransform>();
+		float y = node.transform.localPosition.y;
+		Session.Frames(30);
+		Assert.True(node.transform.localPosition.y > y + 4.0f);
+		Assert.True(Session.Until(() => node == null, 60));
+		// The camera's image effects and fog ran their render code.
+		Assert.True(fog.InvertY);
+		Assert.NotNull(RenderTexture.active);
+		Session.NoErrors();
+	}
 }
