@@ -137,8 +137,24 @@ namespace UnityEngine
 		public int alphamapWidth;
 		public int alphamapHeight;
 		public SplatPrototype[] splatPrototypes = new SplatPrototype[0];
-		// No painted layers are kept: every weight is 0.
-		public float[,,] GetAlphamaps(int x, int y, int width, int height) { return new float[height, width, splatPrototypes.Length]; }
+		// The layers' weights per alphamap cell ([y, x, layer]) that SetAlphamaps painted over the whole map; unpainted, every weight is 0.
+		float[,,] m_Alphamaps;
+		public float[,,] GetAlphamaps(int x, int y, int width, int height)
+		{
+			float[,,] map = new float[height, width, splatPrototypes.Length];
+			for (int j = 0; m_Alphamaps != null && j < height; j++)
+			{
+				for (int i = 0; i < width; i++)
+				{
+					for (int k = 0; k < map.GetLength(2); k++)
+					{
+						map[j, i, k] = m_Alphamaps[y + j, x + i, k];
+					}
+				}
+			}
+			return map;
+		}
+		public void SetAlphamaps(int x, int y, float[,,] map) { m_Alphamaps = (float[,,])map.Clone(); }
 	}
 	public class SplatPrototype
 	{

@@ -39,7 +39,9 @@ public class ToolTests
 		Session.Frames(60);
 		Session.Press("Vertical", -1.0f);
 		Session.Press("Submit");
-		Assert.True(Session.Until(() => Program.ScreenTexts().Exists(text => text.StartsWith("#") && text.Contains(" 12345 ")), 300));
+		// The user's best score on the board is the rank line (an earlier test may have posted a better one).
+		Assert.True(Session.Until(() => Program.ScreenTexts().Exists(text => text.StartsWith("#1(")), 300));
+		Assert.Equal(2, Session.Log.FindAll(line => line == "Log: netManager.instance.result = OK").Count);
 		Session.NoErrors();
 	}
 
@@ -100,5 +102,21 @@ public class ToolTests
 		Assert.True(fog.InvertY);
 		Assert.NotNull(RenderTexture.active);
 		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheGroundCheckerAnswersTheGroundTypeOfEachTerrainLayer()
+	{
+		Terrain terrain = new GameObject("Terrain").AddComponent<Terrain>();
+		terrain.terrainData = new TerrainData { size = new Vector3(100, 10, 100), alphamapWidth = 2, alphamapHeight = 1 };
+		terrain.terrainData.splatPrototypes = new[] { new SplatPrototype { texture = new Texture2D(1, 1) }, new SplatPrototype { texture = new Texture2D(1, 1) } };
+		terrain.terrainData.SetAlphamaps(0, 0, new float[,,] { { { 1, 0 }, { 0, 1 } } });
+		nnTerrainGroundChecker checker = new GameObject("GroundChecker").AddComponent<nnTerrainGroundChecker>();
+		nnTerrainManager manager = checker.GetComponentsInChildren<nnTerrainManager>()[0];
+		manager.TypeOfGround[0] = (int)nnGroundTypes.GroundTypes.Grass;
+		manager.TypeOfGround[1] = (int)nnGroundTypes.GroundTypes.Sand;
+
+		Assert.Equal((int)nnGroundTypes.GroundTypes.Grass, nnTerrainGroundChecker.GetTypeOfGround(new Vector3(25, 0, 50)));
+		Assert.Equal((int)nnGroundTypes.GroundTypes.Sand, nnTerrainGroundChecker.GetTypeOfGround(new Vector3(75, 0, 50)));
 	}
 }
