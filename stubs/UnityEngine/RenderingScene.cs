@@ -1,11 +1,14 @@
 // Stand-in for the Unity engine's scene components: cameras, lights, particles, animation, terrain and
 // rigid bodies hold the values set on them; nothing is rendered, simulated or played.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Rendering;
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
+		// Every camera made, for the frame driver's render messages.
+		internal static readonly List<Camera> s_All = new List<Camera>();
 		public delegate void CameraCallback(Camera cam);
 		public static CameraCallback onPreRender;
 		public float orthographicSize = 5f;
@@ -13,8 +16,9 @@ namespace UnityEngine
 		public float depth;
 		public bool hdr;
 		public DepthTextureMode depthTextureMode;
-		// Set only while a camera renders, which never happens here.
-		public static Camera current { get { return null; } }
+		// Set only while the frame driver sends a camera's render messages.
+		internal static Camera s_Current;
+		public static Camera current { get { return s_Current; } }
 		// The first active, enabled camera tagged "MainCamera".
 		public static Camera main
 		{
@@ -29,6 +33,10 @@ namespace UnityEngine
 				}
 				return null;
 			}
+		}
+		public Camera()
+		{
+			s_All.Add(this);
 		}
 		public float aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
 		// Orthographic, between the engine's default clip planes 0.3 and 1000.
@@ -129,8 +137,24 @@ namespace UnityEngine
 		public int alphamapWidth;
 		public int alphamapHeight;
 		public SplatPrototype[] splatPrototypes = new SplatPrototype[0];
-		// No painted layers are kept: every weight is 0.
-		public float[,,] GetAlphamaps(int x, int y, int width, int height) { return new float[height, width, splatPrototypes.Length]; }
+		// The layers' weights per alphamap cell ([y, x, layer]) that SetAlphamaps painted over the whole map; unpainted, every weight is 0.
+		float[,,] m_Alphamaps;
+		public float[,,] GetAlphamaps(int x, int y, int width, int height)
+		{
+			float[,,] map = new float[height, width, splatPrototypes.Length];
+			for (int j = 0; m_Alphamaps != null && j < height; j++)
+			{
+				for (int i = 0; i < width; i++)
+				{
+					for (int k = 0; k < map.GetLength(2); k++)
+					{
+						map[j, i, k] = m_Alphamaps[y + j, x + i, k];
+					}
+				}
+			}
+			return map;
+		}
+		public void SetAlphamaps(int x, int y, float[,,] map) { m_Alphamaps = (float[,,])map.Clone(); }
 	}
 	public class SplatPrototype
 	{

@@ -68,7 +68,7 @@ public static class Session
 		return title;
 	}
 
-	/// <summary>From the title, a new single-player game of the character at the first difficulty, as the title and the player select set it.</summary>
+	/// <summary>From the title, a new single-player game of the character at the first difficulty, as the title and the player select set it (the other slots empty).</summary>
 	public static void SingleGame(GameMain.ChrIndex character, int score)
 	{
 		ToTitleMenu();
@@ -77,6 +77,10 @@ public static class Session
 		GameMain.InitGame();
 		GameMain.GetPlayerInfo(0).m_ChrIndex = character;
 		GameMain.GetPlayerInfo(0).m_Score = new ScrambleInt(score);
+		for (int i = 1; i < 4; i++)
+		{
+			GameMain.GetPlayerInfo(i).m_ChrIndex = GameMain.ChrIndex.Non;
+		}
 	}
 
 	/// <summary>Moves the title's cursor down to the item (the highlighted panel has attribute 1) and submits it.</summary>
