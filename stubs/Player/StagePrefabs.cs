@@ -54,6 +54,7 @@ public static class StagePrefabs
 			}
 		}
 		EnemyShot(prefabs.Find(prefab => prefab.name == "ObjEnShotNormal"));
+		PlayerScripts.Prefabs(prefabs);
 		Stages12.Prefabs(holder, prefabs);
 		Stages34.Prefabs(holder, prefabs);
 		Stages56.Prefabs(holder, prefabs);
@@ -101,8 +102,8 @@ public static class StagePrefabs
 
 	/// <summary>
 	/// A player prefab: the linking root (wgObjPlayerBase) over the player, its cursor, gatling and
-	/// laser (and Bullet's drone). The walk speed and fall come from the prefab, as the blank
-	/// animations set none.
+	/// laser (and Bullet's drone), with their scripts (PlayerScripts). The fall comes from the
+	/// prefab, as no animation sets it.
 	/// </summary>
 	static GameObject Player(GameObject holder, GameMain.ChrIndex chr, Type type)
 	{
@@ -110,6 +111,7 @@ public static class StagePrefabs
 		root.transform.SetParent(holder.transform, false);
 		wgObjPlayer player = (wgObjPlayer)Template(type, "Player", root);
 		player.m_ChrIndex = chr;
+		player.m_AnmData = PlayerScripts.Player(chr);
 		player.m_Spd = new Vector3(1, 0, 0);
 		player.m_Acc = new Vector3(0, -1, 0);
 		player.m_LookOutMeshRendere = SceneKit.Child<MeshRenderer>(player, "LookOut");
@@ -140,6 +142,7 @@ public static class StagePrefabs
 			bullet.m_Drone = (wgObjPlDrone)Template(typeof(wgObjPlDrone), "Drone", root);
 			bullet.m_Drone.m_Player = player;
 			bullet.m_Drone.m_Cursor = cursor;
+			bullet.m_Drone.m_AnmData = PlayerScripts.Drone();
 		}
 		return root;
 	}
