@@ -33,6 +33,8 @@ public static class StageScenes
 		gen.m_AnmTblNum = 1;
 		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		StageCourse.Objects(scene);
+		// Pushes the players apart; it sizes its tables from the players at its start, after GameMain's.
+		SceneKit.Add<wgObjPlJudge>("wgObjPlJudge");
 		SceneKit.Activate();
 		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
 		Common.LoadScene();

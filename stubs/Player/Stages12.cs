@@ -40,18 +40,31 @@ public static class Stages12
 		{
 			return new StageCourse.Area[] { new StageCourse.Area(true, s => {
 				s.Spawn("ObjEnBoss", 0, 0, -30, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score5000).Scene(0x0a, 1);
-				Gunmen(s, 240);
+				Gunmen(s, 240, new ItemType[0]);
 			}) };
 		}
 		return new StageCourse.Area[] { new StageCourse.Area(false, s => {
 			s.Spawn("ObjItemCarrier", 0, 100, 40, 0, ItemType.Bonus1000, wgObjEnemy.ScoreType.Score500);
-			Gunmen(s, 90);
+			Gunmen(s, 90, s_Items[scene.EndsWith("_1") ? 0 : 1]);
 		}) };
 	}
 
-	/// <summary>A gunman from each side in turn, one every so many frames; a few carry a bonus.</summary>
-	static void Gunmen(AnmScript s, int frames)
+	// What the first gunmen of the timed parts (N_1, N_2) carry, so that every item drops in
+	// stages 1 and 2 (the carrier brings a Bonus1000); a bonus is at times turned into another
+	// item by the enemies' item cycle.
+	static readonly ItemType[][] s_Items =
 	{
+		new[] { ItemType.PowSGun, ItemType.Bomb, ItemType.Bonus500, ItemType.CollBag, ItemType.PowLGun, ItemType.Bonus5000 },
+		new[] { ItemType.PowMGun, ItemType.PowGGun, ItemType.Bonus1500, ItemType.Money, ItemType.PowHatena, ItemType.ConvPow },
+	};
+
+	/// <summary>A gunman from each side in turn, one every so many frames: first those with the items, then on with a few bonuses.</summary>
+	static void Gunmen(AnmScript s, int frames, ItemType[] items)
+	{
+		for (int i = 0; i < items.Length; i++)
+		{
+			s.Spawn("ObjEnGunman", 0, i % 2 == 0 ? 160 : -160, Y, 0, items[i], wgObjEnemy.ScoreType.Score200).Wait(frames);
+		}
 		s.Label("gunmen")
 			.Spawn("ObjEnGunman", 0, 160, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200).Wait(frames)
 			.Spawn("ObjEnGunman", 0, -160, Y, 0, ItemType.Bonus500, wgObjEnemy.ScoreType.Score200).Wait(frames)
