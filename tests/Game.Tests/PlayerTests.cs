@@ -1,0 +1,66 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayerTests
+{
+	[Fact]
+	public void AShotGunmanDropsAGunThatTheHudShowsAndThatFiresItsOwnShot()
+	{
+		StartStageOne();
+		BarPlayer bar = GameMain.GetBarBase().GetBarPlayer(0);
+		Input.Set("Z", 1.0f);
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjItem>() != null, 600));
+		Assert.True(Session.Until(() => GameMain.GetPlayerInfo(0).m_GunType == wgObjPlayer.GunType.SGun, 300));
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotSGun>() != null, 60));
+		Input.Set("Z", 0.0f);
+		Session.Frames(1);
+		Assert.Equal(40 + (int)BarPlayer.WindowType.SGun - 1, bar.m_GunWindow.m_SpriteNum);
+		Assert.Equal(10 + GameMain.GetPlayerInfo(0).m_Bullet / 10, bar.m_Bullet10.m_SpriteNum);
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void ABombSetsOffTheBomberThatKillsAnEnemy()
+	{
+		StartStageOne();
+		wgObjEnemy gunman = Gunman(60);
+		Session.Press("C");
+		Assert.Equal(2, GameMain.GetPlayerInfo(0).m_Bomb);
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotBomber>() != null, 60));
+		Assert.True(Session.Until(() => gunman.ChkAtb(wgObjCharacter.AtbBit.Dead), 120));
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void FourQuickShotsThrowTheLassoThatStunsAnEnemy()
+	{
+		StartStageOne();
+		wgObjEnemy gunman = Gunman(20);
+		for (int i = 0; i < 4; i++)
+		{
+			Session.Press("Z", 1.0f, 1);
+		}
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotLasso>() != null, 60));
+		Assert.True(Session.Until(() => gunman.m_Shibire > 0, 60));
+		Session.NoErrors();
+	}
+
+	/// <summary>A new single-player game with Clint, in stage 1 once the pad is on.</summary>
+	static void StartStageOne()
+	{
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		Session.Load("Stage1_1");
+		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
+	}
+
+	/// <summary>The first gunman that comes within the distance of the middle, where the cursor starts.</summary>
+	static wgObjEnemy Gunman(float distance)
+	{
+		wgObjEnemy gunman = null;
+		Assert.True(Session.Until(() => (gunman = Object.FindObjectsOfType<wgObjEnemy>().FirstOrDefault(enemy => enemy.GetType() == typeof(wgObjEnemy)
+			&& Mathf.Abs(enemy.transform.position.x) < distance)) != null, 600));
+		return gunman;
+	}
+}
