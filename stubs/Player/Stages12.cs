@@ -50,12 +50,12 @@ public static class Stages12
 	}
 
 	// What the first gunmen of the timed parts (N_1, N_2) carry, so that every item drops in
-	// stages 1 and 2 (the carrier brings a Bonus1000); a bonus is at times turned into another
+	// stages 1 and 2; a bonus is at times turned into another
 	// item by the enemies' item cycle.
 	static readonly ItemType[][] s_Items =
 	{
 		new[] { ItemType.PowSGun, ItemType.Bomb, ItemType.Bonus500, ItemType.CollBag, ItemType.PowLGun, ItemType.Bonus5000 },
-		new[] { ItemType.PowMGun, ItemType.PowGGun, ItemType.Bonus1500, ItemType.Money, ItemType.PowHatena, ItemType.ConvPow },
+		new[] { ItemType.PowMGun, ItemType.PowGGun, ItemType.Bonus1500, ItemType.Money, ItemType.PowHatena, ItemType.ConvPow, ItemType.Bonus1000 },
 	};
 
 	/// <summary>A gunman from each side in turn, one every so many frames: first those with the items, then on with a few bonuses.</summary>
