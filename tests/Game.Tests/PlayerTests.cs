@@ -51,6 +51,11 @@ public class PlayerTests
 	static void StartStageOne()
 	{
 		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		// The other slots are empty, as the single player select leaves them (an earlier game may have filled them).
+		for (int i = 1; i < 4; i++)
+		{
+			GameMain.GetPlayerInfo(i).m_ChrIndex = GameMain.ChrIndex.Non;
+		}
 		Session.Load("Stage1_1");
 		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
 	}
