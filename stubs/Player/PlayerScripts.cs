@@ -14,8 +14,9 @@ public static class PlayerScripts
 	/// <summary>
 	/// A player: walking (3) sets the walk speed (Bullet's ride on his drone leaves its own);
 	/// the roll (5), the jumps (9, 13) and the double jumps (17, 21) rise; the lasso (26) and the
-	/// bomb (28) go off on Anm3. Dolis fires her volley on Anm3 (48-50), starts her roll on Anm3
-	/// (78) and strikes with an attack rect at the end of her jump attack (82).
+	/// bomb (28) go off on Anm3, but Bullet's bomber comes from his drone. Dolis fires her volley
+	/// on Anm3 (48-50), starts her roll on Anm3 (78) and strikes with an attack rect at the end of
+	/// her jump attack (82).
 	/// </summary>
 	public static AnmIntArray Player(GameMain.ChrIndex chr)
 	{
@@ -27,7 +28,12 @@ public static class PlayerScripts
 			s.Anm(anm).Effect(1, Jump).Wait(1).End();
 		}
 		s.Anm(26).Wait(8).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(8).End();
-		s.Anm(28).Wait(8).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(24).End();
+		s.Anm(28).Wait(8);
+		if (chr != GameMain.ChrIndex.Bullet)
+		{
+			s.Atb(1, wgObjCharacter.AtbBit.Anm3);
+		}
+		s.Wait(24).End();
 		if (chr == GameMain.ChrIndex.Dolis)
 		{
 			for (int anm = 48; anm <= 50; anm++)
