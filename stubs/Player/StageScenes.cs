@@ -35,6 +35,8 @@ public static class StageScenes
 		StageCourse.Objects(scene);
 		// The stage's debug switch (its overlays), on with the setting GAME_DEBUG=1.
 		SceneKit.Add<GameDebug>("GameDebug")._isDebug = System.Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
+		// Pushes the players apart; it sizes its tables from the players at its start, after GameMain's.
+		SceneKit.Add<wgObjPlJudge>("wgObjPlJudge");
 		SceneKit.Activate();
 		// A stage started on its own has no Common from earlier scenes; it asks for it as the controllers do.
 		Common.LoadScene();
