@@ -110,6 +110,7 @@ public static class StagePrefabs
 		root.transform.SetParent(holder.transform, false);
 		wgObjPlayer player = (wgObjPlayer)Template(type, "Player", root);
 		player.m_ChrIndex = chr;
+		player.m_AnmData = Stages78.Player();
 		player.m_Spd = new Vector3(1, 0, 0);
 		player.m_Acc = new Vector3(0, -1, 0);
 		player.m_LookOutMeshRendere = SceneKit.Child<MeshRenderer>(player, "LookOut");

@@ -80,15 +80,6 @@ public static class StageScenes
 		bg.transform.SetPosZ((int)GameMain.DISP_PRI.BGA);
 		bg.m_SFCBG = BlankBG(bg.gameObject);
 
-		if (scene.StartsWith("Stage7"))
-		{
-			// Stage 7's wgObjEnSt7A follows curves of the stage's list: one blank curve.
-			HermiteCurve curve = new HermiteCurve();
-			curve.m_Points = new Vector3[2];
-			curve.m_Tangents = new Vector3[2];
-			SceneKit.Add<HermiteCurveList>("HermiteCurveList").m_CurveArray = new HermiteCurve[] { curve };
-		}
-
 		GameMain main = SceneKit.Add<GameMain>("GameMain");
 		main.m_MainCam = mainCam;
 		main.m_SFCPixelBloom = mainCam.gameObject.AddComponent<SFCPixelBloom>();

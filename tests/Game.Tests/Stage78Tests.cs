@@ -1,0 +1,117 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class Stage78Tests
+{
+	[Fact]
+	public void TheStage7BossHoldsItsBarrierUntilBothGunsFallThenFallsAndTheStageIsCleared()
+	{
+		wgObjEnSt7Boss boss = StartArea<wgObjEnSt7Boss>("Stage7_1", 1);
+		wgObjEnSt7BossGun[] guns = boss.GetComponentsInChildren<wgObjEnSt7BossGun>();
+		Assert.Equal(2, guns.Length);
+		float hp = boss.m_HP;
+		bool barrierHeld = true;
+		Input.Set("Z", 1.0f);
+		bool cleared = Session.Until(() => {
+			wgObjEnSt7BossGun gun = guns.FirstOrDefault(g => g && !g.ChkAtb(wgObjCharacter.AtbBit.Dead));
+			barrierHeld &= gun == null || boss.m_HP == hp;
+			Steer(gun ? gun.transform.position : boss.transform.position);
+			return Session.Log.Any(line => line.Contains("WGR_BOSS7"));
+		}, 3000);
+		Release();
+		Assert.True(cleared);
+		Assert.True(barrierHeld);
+		Assert.Equal(2, boss.m_GunDeadCount);
+		Assert.True(Session.Until(() => Session.Loaded("CutInStageClear"), 600));
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheStage8BossFallsAndTheLastStageGoesOnToTheEnding()
+	{
+		wgObjEnSt8Boss boss = StartArea<wgObjEnSt8Boss>("Stage8_1", 0);
+		Input.Set("Z", 1.0f);
+		bool cleared = Session.Until(() => {
+			if (boss)
+			{
+				Steer(boss.transform.position + new Vector3(0, 24, 0));
+			}
+			return Session.Log.Any(line => line.Contains("WGR_BOSS8"));
+		}, 3000);
+		Release();
+		Assert.True(cleared);
+		Assert.True(Session.Until(() => Session.Loaded("CutInEdDemo"), 600));
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void ThePlayerPicksUpTheDynamiteThatAStage7EnemyDropsAndThrowsItBackAtTheEnemies()
+	{
+		wgObjEnSt7C enemy = StartArea<wgObjEnSt7C>("Stage7_1", 0);
+		wgObjPlayer player = GameMain.GetPlayer(0);
+		wgObjCursor cursor = player.m_ObjCurosr;
+		// Out to the middle, then fire at it as it comes by until it drops its dynamite (m_Mode 1).
+		Assert.True(Session.Until(() => { Input.Set("P1 Horizontal", 1.0f); return player.transform.position.x >= 0.0f; }, 300));
+		Input.Set("Z", 1.0f);
+		wgObjEnDynamite dynamite = null;
+		Assert.True(Session.Until(() => {
+			Steer(enemy.transform.position);
+			dynamite = Object.FindObjectsOfType<wgObjEnDynamite>().FirstOrDefault(d => d.m_Mode == 1);
+			return dynamite != null;
+		}, 600));
+		Release();
+		// It falls to the ground and burns there; the player walks up to it and picks it up with a shot.
+		Assert.True(Session.Until(() => dynamite.ChkDynamite() && dynamite.Step0() == 5, 120));
+		Assert.True(Session.Until(() => {
+			float dx = dynamite.transform.position.x - player.transform.position.x;
+			Input.Set("P1 Horizontal", Mathf.Sign(dx));
+			return Mathf.Abs(dx) < 8.0f;
+		}, 300));
+		Release();
+		Session.Press("Z");
+		Assert.True(dynamite == null);
+		Assert.True(player.ChkFlag(wgObjPlayer.Flag.Dynamite));
+		// Thrown at the craft drifting in behind: it flies for 32 frames and goes off at the cursor.
+		wgObjEnSt7D craft = Object.FindObjectOfType<wgObjEnSt7D>();
+		Assert.True(Session.Until(() => {
+			Vector3 target = craft.transform.position + new Vector3(16, 0, 0);
+			Steer(target);
+			return Mathf.Abs(cursor.transform.position.x - target.x) < 4.0f && Mathf.Abs(cursor.transform.position.y - target.y) < 4.0f;
+		}, 120));
+		Release();
+		float hp = craft.m_HP;
+		Session.Press("Z");
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotDynamite>() != null, 30));
+		Assert.True(Session.Until(() => craft.m_HP < hp, 120));
+		Assert.False(player.ChkFlag(wgObjPlayer.Flag.Dynamite));
+		Session.NoErrors();
+	}
+
+	/// <summary>Starts the stage at the area as StageSelectDebug does; the enemy once it is there and the pad is on.</summary>
+	static T StartArea<T>(string scene, int area) where T : wgObjEnemy
+	{
+		GameMain.InitStage();
+		GameMain.m_StartSceneNum = area;
+		Session.Load(scene);
+		T enemy = null;
+		Assert.True(Session.Until(() => (enemy = Object.FindObjectOfType<T>()) != null && GameMain.ChkPadActive(), 300));
+		return enemy;
+	}
+
+	/// <summary>Holds the stick toward the point: the cursor moves 4 a frame (the player stands while firing).</summary>
+	static void Steer(Vector3 target)
+	{
+		Vector3 cursor = GameMain.GetPlayer(0).m_ObjCurosr.transform.position;
+		Input.Set("P1 Horizontal", Mathf.Abs(target.x - cursor.x) < 4.0f ? 0.0f : Mathf.Sign(target.x - cursor.x));
+		Input.Set("P1 Vertical", Mathf.Abs(target.y - cursor.y) < 4.0f ? 0.0f : Mathf.Sign(target.y - cursor.y));
+	}
+
+	static void Release()
+	{
+		Input.Set("Z", 0.0f);
+		Input.Set("P1 Horizontal", 0.0f);
+		Input.Set("P1 Vertical", 0.0f);
+	}
+}
