@@ -31,8 +31,8 @@ public static class Stages78
 		a.m_HP = 3;
 		a.m_DefRectArray = new Rect[] { new Rect(0, 0, 12, 12) };
 
-		// The bag drifts right at its speed (the boost fades by m_Acc.x) and drops a bomb on Anm3;
-		// hit often enough it speeds up (5). Its balloons (wgObjEnSt7BSub) carry it and pop one by one.
+		// The bag drifts right at its speed (the boost fades by m_Acc.x) and fires on Anm3; hit
+		// often enough it speeds up (5). Its balloons (wgObjEnSt7BSub) carry it and pop one by one.
 		s = new AnmScript();
 		s.Anm(0).Effect(0, 0.25f).Effect(3, 0.95f).Wait(1).End();
 		s.Anm(4).Label("drop").Wait(90).Atb(1, wgObjCharacter.AtbBit.Anm3).Jump("drop");
@@ -73,7 +73,6 @@ public static class Stages78
 		s.Anm(4).Label("drop").Wait(150).Shot("ObjEnDynamite", 0, 0, 8).Jump("drop");
 		Dead(s, 16);
 		d.m_ChildMite = Sub(d, "Mite", 16, s);
-		d.m_ChildMite.m_Mode = 1;
 
 		// The big ship: in from the left (4), waits m_Yobi.x, sails off right (6); it sinks when
 		// it dies. A part of it (wgObjEnSt7Child) goes with it, and its flag waves (wgObjEnSt7ShipEff).
@@ -289,18 +288,19 @@ public static class Stages78
 		if (scene == "Stage7_1")
 		{
 			return new StageCourse.Area[] {
+				// wgObjEnSt7A follows curve 0 (its m_Yobi.w).
 				new StageCourse.Area(false, s => {
 					s.Select(NapGakeID).Gen(8, 1)
 						.Spawn("ObjEnST7C", 0, 0, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score300).Wait(60)
-						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200, 0, 0, 0, 0).Wait(60)
+						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200).Wait(60)
 						.Spawn("ObjEnST7D", 0, -250, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score500).Wait(60)
 						.Spawn("ObjEnST7B", 0, -200, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score500).Wait(60)
 						.Spawn("ObjEnST7ShipA", 0, 0, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score1000, 60).Wait(60)
 						.Spawn("ObjEnST7ShipC", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score1000).Wait(600)
 						.Select(NapGakeID).Gen(8, 2)
 						.Label("more")
-						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200, 0, 0, 0, 0).Wait(60)
-						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200, 0, 0, 0, 0).Wait(60)
+						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200).Wait(60)
+						.Spawn("ObjEnST7A", 0, 0, 0, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200).Wait(60)
 						.Spawn("ObjEnST7C", 0, 0, Y, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score300).Wait(60)
 						.Jump("more");
 				}),
