@@ -13,10 +13,10 @@ public static class PlayerScripts
 
 	/// <summary>
 	/// A player: walking (3) sets the walk speed (Bullet's ride on his drone leaves its own);
-	/// the roll (5), the jumps (9, 13) and the double jumps (17, 21) rise; the lasso (26) and the
-	/// bomb (28) go off on Anm3, but Bullet's bomber comes from his drone. Dolis fires her volley
-	/// on Anm3 (48-50), starts her roll on Anm3 (78) and strikes with an attack rect at the end of
-	/// her jump attack (82).
+	/// the roll (5), the jumps (9, 13) and the double jumps (17, 21) rise; the lasso (26), the
+	/// bomb (28) and the dynamite's throw (71) go off on Anm3, but Bullet's bomber comes from his
+	/// drone. Dolis fires her volley on Anm3 (48-50), starts her roll on Anm3 (78) and strikes with
+	/// an attack rect at the end of her jump attack (82).
 	/// </summary>
 	public static AnmIntArray Player(GameMain.ChrIndex chr)
 	{
@@ -34,6 +34,8 @@ public static class PlayerScripts
 			s.Atb(1, wgObjCharacter.AtbBit.Anm3);
 		}
 		s.Wait(24).End();
+		// The dynamite's throw (71) lets go on Anm3.
+		s.Anm(71).Wait(8).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(16).End();
 		if (chr == GameMain.ChrIndex.Dolis)
 		{
 			for (int anm = 48; anm <= 50; anm++)

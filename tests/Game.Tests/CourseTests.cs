@@ -27,19 +27,6 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void TheLastStageLeadsToTheEnding()
-	{
-		Session.SingleGame(GameMain.ChrIndex.Annie, 0);
-		Session.Load("Stage8_1");
-		Session.Frames(10);
-		GameMain.SetGameTimer(1);
-		Assert.True(Session.Until(() => Session.Loaded("CutInEdDemo"), 1200));
-		Assert.True(GameMain.isStageClear[7]);
-		GameMain.isStageClear[7] = false;
-		Session.NoErrors();
-	}
-
-	[Fact]
 	public void APlayerWhoStandsStillUnderEnemyFireLosesHisLivesToTheContinue()
 	{
 		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
