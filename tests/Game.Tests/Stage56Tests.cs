@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+public class Stage56Tests
+{
+	[Fact]
+	public void TheStageFiveBossFallsToHeldFireAndTheTallyFollows()
+	{
+		BossFight("Stage5_1", 4, "WGR_BOSS5");
+	}
+
+	[Fact]
+	public void TheStageSixBossFallsToHeldFireAndTheTallyFollows()
+	{
+		BossFight("Stage6_1", 3, "WGR_BOSS6");
+	}
+
+	/// <summary>A new single-player game that starts at the stage's boss area, as StageSelectDebug starts one, with fire held.</summary>
+	static void BossFight(string scene, int area, string achievement)
+	{
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		GameMain.m_StartSceneNum = area;
+		Session.Load(scene);
+		try
+		{
+			Input.Set("Z", 1.0f);
+			Assert.True(Session.Until(() => Session.Loaded("CutInStageClear"), 4000));
+		}
+		finally
+		{
+			Input.Set("Z", 0.0f);
+			GameMain.m_StartSceneNum = 0;
+		}
+		Assert.Contains(Session.Log, line => line.Contains(achievement));
+		Session.NoErrors();
+	}
+}
