@@ -163,13 +163,14 @@ public static class Stages56
 		StagePrefabs.Enemy<wgObjEnSt5L>(holder, prefabs, "ObjEnST5L", s.Build(), 3, new Rect(0, 20, 10, 20));
 
 		// The boss: its speed and braking from the script (0x100); it shoots behind it (8), rises
-		// (10), drops (11) and runs across with its dynamite (12); falling, it bounces (20).
+		// (10), drops (11) and runs across with its dynamite (12, until 14); falling, it bounces (20).
 		s = new AnmScript();
 		s.Anm(0).Atb(1, wgObjCharacter.AtbBit.Boss).Effect(0, 3).Effect(3, 0.04f).End();
 		s.Anm(8).Wait(20).AimShot("ObjEnShotNormal", 1, 3, 0, -24).Wait(40).End();
 		s.Anm(10).Effect(1, 3).End();
 		s.Anm(11).Effect(4, -0.15f).End();
 		s.Anm(12).Muki(1).Effect(0, 2.5f).Rect(2, 0, 0, 12, 20).Atb(1, wgObjCharacter.AtbBit.Attack).End();
+		s.Anm(14).Atb(0, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(20).EffOld(50, 72, 0, -16).Wait(90).End();
 		StagePrefabs.Enemy<wgObjEnSt5Boss>(holder, prefabs, "ObjEnST5Boss", s.Build(), 24, new Rect(0, -8, 28, 36));
 	}
@@ -244,7 +245,7 @@ public static class Stages56
 		s = new AnmScript();
 		s.Anm(4).Muki(1).Enemy(1, 1).Wait(60).Enemy(1, 0).Obj(0, 5).End();
 		s.Anm(6).Muki(2).Enemy(1, 1).Wait(40).Enemy(1, 0).Obj(0, 5).End();
-		s.Anm(7).Atb(1, wgObjCharacter.AtbBit.Anm3).Enemy(1, 1.5f).Wait(30).Enemy(1, 0).Obj(0, 5).End();
+		s.Anm(7).Atb(1, wgObjCharacter.AtbBit.Anm3).Enemy(1, 1.5f).Wait(30).Enemy(1, 0).Atb(0, wgObjCharacter.AtbBit.Anm3).Obj(0, 5).End();
 		s.Anm(8).Muki(2).Enemy(1, 1).Wait(30).Enemy(1, 0).Obj(0, 5).End();
 		s.Anm(9).Obj(4).End();
 		s.Anm(1).Enemy(1, 0).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
@@ -387,15 +388,16 @@ public static class Stages56
 		s.Anm(3).Effect(4, -0.3f).End();
 		AnmIntArray armU = s.Build();
 		// Lower arms: punches A (10, 11), B (15, 16) and the double punch (20, 21-24) strike with
-		// their attack rect; a double punch's recoil comes from its acceleration.
+		// their attack rect (AnmSetChk keeps attributes, so each punch clears its own Attack); a
+		// double punch's recoil comes from its acceleration.
 		s = new AnmScript();
-		s.Anm(11).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(40).End();
+		s.Anm(11).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(40).Atb(0, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(15).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(40).End();
-		s.Anm(16).Wait(30).End();
+		s.Anm(16).Atb(0, wgObjCharacter.AtbBit.Attack).Wait(30).End();
 		s.Anm(21).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(22).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).End();
-		s.Anm(23).Effect(3, -0.5f).Wait(40).Effect(3, 0).End();
-		s.Anm(24).Effect(3, -0.5f).Wait(40).Effect(3, 0).End();
+		s.Anm(23).Effect(3, -0.5f).Wait(40).Effect(3, 0).Atb(0, wgObjCharacter.AtbBit.Attack).End();
+		s.Anm(24).Effect(3, -0.5f).Wait(40).Effect(3, 0).Atb(0, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(3).Effect(4, -0.3f).End();
 		AnmIntArray armD = s.Build();
 		boss.m_ArmUL = Arm<wgObjEnSt6BossArmU>(boss, "ArmUL", armU, -90, 50, false);
