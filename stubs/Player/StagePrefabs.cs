@@ -47,11 +47,6 @@ public static class StagePrefabs
 			{
 				lasso.m_Disk = SceneKit.Child<MeshRenderer>(lasso, "Disk");
 			}
-			wgObjEnSt6_2A st6 = obj as wgObjEnSt6_2A;
-			if (st6)
-			{
-				st6.m_Sub = SceneKit.Child<MeshRenderer>(st6, "Sub").gameObject;
-			}
 		}
 		EnemyShot(prefabs.Find(prefab => prefab.name == "ObjEnShotNormal"));
 		PlayerScripts.Prefabs(prefabs);
