@@ -123,7 +123,7 @@ public static class Stages34
 		// its code with its palette.
 		s = new AnmScript();
 		StagePrefabs.Dead(s, 30);
-		Palette(StagePrefabs.Enemy<wgObjEnSt4F>(holder, prefabs, "ObjEnSt4F", s.Build(), 12, new Rect(0, 0, 16, 16)), wgObjPaletteAnm.MODE.Nop);
+		Palette(StagePrefabs.Enemy<wgObjEnSt4F>(holder, prefabs, "ObjEnSt4F", s.Build(), 8, new Rect(0, 0, 16, 16)), wgObjPaletteAnm.MODE.Nop);
 
 		// The plane (wgObjEnSt4G) shows up, then by its code drifts about its start and fires
 		// when a player is near (8).
@@ -136,8 +136,8 @@ public static class Stages34
 		StagePrefabs.Dead(s, 16);
 		StagePrefabs.Enemy<wgObjEnSt4G>(holder, prefabs, "ObjEnSt4G", s.Build(), 3, new Rect(0, 0, 12, 8));
 
-		// The boss: shows up (4), waits for its palette (5, 6), bobs (7, 8), guards (10) and, its
-		// legs up, fires with its head raised by m_Acc.z (9).
+		// The boss: shows up (4), waits for its palette (5, 6), bobs (7, 8), guards (10) and fires
+		// with its head raised and lowered by m_Acc.z (9).
 		s = new AnmScript();
 		s.Anm(0).Atb(1, wgObjCharacter.AtbBit.Boss).Wait(1).End();
 		s.Anm(4).Wait(60).End();
@@ -160,23 +160,23 @@ public static class Stages34
 		s.Anm(8).Wait(60).Obj(0, 5).End();
 		s.Anm(5).Wait(60).Obj(0, 4).End();
 		StagePrefabs.Dead(s, 16);
-		wgObjEnSt4BossAshi ashiL = Part<wgObjEnSt4BossAshi>(boss, "AshiL", -64, -128, s);
-		wgObjEnSt4BossAshi ashiR = Part<wgObjEnSt4BossAshi>(boss, "AshiR", 64, -128, s);
-		ashiL.m_ObjBoss = boss;
-		ashiR.m_ObjBoss = boss;
-		boss.m_ObjAshiL = ashiL;
-		boss.m_ObjAshiR = ashiR;
+		wgObjEnSt4BossAshi[] legs = { Part<wgObjEnSt4BossAshi>(boss, "AshiL", -64, -128, s), Part<wgObjEnSt4BossAshi>(boss, "AshiR", 64, -128, s) };
+		legs[0].m_ObjBoss = boss;
+		legs[1].m_ObjBoss = boss;
+		boss.m_ObjAshiL = legs[0];
+		boss.m_ObjAshiR = legs[1];
 
 		// The hands on its arms can be shot off: they leave the body (their GoDead) and burst.
 		s = new AnmScript();
 		s.Anm(3).EffOld(50, 72, 0, 0).Wait(16).Obj(4).End();
-		boss.m_ObjHandL = Part<wgObjEnSt4E>(boss, "HandL", -40, 0, s);
-		boss.m_ObjHandR = Part<wgObjEnSt4E>(boss, "HandR", 40, 0, s);
-		foreach (wgObjBase hand in new wgObjBase[] { boss.m_ObjHandL, boss.m_ObjHandR })
+		wgObjEnSt4E[] hands = { Part<wgObjEnSt4E>(boss, "HandL", -40, 0, s), Part<wgObjEnSt4E>(boss, "HandR", 40, 0, s) };
+		foreach (wgObjEnSt4E hand in hands)
 		{
-			((wgObjEnemy)hand).m_HP = 8;
-			((wgObjEnemy)hand).m_DefRectArray = new Rect[] { new Rect(0, 0, 10, 10) };
+			hand.m_HP = 8;
+			hand.m_DefRectArray = new Rect[] { new Rect(0, 0, 10, 10) };
 		}
+		boss.m_ObjHandL = hands[0];
+		boss.m_ObjHandR = hands[1];
 	}
 
 	/// <summary>A shot's landing (5): it hits, then is released; cancelled or cleared (3), it goes.</summary>
@@ -249,10 +249,10 @@ public static class Stages34
 		}) };
 	}
 
-	/// <summary>A wgObjEnSt4A from the left, then one from the right, two seconds apart.</summary>
+	/// <summary>A wgObjEnSt4A from the left, then one from the right, two seconds apart; each fires 30 before the middle.</summary>
 	static AnmScript Runners(AnmScript s)
 	{
-		return s.Spawn("ObjEnSt4A", 0, -220, 60, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200).Wait(120)
-			.Spawn("ObjEnSt4A", 0, 220, 60, 0, ItemType.Bonus500, wgObjEnemy.ScoreType.Score200).Wait(120);
+		return s.Spawn("ObjEnSt4A", 0, -220, 60, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score200, -30).Wait(120)
+			.Spawn("ObjEnSt4A", 0, 220, 60, 0, ItemType.Bonus500, wgObjEnemy.ScoreType.Score200, 30).Wait(120);
 	}
 }

@@ -44,12 +44,13 @@ public class Stage34Tests
 		}
 		int bossCount = 1;
 		bool seen = false;
-		Assert.True(Session.Until(() => {
+		bool cleared = Session.Until(() => {
 			bossCount = GameMain._GameMain ? Math.Min(bossCount, GameMain._GameMain.m_BossCount) : bossCount;
 			seen |= phase();
 			return Session.Loaded("CutInStageClear");
-		}, 2500));
+		}, 2500);
 		Input.Set("Z", 0.0f);
+		Assert.True(cleared);
 		Assert.True(seen);
 		Assert.Equal(0, bossCount);
 		Assert.Contains("Log: Steam achievement unlocked: " + bossAchievement, Session.Log);
