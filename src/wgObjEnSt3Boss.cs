@@ -342,9 +342,9 @@ public class wgObjEnSt3Boss : wgObjEnemy
         m_ModeHP *= 0.5f;
 
         m_TgtTimer = 0;
-        m_TgtPos = transform.position;
+        m_Tgt = transform.position;
         m_Spd.x = transform.position.x > 0 ? -3 : 3;
-        m_TgtPos.x += m_Spd.x * 20;
+        m_Tgt.x += m_Spd.x * 20;
         m_ShotNum = 0;
 
         Step0Inc();

@@ -64,7 +64,7 @@ public static class Stages34
 		s.Anm(9).Atb(1, wgObjCharacter.AtbBit.Anm2).Wait(16).Atb(0, wgObjCharacter.AtbBit.Anm2).Wait(30).End();
 		s.Anm(10).Label("b3_fire").Wait(120).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(60).Atb(0, wgObjCharacter.AtbBit.Anm3).Jump("b3_fire");
 		s.Anm(13).EffOld(50, 72, 0, -16).Wait(60).End();
-		wgObjEnSt3Boss boss = StagePrefabs.Enemy<wgObjEnSt3Boss>(holder, prefabs, "ObjEnSt3Boss", s.Build(), 100, new Rect(0, 0, 32, 24));
+		wgObjEnSt3Boss boss = StagePrefabs.Enemy<wgObjEnSt3Boss>(holder, prefabs, "ObjEnSt3Boss", s.Build(), 60, new Rect(0, 0, 32, 24));
 		Palette(boss, wgObjPaletteAnm.MODE.St3_Boss);
 
 		// Its body takes the animation that the boss sets (1, 2; 3 as it falls) in a step of its own.

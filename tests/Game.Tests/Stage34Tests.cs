@@ -9,21 +9,20 @@ public class Stage34Tests
 	public void TheStageThreeBossFightEndsInItsAchievementsAndTheTally()
 	{
 		// Its last phase drops wgObjEnSt3DShot from above.
-		BossFight("Stage3_Boss", "WGR_BOSS3", "WGR_STAGE3", true, () => Object.FindObjectOfType<wgObjEnSt3DShot>() != null);
+		BossFight<wgObjEnSt3Boss>("Stage3_Boss", "WGR_BOSS3", "WGR_STAGE3", boss => Object.FindObjectOfType<wgObjEnSt3DShot>() != null);
 	}
 
 	[Fact]
 	public void TheStageFourBossFightEndsInItsAchievementsAndTheTally()
 	{
-		wgObjEnSt4Boss boss = null;
-		BossFight("Stage4_Boss", "WGR_BOSS4", "WGR_STAGE4", false, () => (boss = boss ?? Object.FindObjectOfType<wgObjEnSt4Boss>()) != null && boss.ChkAtb(wgObjCharacter.AtbBit.Guard));
+		BossFight<wgObjEnSt4Boss>("Stage4_Boss", "WGR_BOSS4", "WGR_STAGE4", boss => boss.ChkAtb(wgObjCharacter.AtbBit.Guard));
 	}
 
 	/// <summary>
 	/// A new game entering the boss scene as the stage select does; the player walks to the middle
-	/// and fires (at the stage 3 boss high up) until the tally loads. The boss is counted down once.
+	/// and fires, keeping the cursor on the boss, until the tally loads. The boss is counted down once.
 	/// </summary>
-	static void BossFight(string scene, string bossAchievement, string stageAchievement, bool aimUp, Func<bool> phase)
+	static void BossFight<T>(string scene, string bossAchievement, string stageAchievement, Func<T, bool> phase) where T : wgObjEnemy
 	{
 		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
 		// The only player, as the single player select leaves it.
@@ -35,21 +34,24 @@ public class Stage34Tests
 		Input.Set("P1 Horizontal", 1.0f);
 		Session.Frames(143);
 		Input.Set("Z", 1.0f);
-		Input.Set("P1 Horizontal", -1.0f);
-		Session.Frames(31);
-		Input.Set("P1 Horizontal", 0.0f);
-		if (aimUp)
-		{
-			Session.Press("P1 Vertical", 1.0f, 16);
-		}
+		T boss = null;
 		int bossCount = 1;
 		bool seen = false;
 		bool cleared = Session.Until(() => {
-			bossCount = GameMain._GameMain ? Math.Min(bossCount, GameMain._GameMain.m_BossCount) : bossCount;
-			seen |= phase();
+			boss = boss ?? Object.FindObjectOfType<T>();
+			if (boss)
+			{
+				Vector3 aim = boss.transform.position - GameMain.GetPlayer(0).m_ObjCurosr.transform.position;
+				Input.Set("P1 Horizontal", Mathf.Abs(aim.x) < 4 ? 0 : Mathf.Sign(aim.x));
+				Input.Set("P1 Vertical", Mathf.Abs(aim.y) < 4 ? 0 : Mathf.Sign(aim.y));
+				bossCount = Math.Min(bossCount, GameMain._GameMain.m_BossCount);
+				seen |= phase(boss);
+			}
 			return Session.Loaded("CutInStageClear");
 		}, 2500);
 		Input.Set("Z", 0.0f);
+		Input.Set("P1 Horizontal", 0.0f);
+		Input.Set("P1 Vertical", 0.0f);
 		Assert.True(cleared);
 		Assert.True(seen);
 		Assert.Equal(0, bossCount);
