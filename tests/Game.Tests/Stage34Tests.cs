@@ -25,11 +25,6 @@ public class Stage34Tests
 	static void BossFight<T>(string scene, string bossAchievement, string stageAchievement, Func<T, bool> phase) where T : wgObjEnemy
 	{
 		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		// The only player, as the single player select leaves it.
-		for (int i = 1; i < 4; i++)
-		{
-			GameMain.GetPlayerInfo(i).m_ChrIndex = GameMain.ChrIndex.Non;
-		}
 		Session.Load(scene);
 		Input.Set("P1 Horizontal", 1.0f);
 		Session.Frames(143);
