@@ -71,7 +71,7 @@ public static class PlayerScripts
 		// The lasso flies to the cursor (1).
 		AnmScript s = new AnmScript();
 		s.Anm(1).Wait(12).End();
-		Find<wgObjPlShotLasso>(prefabs, "ObjPlShotLasso").m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjPlShotLasso>(prefabs, "ObjPlShotLasso").m_AnmData = s.Build();
 
 		// The bomber rises or lands (1) and blasts (3); Dolis's (table 4) falls under its own weight.
 		s = new AnmScript();
@@ -79,7 +79,7 @@ public static class PlayerScripts
 		s.Anm(3).Wait(60).End();
 		s.Table(4).Anm(1).Effect(4, -0.5f).Wait(16).End();
 		s.Anm(3).Wait(60).End();
-		Find<wgObjPlShotBomber>(prefabs, "ObjPlShotBomber").m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjPlShotBomber>(prefabs, "ObjPlShotBomber").m_AnmData = s.Build();
 
 		// Dolis's shot: its flight time (the y acceleration, 0), its flight (1-4) and blast (5).
 		s = new AnmScript();
@@ -89,7 +89,7 @@ public static class PlayerScripts
 			s.Anm(anm).Wait(16).End();
 		}
 		s.Anm(5).Wait(16).End();
-		Find<wgObjPlShotDoris>(prefabs, "ObjPlShotDoris").m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjPlShotDoris>(prefabs, "ObjPlShotDoris").m_AnmData = s.Build();
 
 		// An item can't be shot while it pops up (0); a bonus shows its score (20-23), then goes.
 		s = new AnmScript();
@@ -98,12 +98,12 @@ public static class PlayerScripts
 		{
 			s.Anm(anm).Wait(32).Obj(4).End();
 		}
-		Item(Find<wgObjItem>(prefabs, "ObjItem"), s, 16);
+		Item(StagePrefabs.Find<wgObjItem>(prefabs, "ObjItem"), s, 16);
 		// A bill shows its score (8), then goes.
 		s = new AnmScript();
 		s.Anm(8).Wait(32).Obj(4).End();
-		Item(Find<wgObjItemBill>(prefabs, "ObjItemBill"), s, 8);
-		Item(Find<wgObjItemCollBag>(prefabs, "ObjItemCollBag"), new AnmScript(), 16);
+		Item(StagePrefabs.Find<wgObjItemBill>(prefabs, "ObjItemBill"), s, 8);
+		Item(StagePrefabs.Find<wgObjItemCollBag>(prefabs, "ObjItemCollBag"), new AnmScript(), 16);
 	}
 
 	/// <summary>Items are collected by shooting them: their script and a defence rect of the half size.</summary>
@@ -111,10 +111,5 @@ public static class PlayerScripts
 	{
 		item.m_AnmData = s.Build();
 		item.m_DefRectArray = new Rect[] { new Rect(0, 0, half, half) };
-	}
-
-	static T Find<T>(List<GameObject> prefabs, string name) where T : wgObjBase
-	{
-		return prefabs.Find(prefab => prefab.name == name).GetComponent<T>();
 	}
 }

@@ -48,7 +48,7 @@ public static class StagePrefabs
 				lasso.m_Disk = SceneKit.Child<MeshRenderer>(lasso, "Disk");
 			}
 		}
-		EnemyShot(prefabs.Find(prefab => prefab.name == "ObjEnShotNormal"));
+		EnemyShot(Find<wgObjEnShotNormal>(prefabs, "ObjEnShotNormal"));
 		PlayerScripts.Prefabs(prefabs);
 		Stages12.Prefabs(holder, prefabs);
 		Stages34.Prefabs(holder, prefabs);
@@ -74,11 +74,28 @@ public static class StagePrefabs
 
 	/// <summary>
 	/// The death every enemy script shares (animation 3): a burst (the old effects' movement 50),
-	/// a wait, the end, after which the enemy is released.
+	/// a wait, the end, after which the enemy's dead step releases it; with release, the script
+	/// releases the enemy itself (for those whose dead step only plays the animation).
 	/// </summary>
-	public static AnmScript Dead(AnmScript s, int frames)
+	public static AnmScript Dead(AnmScript s, int frames, bool release = false)
 	{
-		return s.Anm(3).EffOld(50, 72, 0, -16).Wait(frames).End();
+		s.Anm(3).EffOld(50, 72, 0, -16).Wait(frames);
+		return (release ? s.Obj(4) : s).End();
+	}
+
+	/// <summary>The template of the name in the list, as the class.</summary>
+	public static T Find<T>(List<GameObject> prefabs, string name) where T : wgObjBase
+	{
+		return prefabs.Find(prefab => prefab.name == name).GetComponent<T>();
+	}
+
+	/// <summary>A part of an enemy's template: a child at the offset, with its own script.</summary>
+	public static T Part<T>(wgObjEnemy parent, string name, float x, float y, AnmScript s) where T : wgObjEnemy
+	{
+		T part = (T)Template(typeof(T), name, parent.gameObject);
+		part.transform.localPosition = new Vector3(x, y, 0);
+		part.m_AnmData = s.Build();
+		return part;
 	}
 
 	/// <summary>
@@ -86,9 +103,8 @@ public static class StagePrefabs
 	/// animation 5 raises the attack rect, a little below the point that 0x401 aims at, 40 above
 	/// the player's feet.
 	/// </summary>
-	static void EnemyShot(GameObject prefab)
+	static void EnemyShot(wgObjEnShotNormal shot)
 	{
-		wgObjEnShotNormal shot = prefab.GetComponent<wgObjEnShotNormal>();
 		shot.m_DefRectArray = new Rect[] { new Rect(0, 0, 6, 6) };
 		AnmScript s = new AnmScript();
 		s.Anm(5).Rect(2, 0, -24, 10, 12).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(8).End();

@@ -21,17 +21,17 @@ public static class Stages34
 		// The boss's beam falls from its body (code); on the ground it hits (its step 5), and it is
 		// released at the end of that animation or when it is cancelled (step 3).
 		AnmScript s = Landing(new AnmScript());
-		wgObjEnSt3BossShot beam = prefabs.Find(prefab => prefab.name == "ObjEnST3BossShot").GetComponent<wgObjEnSt3BossShot>();
+		wgObjEnSt3BossShot beam = StagePrefabs.Find<wgObjEnSt3BossShot>(prefabs, "ObjEnST3BossShot");
 		beam.m_AnmData = s.Build();
 		beam.m_DefRectArray = new Rect[] { new Rect(0, 0, 6, 6) };
-		prefabs.Find(prefab => prefab.name == "ObjEnST3DBossShot").GetComponent<wgObjEnSt3DShot>().m_AnmData = Landing(new AnmScript()).Build();
+		StagePrefabs.Find<wgObjEnSt3DShot>(prefabs, "ObjEnST3DBossShot").m_AnmData = Landing(new AnmScript()).Build();
 
 		// wgObjEnSt3C's shot: a hop (the common jump of CommonMove) down to the ground, where it hits.
 		s = new AnmScript();
 		s.Anm(4).Atb(1, wgObjCharacter.AtbBit.CommonJumpUp).Effect(1, 2).Effect(4, -0.125f).Wait(1)
 			.Atb(3, wgObjCharacter.AtbBit.CommonJumpDown).Rect(2, 0, 0, 8, 8).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(8).Obj(4).End();
 		s.Anm(3).Wait(1).Obj(4).End();
-		prefabs.Find(prefab => prefab.name == "ObjEnST3CShot").GetComponent<wgObjEnSt3CShot>().m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjEnSt3CShot>(prefabs, "ObjEnST3CShot").m_AnmData = s.Build();
 
 		// wgObjEnSt3C walks to the other side, raising Anm3 (a pair of shots) now and then; at half
 		// its HP it runs; it is released off the map.
@@ -150,7 +150,7 @@ public static class Stages34
 		StagePrefabs.Dead(s, 60);
 		wgObjEnSt4Boss boss = StagePrefabs.Enemy<wgObjEnSt4Boss>(holder, prefabs, "ObjEnSt4Boss", s.Build(), 200, new Rect(0, 0, 32, 24));
 		Palette(boss, wgObjPaletteAnm.MODE.St4_Boss);
-		boss.m_ObjHead = Part<wgObjEnemy>(boss, "Head", 0, 0, new AnmScript());
+		boss.m_ObjHead = StagePrefabs.Part<wgObjEnemy>(boss, "Head", 0, 0, new AnmScript());
 
 		// The legs face the middle, stay down (4), stamp (7), slide (8) and stay up (5) in turn.
 		s = new AnmScript();
@@ -160,7 +160,7 @@ public static class Stages34
 		s.Anm(8).Wait(60).Obj(0, 5).End();
 		s.Anm(5).Wait(60).Obj(0, 4).End();
 		StagePrefabs.Dead(s, 16);
-		wgObjEnSt4BossAshi[] legs = { Part<wgObjEnSt4BossAshi>(boss, "AshiL", -64, -128, s), Part<wgObjEnSt4BossAshi>(boss, "AshiR", 64, -128, s) };
+		wgObjEnSt4BossAshi[] legs = { StagePrefabs.Part<wgObjEnSt4BossAshi>(boss, "AshiL", -64, -128, s), StagePrefabs.Part<wgObjEnSt4BossAshi>(boss, "AshiR", 64, -128, s) };
 		legs[0].m_ObjBoss = boss;
 		legs[1].m_ObjBoss = boss;
 		boss.m_ObjAshiL = legs[0];
@@ -169,7 +169,7 @@ public static class Stages34
 		// The hands on its arms can be shot off: they leave the body (their GoDead) and burst.
 		s = new AnmScript();
 		s.Anm(3).EffOld(50, 72, 0, 0).Wait(16).Obj(4).End();
-		wgObjEnSt4E[] hands = { Part<wgObjEnSt4E>(boss, "HandL", -40, 0, s), Part<wgObjEnSt4E>(boss, "HandR", 40, 0, s) };
+		wgObjEnSt4E[] hands = { StagePrefabs.Part<wgObjEnSt4E>(boss, "HandL", -40, 0, s), StagePrefabs.Part<wgObjEnSt4E>(boss, "HandR", 40, 0, s) };
 		foreach (wgObjEnSt4E hand in hands)
 		{
 			hand.m_HP = 8;
@@ -184,15 +184,6 @@ public static class Stages34
 	{
 		s.Anm(5).Rect(2, 0, 0, 10, 8).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(8).Obj(4).End();
 		return s.Anm(3).Wait(1).Obj(4).End();
-	}
-
-	/// <summary>A part of the boss: a child at the offset with its script.</summary>
-	static T Part<T>(wgObjEnemy boss, string name, float x, float y, AnmScript s) where T : wgObjEnemy
-	{
-		T part = (T)StagePrefabs.Template(typeof(T), name, boss.gameObject);
-		part.transform.localPosition = new Vector3(x, y, 0);
-		part.m_AnmData = s.Build();
-		return part;
 	}
 
 	/// <summary>The palette animation on the enemy's object, with the textures that it copies between.</summary>

@@ -138,7 +138,7 @@ public static class Stages56
 		StagePrefabs.Dead(s, 16);
 		AnmIntArray de = s.Build();
 		StagePrefabs.Enemy<wgObjEnSt5DE>(holder, prefabs, "ObjEnST5D", de, 4, new Rect(0, 8, 14, 10)).m_isAniki = true;
-		wgObjEnSt5DE follower = prefabs.Find(prefab => prefab.name == "ObjEnST5E").GetComponent<wgObjEnSt5DE>();
+		wgObjEnSt5DE follower = StagePrefabs.Find<wgObjEnSt5DE>(prefabs, "ObjEnST5E");
 		follower.m_AnmData = de;
 		follower.m_HP = 2;
 		follower.m_DefRectArray = new Rect[] { new Rect(0, 8, 12, 8) };
@@ -159,7 +159,7 @@ public static class Stages56
 		s.Anm(6).Effect(0, -1).End();
 		s.Anm(7).Effect(1, 5).End();
 		Leave(s.Anm(8), "off");
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		StagePrefabs.Enemy<wgObjEnSt5L>(holder, prefabs, "ObjEnST5L", s.Build(), 3, new Rect(0, 20, 10, 20));
 
 		// The boss: its speed and braking from the script (0x100); it shoots behind it (8), rises
@@ -255,7 +255,7 @@ public static class Stages56
 		// 6_1E drops in and weaves about its place until its Anm3, then climbs away.
 		s = new AnmScript();
 		s.Anm(4).Wait(180).Atb(1, wgObjCharacter.AtbBit.Anm3).End();
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		StagePrefabs.Enemy<wgObjEnSt6_1E>(holder, prefabs, "ObjEnST61E", s.Build(), 4, new Rect(0, 0, 12, 12));
 
 		// The scroll of 6_2 (ID 500) carries two wave generators; its script lets it go when the
@@ -276,14 +276,14 @@ public static class Stages56
 		s = new AnmScript();
 		s.Anm(4).Effect(0, 0.125f).Jump("dead");
 		s.Anm(5).Effect(0, -0.125f).Label("dead").Atb(2, wgObjCharacter.AtbBit.Dead).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
-		wgObjEnSt6_2A st62a = prefabs.Find(prefab => prefab.name == "ObjEnST62A").GetComponent<wgObjEnSt6_2A>();
+		wgObjEnSt6_2A st62a = StagePrefabs.Find<wgObjEnSt6_2A>(prefabs, "ObjEnST62A");
 		st62a.m_AnmData = s.Build();
 		st62a.m_HP = 2;
 		st62a.m_DefRectArray = new Rect[] { new Rect(0, 0, 12, 10) };
 		s = new AnmScript();
 		s.Anm(4).Wait(60).End();
 		s.Anm(5).Wait(10).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(20).End();
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		wgObjEnSt6_2ASub rider = (wgObjEnSt6_2ASub)StagePrefabs.Template(typeof(wgObjEnSt6_2ASub), "Rider", st62a.gameObject);
 		rider.transform.localPosition = new Vector3(0, 16, 0);
 		rider.m_AnmData = s.Build();
@@ -295,8 +295,8 @@ public static class Stages56
 		s = new AnmScript();
 		s.Anm(4).Atb(1, wgObjCharacter.AtbBit.CommonJumpUp).Effect(1, 1).Effect(4, -0.1f).Wait(1).Atb(3, wgObjCharacter.AtbBit.CommonJumpDown)
 			.Rect(2, 0, 8, 10, 8).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(10).Obj(4).End();
-		Dead(s, 1);
-		prefabs.Find(prefab => prefab.name == "ObjEnST6_2AShot").GetComponent<wgObjEnSt6_2AShot>().m_AnmData = s.Build();
+		StagePrefabs.Dead(s, 1, true);
+		StagePrefabs.Find<wgObjEnSt6_2AShot>(prefabs, "ObjEnST6_2AShot").m_AnmData = s.Build();
 
 		// 6_2B drops (4) and rises (5) in turn; below its m_Dying it shows its damage.
 		s = new AnmScript();
@@ -314,7 +314,7 @@ public static class Stages56
 		s.Anm(6).AimShot("ObjEnShotNormal", 3, 2, 0, 0).Wait(1).End();
 		s.Anm(7).AimShot("ObjEnShotNormal", 3, 2, 0, 0).Wait(1).End();
 		StagePrefabs.Dead(s, 16);
-		wgObjEnSt6_2CSub follower = prefabs.Find(prefab => prefab.name == "ObjEnST62CSub").GetComponent<wgObjEnSt6_2CSub>();
+		wgObjEnSt6_2CSub follower = StagePrefabs.Find<wgObjEnSt6_2CSub>(prefabs, "ObjEnST62CSub");
 		follower.m_AnmData = s.Build();
 		follower.m_HP = 2;
 		follower.m_DefRectArray = new Rect[] { new Rect(0, 0, 8, 8) };
@@ -414,11 +414,11 @@ public static class Stages56
 		s = new AnmScript();
 		s.Anm(0).Effect(1, -4).Wait(25).Obj(0, 5).End();
 		s.Anm(5).Rect(2, 0, 0, 8, 12).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(12).Obj(4).End();
-		Dead(s, 1);
+		StagePrefabs.Dead(s, 1, true);
 		StagePrefabs.Enemy<wgObjEnSt6BossLaser>(holder, prefabs, "ObjEnST6BossLaser", s.Build(), 1);
 		s = new AnmScript();
 		s.Anm(4).Rect(2, 0, -60, 6, 60).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(20).Obj(4).End();
-		Dead(s, 1);
+		StagePrefabs.Dead(s, 1, true);
 		StagePrefabs.Enemy<wgObjEnSt6BossTunder>(holder, prefabs, "ObjEnST6BossTunder", s.Build(), 1);
 	}
 
@@ -492,11 +492,5 @@ public static class Stages56
 	static void Leave(AnmScript s, string label)
 	{
 		s.Label(label).Wait(1).Cmd(0x310, 18).To(label + "out").To(label).Label(label + "out").Obj(4).End();
-	}
-
-	/// <summary>The death of an enemy whose dead step only plays animation 3: it releases itself.</summary>
-	static void Dead(AnmScript s, int frames)
-	{
-		s.Anm(3).EffOld(50, 72, 0, -16).Wait(frames).Obj(4).End();
 	}
 }

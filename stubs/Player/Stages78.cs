@@ -25,8 +25,8 @@ public static class Stages78
 	{
 		// wgObjEnSt7A follows its curve by its own code; its death (step 3 is StepCommon) ends in a release.
 		AnmScript s = new AnmScript();
-		Dead(s, 16);
-		wgObjEnSt7A a = Find<wgObjEnSt7A>(prefabs, "ObjEnST7A");
+		StagePrefabs.Dead(s, 16, true);
+		wgObjEnSt7A a = StagePrefabs.Find<wgObjEnSt7A>(prefabs, "ObjEnST7A");
 		a.m_AnmData = s.Build();
 		a.m_HP = 3;
 		a.m_DefRectArray = new Rect[] { new Rect(0, 0, 12, 12) };
@@ -57,21 +57,21 @@ public static class Stages78
 
 		// Drifts in from the left by its own code; every few hits it drops bills, or dynamite.
 		s = new AnmScript();
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		StagePrefabs.Enemy<wgObjEnSt7C>(holder, prefabs, "ObjEnST7C", s.Build(), 16, new Rect(0, 0, 16, 10));
 
 		// The craft drifts right with its gun and its bomb (wgObjEnSt7DSub); with both gone it floats away.
 		s = new AnmScript();
 		s.Anm(0).Enemy(1, 0.5f).Wait(1).End();
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		wgObjEnSt7D d = StagePrefabs.Enemy<wgObjEnSt7D>(holder, prefabs, "ObjEnST7D", s.Build(), 12, new Rect(0, 0, 16, 8));
 		s = new AnmScript();
 		s.Anm(4).Label("fire").Wait(120).AimShot("ObjEnShotNormal", 1, 2, 0, 0, 24).Jump("fire");
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		d.m_ChildGun = Sub(d, "Gun", -16, s);
 		s = new AnmScript();
 		s.Anm(4).Label("drop").Wait(150).Shot("ObjEnDynamite", 0, 0, 8).Jump("drop");
-		Dead(s, 16);
+		StagePrefabs.Dead(s, 16, true);
 		d.m_ChildMite = Sub(d, "Mite", 16, s);
 
 		// The big ship: in from the left (4), waits m_Yobi.x, sails off right (6); it sinks when
@@ -83,7 +83,7 @@ public static class Stages78
 		part.transform.localPosition = new Vector3(0, 16, 0);
 		part.m_ParentEnemy = shipA;
 		s = new AnmScript();
-		Dead(s, 1);
+		StagePrefabs.Dead(s, 1, true);
 		part.m_AnmData = s.Build();
 		Flag(shipA, wgObjEnSt7ShipEff.AnmType.Hata);
 
@@ -98,7 +98,7 @@ public static class Stages78
 		{
 			s.Anm(anm).Spawn("ObjEnST7ShipC7Agen", 2, 0, -16, 0, ItemType.Nop, wgObjEnemy.ScoreType.NoScore, 0, 0, 0, 1).Wait(1).End();
 		}
-		Dead(s, 120);
+		StagePrefabs.Dead(s, 120, true);
 		wgObjEnSt7ShipC shipC = StagePrefabs.Enemy<wgObjEnSt7ShipC>(holder, prefabs, "ObjEnST7ShipC", s.Build(), 24, new Rect(0, 0, 40, 12));
 		Palette(shipC);
 		s = new AnmScript();
@@ -155,7 +155,7 @@ public static class Stages78
 		StagePrefabs.Dead(s, 16);
 		for (int i = 0; i < 2; i++)
 		{
-			wgObjEnSt7BossGun gun = Part<wgObjEnSt7BossGun>(boss, "Gun" + i, i == 0 ? -40 : 40, -16, s);
+			wgObjEnSt7BossGun gun = StagePrefabs.Part<wgObjEnSt7BossGun>(boss, "Gun" + i, i == 0 ? -40 : 40, -16, s);
 			gun.m_St7Boss = boss;
 			gun.m_Idx = i;
 			gun.m_HP = 16;
@@ -171,7 +171,7 @@ public static class Stages78
 		}
 		for (int i = 0; i < 3; i++)
 		{
-			wgObjEnSt7BossBall ball = Part<wgObjEnSt7BossBall>(boss, "Ball" + i, 0, 0, s);
+			wgObjEnSt7BossBall ball = StagePrefabs.Part<wgObjEnSt7BossBall>(boss, "Ball" + i, 0, 0, s);
 			ball.m_St7Boss = boss;
 			ball.m_Idx = i;
 			ball.m_DefRectArray = new Rect[] { new Rect(0, 0, 8, 8) };
@@ -181,7 +181,7 @@ public static class Stages78
 		s = new AnmScript();
 		s.Anm(5).Label("fire").Wait(10).AimShot("ObjEnShotNormal", 1, 3, 0, 8, 32).Jump("fire");
 		s.Anm(6).Wait(20).Obj(0, 4).End();
-		Part<wgObjEnSt7BossGatling>(boss, "Gatling", 0, -24, s).m_St7Boss = boss;
+		StagePrefabs.Part<wgObjEnSt7BossGatling>(boss, "Gatling", 0, -24, s).m_St7Boss = boss;
 
 		// A minion comes in along its angle (4), hovers (5) and, on the boss's call, lunges down firing (6).
 		s = new AnmScript();
@@ -229,11 +229,11 @@ public static class Stages78
 		AnmScript s = new AnmScript();
 		s.Anm(5).Wait(240).End();
 		s.Anm(6).Rect(2, 0, 16, 24, 16).Atb(1, wgObjCharacter.AtbBit.Attack).Wait(16).End();
-		Find<wgObjEnDynamite>(prefabs, "ObjEnDynamite").m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjEnDynamite>(prefabs, "ObjEnDynamite").m_AnmData = s.Build();
 		s = new AnmScript();
 		s.Anm(1).Wait(32).End();
 		s.Anm(2).Wait(32).End();
-		Find<wgObjPlShotDynamite>(prefabs, "ObjPlShotDynamite").m_AnmData = s.Build();
+		StagePrefabs.Find<wgObjPlShotDynamite>(prefabs, "ObjPlShotDynamite").m_AnmData = s.Build();
 	}
 
 	/// <summary>The scene's own objects that the enemies find; the builder activates them with the scene.</summary>
@@ -317,32 +317,14 @@ public static class Stages78
 		return null;
 	}
 
-	/// <summary>
-	/// The death of the parts whose step 3 plays it without releasing them (StepCommon): a burst,
-	/// a wait, the release.
-	/// </summary>
-	static void Dead(AnmScript s, int frames)
-	{
-		s.Anm(3).EffOld(50, 72, 0, -16).Wait(frames).Obj(4).End();
-	}
-
 	/// <summary>A sub-part of wgObjEnSt7D beside it, counted by it while it lives.</summary>
 	static wgObjEnSt7DSub Sub(wgObjEnSt7D d, string name, int x, AnmScript s)
 	{
-		wgObjEnSt7DSub sub = Part<wgObjEnSt7DSub>(d, name, x, -12, s);
+		wgObjEnSt7DSub sub = StagePrefabs.Part<wgObjEnSt7DSub>(d, name, x, -12, s);
 		sub.m_ParentEnemy = d;
 		sub.m_HP = 6;
 		sub.m_DefRectArray = new Rect[] { new Rect(0, 0, 8, 8) };
 		return sub;
-	}
-
-	/// <summary>A part of an enemy's template at the offset, with its own script.</summary>
-	static T Part<T>(wgObjEnemy parent, string name, int x, int y, AnmScript s) where T : wgObjEnemy
-	{
-		T part = (T)StagePrefabs.Template(typeof(T), name, parent.gameObject);
-		part.transform.localPosition = new Vector3(x, y, 0);
-		part.m_AnmData = s.Build();
-		return part;
 	}
 
 	/// <summary>A ship's waving part, an effect of the class playing its animation type.</summary>
@@ -376,10 +358,5 @@ public static class Stages78
 		curve.m_Points = new Vector3[] { from, mid, to };
 		curve.m_Tangents = new Vector3[] { mid - from, (to - from) * 0.5f, to - mid };
 		return curve;
-	}
-
-	static T Find<T>(List<GameObject> prefabs, string name) where T : wgObjBase
-	{
-		return prefabs.Find(prefab => prefab.name == name).GetComponent<T>();
 	}
 }
