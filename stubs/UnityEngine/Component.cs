@@ -155,23 +155,13 @@ namespace UnityEngine
 		/// <summary>Whether the script has a method of that name.</summary>
 		internal bool Has(string message)
 		{
-			MethodInfo m;
-			if (!s_Messages.TryGetValue((GetType(), message), out m))
-			{
-				s_Messages[(GetType(), message)] = m = FindMethod(GetType(), message, 0);
-			}
-			return m != null;
+			return Message(message, 0) != null;
 		}
 
 		/// <summary>Calls the script's method of that name with the arguments (none if null), if it has one; an exception is logged.</summary>
 		internal void Send(string message, object[] args = null)
 		{
-			(Type, string) key = (GetType(), message);
-			MethodInfo m;
-			if (!s_Messages.TryGetValue(key, out m))
-			{
-				s_Messages[key] = m = FindMethod(GetType(), message, args == null ? 0 : args.Length);
-			}
+			MethodInfo m = Message(message, args == null ? 0 : args.Length);
 			if (m != null)
 			{
 				try
@@ -183,6 +173,18 @@ namespace UnityEngine
 					Debug.LogException(e);
 				}
 			}
+		}
+
+		// The script's method of that name, looked up once per class.
+		MethodInfo Message(string message, int maxParams)
+		{
+			(Type, string) key = (GetType(), message);
+			MethodInfo m;
+			if (!s_Messages.TryGetValue(key, out m))
+			{
+				s_Messages[key] = m = FindMethod(GetType(), message, maxParams);
+			}
+			return m;
 		}
 
 		// The most derived method of that name with at most maxParams parameters, of any access.

@@ -99,7 +99,7 @@ namespace UnityEngine
 		// on the scripts of objects that have a renderer, and OnRenderImage on the camera's scripts with blank textures.
 		static void Render()
 		{
-			List<MonoBehaviour> rendered = s_Behaviours.FindAll(b => b.Has("OnWillRenderObject") && b.m_Started && b.CanRun && b.GetComponent<Renderer>() != null && b.GetComponent<Renderer>().enabled);
+			List<MonoBehaviour> rendered = s_Behaviours.FindAll(b => b.Has("OnWillRenderObject") && b.m_Started && b.CanRun && Visible(b.GetComponent<Renderer>()));
 			Camera.s_All.RemoveAll(c => !c);
 			foreach (Camera cam in Camera.s_All.ToArray())
 			{
@@ -127,6 +127,11 @@ namespace UnityEngine
 				Send(cam.gameObject, "OnRenderImage", s_Images);
 				Camera.s_Current = null;
 			}
+		}
+
+		static bool Visible(Renderer renderer)
+		{
+			return renderer != null && renderer.enabled;
 		}
 
 		static void Send(GameObject obj, string message, object[] args)
