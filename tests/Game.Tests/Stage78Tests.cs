@@ -91,14 +91,16 @@ public class Stage78Tests
 		Session.NoErrors();
 	}
 
-	/// <summary>Starts the stage at the area as StageSelectDebug does; the enemy once it is there and the pad is on.</summary>
+	/// <summary>A new single-player game started at the stage's area as StageSelectDebug starts one; the enemy once it is there and the pad is on.</summary>
 	static T StartArea<T>(string scene, int area) where T : wgObjEnemy
 	{
-		GameMain.InitStage();
+		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
 		GameMain.m_StartSceneNum = area;
 		Session.Load(scene);
 		T enemy = null;
 		Assert.True(Session.Until(() => (enemy = Object.FindObjectOfType<T>()) != null && GameMain.ChkPadActive(), 300));
+		// The stage has read it; later starts begin at their first area.
+		GameMain.m_StartSceneNum = 0;
 		return enemy;
 	}
 
