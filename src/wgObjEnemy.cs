@@ -535,10 +535,8 @@ public class wgObjEnemy : wgObjCharacter
 			SoundManager.StartSound(36874);
 		}
 
-		// An enemy dies once: later hits, such as the clear that hits every enemy, find it Dead.
-		if(m_HP <= 0 && !ChkAtb(AtbBit.Dead))
+		if(m_HP <= 0)
 		{
-			SetAtb(AtbBit.Dead);
 			// The stage is cleared when the last boss of a boss-clear stage falls.
 			if(ChkAtb(AtbBit.Boss))
 			{

@@ -171,6 +171,12 @@ public class AnmScript
 		return Cmd(0x310, Com, Data).To(Label);
 	}
 
+	/// <summary>Waits a frame at a time until the character's HP is gone (0x310 20), for those whose code plays no death.</summary>
+	public AnmScript UntilDead(string Label)
+	{
+		return this.Label(Label).Wait(1).If(20, 0, Label + "_dead").Jump(Label).Label(Label + "_dead");
+	}
+
 	/// <summary>Rects (0x320): 0 bounding box, 1 defence, 2 attack, 3 shot cancel; centre and half size.</summary>
 	public AnmScript Rect(int Com, int X, int Y, int W, int H)
 	{

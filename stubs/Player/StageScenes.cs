@@ -31,7 +31,8 @@ public static class StageScenes
 		wgObjGen gen = SceneKit.Add<wgObjGen>("Generator");
 		gen.m_AnmData = StageCourse.Script(scene);
 		gen.m_AnmTblNum = 1;
-		gen.m_ObjStage = wgObjSys.OBJ_STAGE.System;
+		// After GameMain, which sets the area that it plays.
+		gen.m_ObjStage = wgObjSys.OBJ_STAGE.EnemyShot;
 		StageCourse.Objects(scene);
 		// The stage's debug switch (its overlays), on with the setting GAME_DEBUG=1.
 		SceneKit.Add<GameDebug>("GameDebug")._isDebug = System.Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
@@ -110,10 +111,13 @@ public static class StageScenes
 		main.m_SpriteCollection.m_SpriteArray = new SFCGSpriteArray[0];
 		StagePrefabs.Make(main);
 
-		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause, main })
+		foreach (wgObjBase obj in new wgObjBase[] { gameOver, pause })
 		{
 			obj.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		}
+		// GameMain steps after the enemies, so that an enemy shot down in the frame before has run
+		// its death script (StagePrefabs.Gone) when the clear sweeps them.
+		main.m_ObjStage = wgObjSys.OBJ_STAGE.EnemyShot;
 		// The objects that ask for a pause are not held by it.
 		pause.m_PauseMask &= ~wgObjSys.PAUSE_MASK.Main;
 		gameOver.m_PauseMask &= ~wgObjSys.PAUSE_MASK.GameOver;

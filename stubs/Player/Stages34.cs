@@ -63,7 +63,7 @@ public static class Stages34
 		s.Anm(8).Wait(60).End();
 		s.Anm(9).Atb(1, wgObjCharacter.AtbBit.Anm2).Wait(16).Atb(0, wgObjCharacter.AtbBit.Anm2).Wait(30).End();
 		s.Anm(10).Label("b3_fire").Wait(120).Atb(1, wgObjCharacter.AtbBit.Anm3).Wait(60).Atb(0, wgObjCharacter.AtbBit.Anm3).Jump("b3_fire");
-		s.Anm(13).EffOld(50, 72, 0, -16).Wait(60).End();
+		s.Anm(13).Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Wait(60).End();
 		wgObjEnSt3Boss boss = StagePrefabs.Enemy<wgObjEnSt3Boss>(holder, prefabs, "ObjEnSt3Boss", s.Build(), 60, new Rect(0, 0, 32, 24));
 		Palette(boss, wgObjPaletteAnm.MODE.St3_Boss);
 
@@ -71,7 +71,7 @@ public static class Stages34
 		s = new AnmScript();
 		s.Anm(1).Obj(0, 5).End();
 		s.Anm(2).Obj(0, 6).End();
-		s.Anm(3).Obj(0, 3).Wait(30).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).Obj(0, 3).Wait(30).End();
 		boss.m_ObjBody = (wgObjEnemy)StagePrefabs.Template(typeof(wgObjEnemy), "Body", boss.gameObject);
 		boss.m_ObjBody.m_AnmData = s.Build();
 
@@ -150,7 +150,7 @@ public static class Stages34
 		StagePrefabs.Dead(s, 60);
 		wgObjEnSt4Boss boss = StagePrefabs.Enemy<wgObjEnSt4Boss>(holder, prefabs, "ObjEnSt4Boss", s.Build(), 200, new Rect(0, 0, 32, 24));
 		Palette(boss, wgObjPaletteAnm.MODE.St4_Boss);
-		boss.m_ObjHead = StagePrefabs.Part<wgObjEnemy>(boss, "Head", 0, 0, new AnmScript());
+		boss.m_ObjHead = StagePrefabs.Part<wgObjEnemy>(boss, "Head", 0, 0, StagePrefabs.Dead(new AnmScript(), 16));
 
 		// The legs face the middle, stay down (4), stamp (7), slide (8) and stay up (5) in turn.
 		s = new AnmScript();
@@ -168,7 +168,7 @@ public static class Stages34
 
 		// The hands on its arms can be shot off: they leave the body (their GoDead) and burst.
 		s = new AnmScript();
-		s.Anm(3).EffOld(50, 72, 0, 0).Wait(16).Obj(4).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, 0).Wait(16).Obj(4).End();
 		wgObjEnSt4E[] hands = { StagePrefabs.Part<wgObjEnSt4E>(boss, "HandL", -40, 0, s), StagePrefabs.Part<wgObjEnSt4E>(boss, "HandR", 40, 0, s) };
 		foreach (wgObjEnSt4E hand in hands)
 		{

@@ -171,7 +171,7 @@ public static class Stages56
 		s.Anm(11).Effect(4, -0.15f).End();
 		s.Anm(12).Muki(1).Effect(0, 2.5f).Rect(2, 0, 0, 12, 20).Atb(1, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(14).Atb(0, wgObjCharacter.AtbBit.Attack).End();
-		s.Anm(20).EffOld(50, 72, 0, -16).Wait(90).End();
+		s.Anm(20).Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Wait(90).End();
 		StagePrefabs.Enemy<wgObjEnSt5Boss>(holder, prefabs, "ObjEnST5Boss", s.Build(), 24, new Rect(0, -8, 28, 36));
 	}
 
@@ -248,7 +248,7 @@ public static class Stages56
 		s.Anm(7).Atb(1, wgObjCharacter.AtbBit.Anm3).Enemy(1, 1.5f).Wait(30).Enemy(1, 0).Atb(0, wgObjCharacter.AtbBit.Anm3).Obj(0, 5).End();
 		s.Anm(8).Muki(2).Enemy(1, 1).Wait(30).Enemy(1, 0).Obj(0, 5).End();
 		s.Anm(9).Obj(4).End();
-		s.Anm(1).Enemy(1, 0).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
+		s.Anm(1).Atb(1, StagePrefabs.Gone).Enemy(1, 0).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
 		StagePrefabs.Dead(s, 16);
 		StagePrefabs.Enemy<wgObjEnSt6_1D>(holder, prefabs, "ObjEnST61D", s.Build(), 4, new Rect(0, 20, 10, 20));
 
@@ -261,7 +261,7 @@ public static class Stages56
 		// The scroll of 6_2 (ID 500) carries two wave generators; its script lets it go when the
 		// area's clear kills it.
 		s = new AnmScript();
-		s.Anm(0).Atb(2, wgObjCharacter.AtbBit.Dead).Obj(4).End();
+		s.Anm(0).UntilDead("scroll").Atb(1, StagePrefabs.Gone).Obj(4).End();
 		wgObjEnSt6_2Scroll scroll = StagePrefabs.Enemy<wgObjEnSt6_2Scroll>(holder, prefabs, "ObjEnST62Scroll", s.Build(), 1);
 		scroll.m_ScrollSpd = 0.5f;
 		foreach (wgObjEnSt6_2AGen.Mode mode in new[] { wgObjEnSt6_2AGen.Mode.LUp, wgObjEnSt6_2AGen.Mode.RUp })
@@ -274,8 +274,8 @@ public static class Stages56
 		// 6_2A flies up its diagonal (4 from the left, 5 from the right) and bursts when it dies;
 		// its rider (wgObjEnSt6_2ASub, shown on the later pass) throws "ObjEnST6_2AShot" on its Anm3.
 		s = new AnmScript();
-		s.Anm(4).Effect(0, 0.125f).Jump("dead");
-		s.Anm(5).Effect(0, -0.125f).Label("dead").Atb(2, wgObjCharacter.AtbBit.Dead).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
+		s.Anm(4).Effect(0, 0.125f).Jump("a");
+		s.Anm(5).Effect(0, -0.125f).UntilDead("a").Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Wait(16).Obj(4).End();
 		wgObjEnSt6_2A st62a = StagePrefabs.Find<wgObjEnSt6_2A>(prefabs, "ObjEnST62A");
 		st62a.m_AnmData = s.Build();
 		st62a.m_HP = 2;
@@ -319,9 +319,10 @@ public static class Stages56
 		follower.m_HP = 2;
 		follower.m_DefRectArray = new Rect[] { new Rect(0, 0, 8, 8) };
 
-		// The mid-boss: its script (set by the generator) marks it Boss and lets it go once dead.
+		// The mid-boss: its script (set by the generator) marks it Boss and, once its HP is gone
+		// (its own steps go on), makes it Gone and lets it go.
 		s = new AnmScript();
-		s.Anm(4).Atb(1, wgObjCharacter.AtbBit.Boss).Atb(2, wgObjCharacter.AtbBit.Dead).EffOld(50, 72, 0, -16).Wait(60).Obj(4).End();
+		s.Anm(4).Atb(1, wgObjCharacter.AtbBit.Boss).UntilDead("tb").Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Wait(60).Obj(4).End();
 		StagePrefabs.Enemy<wgObjEnSt6_2TyuuBoss>(holder, prefabs, "ObjEnST62TyuuBoss", s.Build(), 30, new Rect(0, 0, 24, 24));
 	}
 
@@ -385,7 +386,7 @@ public static class Stages56
 		s = new AnmScript();
 		s.Anm(6).Status(12, 0).Effect(0, 0.5f).Wait(20).Shot("ObjEnST6BossLaser", 0, 0, 16).Wait(40).Obj(0, 7).End();
 		s.Anm(7).Wait(30).Obj(0, 5).End();
-		s.Anm(3).Effect(4, -0.3f).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).Effect(4, -0.3f).End();
 		AnmIntArray armU = s.Build();
 		// Lower arms: punches A (10, 11), B (15, 16) and the double punch (20, 21-24) strike with
 		// their attack rect (AnmSetChk keeps attributes, so each punch clears its own Attack); a
@@ -398,7 +399,7 @@ public static class Stages56
 		s.Anm(22).Rect(2, 0, 0, 16, 16).Atb(1, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(23).Effect(3, -0.5f).Wait(40).Effect(3, 0).Atb(0, wgObjCharacter.AtbBit.Attack).End();
 		s.Anm(24).Effect(3, -0.5f).Wait(40).Effect(3, 0).Atb(0, wgObjCharacter.AtbBit.Attack).End();
-		s.Anm(3).Effect(4, -0.3f).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).Effect(4, -0.3f).End();
 		AnmIntArray armD = s.Build();
 		boss.m_ArmUL = Arm<wgObjEnSt6BossArmU>(boss, "ArmUL", armU, -90, 50, false);
 		boss.m_ArmUR = Arm<wgObjEnSt6BossArmU>(boss, "ArmUR", armU, 90, 50, true);

@@ -77,7 +77,7 @@ public static class Stages78
 		// The big ship: in from the left (4), waits m_Yobi.x, sails off right (6); it sinks when
 		// it dies. A part of it (wgObjEnSt7Child) goes with it, and its flag waves (wgObjEnSt7ShipEff).
 		s = new AnmScript();
-		s.Anm(3).EffOld(50, 72, 0, -16).Effect(4, -0.02f).Wait(90).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Effect(4, -0.02f).Wait(90).End();
 		wgObjEnSt7ShipA shipA = StagePrefabs.Enemy<wgObjEnSt7ShipA>(holder, prefabs, "ObjEnST7ShipA", s.Build(), 24, new Rect(0, 0, 40, 12));
 		wgObjEnSt7Child part = (wgObjEnSt7Child)StagePrefabs.Template(typeof(wgObjEnSt7Child), "Part", shipA.gameObject);
 		part.transform.localPosition = new Vector3(0, 16, 0);
@@ -147,7 +147,7 @@ public static class Stages78
 				.Spawn("ObjEnST7BossZako", 2, -32 * side, 16, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score100, -45 * side).Wait(30).End();
 		}
 		s.Anm(16).Wait(60).End();
-		s.Anm(3).EffOld(50, 72, 0, -16).Effect(1, 0).Effect(4, -0.05f).Wait(150).Obj(4).End();
+		s.Anm(3).Atb(1, StagePrefabs.Gone).EffOld(50, 72, 0, -16).Effect(1, 0).Effect(4, -0.05f).Wait(150).Obj(4).End();
 		wgObjEnSt7Boss boss = StagePrefabs.Enemy<wgObjEnSt7Boss>(holder, prefabs, "ObjEnST7Boss", s.Build(), 40, new Rect(0, 0, 32, 20));
 
 		s = new AnmScript();

@@ -83,7 +83,7 @@ public class StageTests
 		Session.NoErrors();
 	}
 
-	/// <summary>Title, single player, the first difficulty, Clint: stage 1, once the pad is on.</summary>
+	/// <summary>Title, single player, the first difficulty, Clint: stage 1, once the pad is on and the player has come in.</summary>
 	static wgObjPlayer StartStageOne()
 	{
 		Title title = Session.ToTitleMenu();
@@ -95,7 +95,7 @@ public class StageTests
 		Session.Press("Submit");
 		Assert.True(Session.Until(() => Session.Loaded("Stage1_1"), 1200));
 		Assert.Equal(GameMain.ChrIndex.Clint, GameMain.GetPlayerInfo(0).m_ChrIndex);
-		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
+		Assert.True(Session.Until(() => GameMain.ChkPadActive() && GameMain.GetPlayer(0).Step0() == 1, 600));
 		return GameMain.GetPlayer(0);
 	}
 
