@@ -91,9 +91,14 @@ public static class PlayerScripts
 		s.Anm(5).Wait(16).End();
 		StagePrefabs.Find<wgObjPlShotDoris>(prefabs, "ObjPlShotDoris").m_AnmData = s.Build();
 
-		// An item can't be shot while it pops up (0); a bonus shows its score (20-23), then goes.
+		// An item's own animation (its type), played as it pops up and again when it is taken,
+		// keeps shots and bombs off it (its code lets shots at it once it has risen); a bonus
+		// shows its score (20-23), then goes.
 		s = new AnmScript();
-		s.Anm(0).Atb(1, wgObjCharacter.AtbBit.Shot).Wait(1).End();
+		for (int anm = (int)ItemType.Nop; anm < (int)ItemType.Score500; anm++)
+		{
+			s.Anm(anm).Atb(1, wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb).Wait(1).End();
+		}
 		for (int anm = (int)ItemType.Score500; anm <= (int)ItemType.Score5000; anm++)
 		{
 			s.Anm(anm).Wait(32).Obj(4).End();

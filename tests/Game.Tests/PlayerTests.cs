@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -47,10 +48,27 @@ public class PlayerTests
 		Session.NoErrors();
 	}
 
-	/// <summary>A new single-player game with Clint, in stage 1 once the pad is on.</summary>
-	static void StartStageOne()
+	[Fact]
+	public void AnItemThatBulletsCursorFollowsIsCountedOnceForTheTally()
 	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
+		StartStageOne(GameMain.ChrIndex.Bullet);
+		int count = GameMain.m_StageItemBonus;
+		HashSet<wgObjItem> taken = new HashSet<wgObjItem>();
+		Input.Set("Z", 1.0f);
+		Session.Until(() => {
+			taken.UnionWith(Object.FindObjectsOfType<wgObjItem>().Where(item => item.Step0() == 3));
+			return false;
+		}, 1200);
+		Input.Set("Z", 0.0f);
+		Assert.NotEmpty(taken);
+		Assert.Equal(taken.Count, GameMain.m_StageItemBonus - count);
+		Session.NoErrors();
+	}
+
+	/// <summary>A new single-player game with Clint (or the character), in stage 1 once the pad is on.</summary>
+	static void StartStageOne(GameMain.ChrIndex character = GameMain.ChrIndex.Clint)
+	{
+		Session.SingleGame(character, 0);
 		Session.Load("Stage1_1");
 		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
 	}
