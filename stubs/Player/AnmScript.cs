@@ -220,13 +220,7 @@ public class AnmScript
 		return Cmd(0x803, Com, Val);
 	}
 
-	/// <summary>Control of the last spawned enemy (0x804): 0/1 limits, 2-5 spare values.</summary>
-	public AnmScript GenEnemy(int Com, int Val)
-	{
-		return Cmd(0x804, Com, Val);
-	}
-
-	/// <summary>Makes the object of the ID the one that Gen and GenEnemy control (0x805).</summary>
+	/// <summary>Makes the object of the ID the one that Gen controls (0x805).</summary>
 	public AnmScript Select(int ID)
 	{
 		return Cmd(0x805, 0, ID);

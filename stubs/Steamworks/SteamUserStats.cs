@@ -8,13 +8,6 @@ using UnityEngine;
 
 namespace Steamworks
 {
-	public enum ELeaderboardSortMethod
-	{
-		k_ELeaderboardSortMethodNone,
-		k_ELeaderboardSortMethodAscending,
-		k_ELeaderboardSortMethodDescending
-	}
-
 	public enum ELeaderboardUploadScoreMethod
 	{
 		k_ELeaderboardUploadScoreMethodNone,
@@ -24,9 +17,7 @@ namespace Steamworks
 
 	public enum ELeaderboardDataRequest
 	{
-		k_ELeaderboardDataRequestGlobal,
-		k_ELeaderboardDataRequestGlobalAroundUser,
-		k_ELeaderboardDataRequestFriends
+		k_ELeaderboardDataRequestGlobal
 	}
 
 	public struct SteamLeaderboard_t
@@ -67,10 +58,9 @@ namespace Steamworks
 
 	public static class SteamUserStats
 	{
-		// One board file, its entries in rank order (ties: the earlier score first).
+		// One board file, its entries in rank order, highest first (ties: the earlier score first).
 		private sealed class Board
 		{
-			public ELeaderboardSortMethod SortMethod { get; set; } = ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending;
 			public List<Entry> Entries { get; set; } = new List<Entry>();
 		}
 
@@ -153,11 +143,6 @@ namespace Steamworks
 			return board;
 		}
 
-		private static bool Better(Board board, int score, int than)
-		{
-			return board.SortMethod == ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending ? score < than : score > than;
-		}
-
 		private static int IndexOfUser(List<Entry> entries, ulong steamId)
 		{
 			return entries.FindIndex(e => e.SteamId == steamId);
@@ -168,7 +153,7 @@ namespace Steamworks
 			Board board = LoadBoard(hSteamLeaderboard);
 			ulong me = SteamUser.GetSteamID().m_SteamID;
 			int old = IndexOfUser(board.Entries, me);
-			if (old < 0 || eLeaderboardUploadScoreMethod != ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest || Better(board, nScore, board.Entries[old].Score))
+			if (old < 0 || eLeaderboardUploadScoreMethod != ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest || nScore > board.Entries[old].Score)
 			{
 				if (old >= 0)
 				{
@@ -177,7 +162,7 @@ namespace Steamworks
 				Entry entry = new Entry { SteamId = me, Name = SteamFriends.GetPersonaName(), Score = nScore, Details = new int[Math.Min(cScoreDetailsCount, 64)] };
 				Array.Copy(pScoreDetails, entry.Details, entry.Details.Length);
 				int at = 0;
-				while (at < board.Entries.Count && !Better(board, nScore, board.Entries[at].Score))
+				while (at < board.Entries.Count && nScore <= board.Entries[at].Score)
 				{
 					at++;
 				}
@@ -191,25 +176,10 @@ namespace Steamworks
 			return SteamAPI.Post(result);
 		}
 
-		// Global: ranks nRangeStart to nRangeEnd (1-based, inclusive); around the user: offsets from the user's rank
-		// (nothing when the user has no entry); friends: the user's own entry, the stand-in has no friends list.
+		// Global: ranks nRangeStart to nRangeEnd (1-based, inclusive).
 		public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest, int nRangeStart, int nRangeEnd)
 		{
 			List<Entry> entries = LoadBoard(hSteamLeaderboard).Entries;
-			int mine = IndexOfUser(entries, SteamUser.GetSteamID().m_SteamID);
-			if (eLeaderboardDataRequest != ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal)
-			{
-				if (mine < 0)
-				{
-					return Downloaded(new List<Entry>());
-				}
-				if (eLeaderboardDataRequest == ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends)
-				{
-					nRangeStart = nRangeEnd = 0;
-				}
-				nRangeStart += mine + 1;
-				nRangeEnd += mine + 1;
-			}
 			int first = Math.Min(Math.Max(nRangeStart, 1) - 1, entries.Count);
 			return Downloaded(entries.GetRange(first, Math.Max(Math.Min(nRangeEnd, entries.Count) - first, 0)));
 		}

@@ -77,20 +77,11 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_IsDone;
-		internal float m_Progress;
 
 		public bool isDone
 		{
 			get { return m_IsDone; }
 		}
-
-		public float progress
-		{
-			get { return m_Progress; }
-		}
-
-		/// <summary>A scene load waits at progress 0.9 while this is false.</summary>
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction

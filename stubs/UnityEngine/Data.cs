@@ -158,7 +158,6 @@ namespace UnityEngine
 		{
 			this.asset = asset;
 			m_IsDone = true;
-			m_Progress = 1f;
 		}
 	}
 

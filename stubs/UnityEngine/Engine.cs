@@ -24,12 +24,6 @@ namespace UnityEngine
 			SceneManager.s_Builders[name] = build;
 		}
 
-		/// <summary>The scene names in build order, for LoadScene(int) and buildIndex.</summary>
-		public static void SetBuildScenes(params string[] names)
-		{
-			SceneManager.s_BuildScenes = names;
-		}
-
 		/// <summary>The texts that GUI and GUILayout drew in the last OnGUI pass.</summary>
 		public static List<string> GUITexts
 		{
@@ -176,14 +170,12 @@ namespace UnityEngine
 			get { return (float)s_Unscaled; }
 		}
 
-		public static float timeScale { get; set; } = 1f;
-
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float unscaledDelta)
 		{
 			frameCount++;
-			deltaTime = unscaledDelta * timeScale;
+			deltaTime = unscaledDelta;
 			s_Time += deltaTime;
 			s_Unscaled += unscaledDelta;
 		}

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: vectors, quaternions, colours, rects, matrices, Mathf, Random and AnimationCurve.
+#pragma warning disable CS0660, CS0661
 using System;
 namespace UnityEngine
 {
@@ -235,10 +236,6 @@ namespace UnityEngine
 				pos.x, pos.y, pos.z, 1f
 			});
 		}
-		public Vector3 MultiplyPoint3x4(Vector3 v) => new Vector3(
-			this[0] * v.x + this[4] * v.y + this[8] * v.z + this[12],
-			this[1] * v.x + this[5] * v.y + this[9] * v.z + this[13],
-			this[2] * v.x + this[6] * v.y + this[10] * v.z + this[14]);
 		// Gauss-Jordan elimination; a singular matrix gives the zero matrix, as in Unity.
 		public Matrix4x4 inverse
 		{

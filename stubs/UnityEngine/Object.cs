@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: the base Object (life, null checks, Instantiate with the copy of serialized fields, Destroy, find), ScriptableObject, HideFlags and the script attributes.
+#pragma warning disable CS0660, CS0661
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,14 +76,9 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Clone(original, true, position, rotation);
+			return (T)Clone(original, position, rotation);
 		}
 
 		/// <summary>Destroys the object at the end of the frame.</summary>
@@ -187,7 +183,7 @@ namespace UnityEngine
 			return (T)FindObjectOfType(typeof(T));
 		}
 
-		static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (!original)
 			{
@@ -223,8 +219,8 @@ namespace UnityEngine
 					}
 				}
 				root.name = go.name + "(Clone)";
-				root.transform.position = place ? position : go.transform.position;
-				root.transform.rotation = place ? rotation : go.transform.rotation;
+				root.transform.position = position;
+				root.transform.rotation = rotation;
 			}
 			finally
 			{

@@ -18,19 +18,15 @@ namespace UnityEngine.SceneManagement
 			m_Name = name;
 		}
 
-		public string name
-		{
-			get { return m_Name; }
-		}
-
 		public bool isLoaded
 		{
 			get { return SceneManager.s_Loaded.Contains(m_Name); }
 		}
 
+		/// <summary>-1: no scene is in a build list.</summary>
 		public int buildIndex
 		{
-			get { return Array.IndexOf(SceneManager.s_BuildScenes, m_Name); }
+			get { return -1; }
 		}
 	}
 
@@ -39,7 +35,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal const string DontDestroyScene = "DontDestroyOnLoad";
 		internal static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-		internal static string[] s_BuildScenes = new string[0];
 		internal static readonly List<string> s_Loaded = new List<string>();
 		static readonly List<SceneLoad> s_Pending = new List<SceneLoad>();
 		static string s_Active = "";
@@ -66,14 +61,9 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+		public static void LoadScene(int sceneBuildIndex)
 		{
-			if (sceneBuildIndex < 0 || sceneBuildIndex >= s_BuildScenes.Length)
-			{
-				Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
-				return;
-			}
-			LoadScene(s_BuildScenes[sceneBuildIndex], mode);
+			Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
@@ -110,14 +100,8 @@ namespace UnityEngine.SceneManagement
 			while (s_Pending.Count > 0)
 			{
 				SceneLoad op = s_Pending[0];
-				if (!op.allowSceneActivation)
-				{
-					op.m_Progress = 0.9f;
-					return;
-				}
 				s_Pending.RemoveAt(0);
 				Load(op.m_Scene, op.m_Mode);
-				op.m_Progress = 1f;
 				op.m_IsDone = true;
 			}
 		}

@@ -54,11 +54,6 @@ namespace UnityEngine
 			get { return (m_Paused ? m_PauseTime : Time.unscaledTime) - m_StartTime; }
 		}
 
-		public bool isPlaying
-		{
-			get { return m_Started && !m_Paused && clip != null && (loop || Elapsed < clip.length); }
-		}
-
 		/// <summary>The play position in seconds: it wraps when looping and is 0 once the clip has ended.</summary>
 		public float time
 		{
@@ -82,12 +77,6 @@ namespace UnityEngine
 			m_Started = true;
 			m_Paused = false;
 			m_StartTime = Time.unscaledTime;
-		}
-
-		public void Stop()
-		{
-			m_Started = false;
-			m_Paused = false;
 		}
 
 		public void Pause()
