@@ -23,7 +23,7 @@ public class wgObjEnDynamite : wgObjEnShot
 
 			_StepFall,
 			_StepFuse,
-			_StepBlast,
+			StepBlast,
 		};
 		Step0TblJumpEnemy(Table);
 	}
@@ -48,16 +48,6 @@ public class wgObjEnDynamite : wgObjEnShot
 		if (AnmSync())
 		{
 			Step0Inc();
-		}
-	}
-
-	void _StepBlast()
-	{
-		AnmSetChk();
-		AttackSub();
-		if (AnmSync())
-		{
-			Release();
 		}
 	}
 

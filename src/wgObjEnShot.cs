@@ -13,4 +13,17 @@ public class wgObjEnShot : wgObjEnemy
 		SetAtb(AtbBit.Dead);
 		GoDead();
 	}
+
+	/// <summary>
+	/// The landing or blast: plays the animation, whose script sets the attack rect, then is released.
+	/// </summary>
+	protected void StepBlast()
+	{
+		AnmSetChk();
+		AttackSub();
+		if (AnmSync())
+		{
+			Release();
+		}
+	}
 }

@@ -41,7 +41,7 @@ public class wgObjEnShotNormal : wgObjEnShot
 			StepDead,
 
 			_StepMove,
-			_StepLand,
+			StepBlast,
 		};
 		Step0TblJumpEnemy(Table);
 	}
@@ -58,16 +58,6 @@ public class wgObjEnShotNormal : wgObjEnShot
 		}
 		m_Spd = Vector3.zero;
 		Step0Inc();
-	}
-
-	void _StepLand()
-	{
-		AnmSetChk();
-		AttackSub();
-		if (AnmSync())
-		{
-			Release();
-		}
 	}
 
 	/// <summary>

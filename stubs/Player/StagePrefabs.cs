@@ -193,25 +193,15 @@ public static class StagePrefabs
 	}
 
 	/// <summary>
-	/// Gives the object the blank animation script: every table (words 0-15, the table numbers the
-	/// code sets) leads to one table whose every entry (the animation numbers up to 255, the 8-bit
-	/// effect numbers) leads to one script: wait a frame, then end. The wait keeps a state machine
-	/// from cycling for ever within one step on animations that end as soon as they are set.
+	/// Gives the object the blank animation script: every animation of every table waits a frame,
+	/// then ends. The wait keeps a state machine from cycling for ever within one step on
+	/// animations that end as soon as they are set.
 	/// </summary>
 	public static void Blank(wgObjBase obj)
 	{
 		if (!s_Anm)
 		{
-			const int Table = 16;
-			const int Script = Table + 256;
-			s_Anm = ScriptableObject.CreateInstance<AnmIntArray>();
-			s_Anm.m_IntBuf = new int[Script + 3];
-			for (int i = 0; i < Script; i++)
-			{
-				s_Anm.m_IntBuf[i] = (i < Table ? Table : Script) * 4;
-			}
-			s_Anm.m_IntBuf[Script] = 0x0f;
-			s_Anm.m_IntBuf[Script + 1] = 1;
+			s_Anm = new AnmScript().Build();
 		}
 		obj.m_AnmData = s_Anm;
 		obj.m_AnmTblNum = 1;
