@@ -47,7 +47,7 @@ public class nnTerrainTextureChecker : MonoBehaviour
 			mapX = (int)(((Pos.x - terrainPos.x) / terrainData.size.x) * terrainData.alphamapWidth);
 			mapZ = (int)(((Pos.z - terrainPos.z) / terrainData.size.z) * terrainData.alphamapHeight);
 			
-			if (mapX > terrainData.alphamapWidth || mapX < 0 || mapZ > terrainData.alphamapHeight || mapZ < 0 ){
+			if (mapX >= terrainData.alphamapWidth || mapX < 0 || mapZ >= terrainData.alphamapHeight || mapZ < 0 ){
 				Debug.LogError("Terrain領域外座標") ;
 				// Off the terrain: logs, and TexIndex stays -1.
 				return ;

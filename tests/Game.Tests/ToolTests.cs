@@ -118,5 +118,7 @@ public class ToolTests
 
 		Assert.Equal((int)nnGroundTypes.GroundTypes.Grass, nnTerrainGroundChecker.GetTypeOfGround(new Vector3(25, 0, 50)));
 		Assert.Equal((int)nnGroundTypes.GroundTypes.Sand, nnTerrainGroundChecker.GetTypeOfGround(new Vector3(75, 0, 50)));
+		// The far edge is off the map.
+		Assert.Equal(-1, nnTerrainGroundChecker.GetTypeOfGround(new Vector3(100, 0, 50)));
 	}
 }
