@@ -6,8 +6,7 @@ public class CourseTests
 	[Fact]
 	public void AStagePartClearedByTimeLeadsToItsBossWhoseFallClearsTheStageAndGoesToTheTally()
 	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		Session.Load("Stage1_2");
+		Session.SingleGameAt("Stage1_2", 0);
 		Input.Set("Z", 1.0f);
 		try
 		{
@@ -29,9 +28,7 @@ public class CourseTests
 	[Fact]
 	public void APlayerWhoStandsStillUnderEnemyFireLosesHisLivesToTheContinue()
 	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		Session.Load("Stage1_1");
-		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
+		Session.SingleGameAt("Stage1_1", 0);
 		Assert.True(Session.Until(() => Program.ScreenTexts().Contains("Continue the game."), 3000));
 		Assert.True(GameMain.GetPlayerInfo(0).isGameOver);
 		Session.NoErrors();

@@ -27,4 +27,38 @@ public class MenuTests
 		Assert.Equal(9, Common.m_SaveData.m_BGMVolume);
 		Session.NoErrors();
 	}
+
+	[Fact]
+	public void AKeyGivenToASecondActionOnTheKeyboardPageSwapsWithTheFirstAndIsSaved()
+	{
+		Title title = Session.ToTitleMenu();
+		Session.ChooseOnTitle(title, 3);
+		OptionMenu option = null;
+		Assert.True(Session.Until(() => (option = Object.FindObjectOfType<OptionMenu>()) != null && option.m_Step == MenuBase.Step.Operation, 300));
+		MenuBase keyboard = option.m_MainMenu.m_Menu[(int)MainMenu.MenuType.Keyboard];
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Vertical", -1.0f);
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => keyboard.m_Step == MenuBase.Step.Operation, 300));
+		// From Back down (round) to the shot key, given X, the jump's key: the jump takes the shot's Z.
+		Session.Press("Vertical", -1.0f);
+		Session.Press("X");
+		Session.Press("Vertical", 1.0f);
+		Session.Press("Cancel");
+		Assert.True(Session.Until(() => option.m_Step == MenuBase.Step.Operation, 300));
+		Session.Press("Cancel");
+		Assert.True(Session.Until(() => !Session.Loaded("MainMenu") && SaveDataManager.state == SaveDataSys.State.None, 600));
+
+		Common.m_SaveData.m_PlayerData[0].m_KeyCodeShot = KeyCode.Z;
+		SaveDataManager.Load();
+		Assert.True(Session.Until(() => SaveDataManager.state == SaveDataSys.State.None, 300));
+		Assert.Equal(KeyCode.X, Common.m_SaveData.m_PlayerData[0].m_KeyCodeShot);
+		Assert.Equal(KeyCode.Z, Common.m_SaveData.m_PlayerData[0].m_KeyCodeJump);
+		// The keys as they were, for the other tests.
+		Common.m_SaveData.m_PlayerData[0].m_KeyCodeShot = KeyCode.Z;
+		Common.m_SaveData.m_PlayerData[0].m_KeyCodeJump = KeyCode.X;
+		SaveDataManager.Save();
+		Assert.True(Session.Until(() => SaveDataManager.state == SaveDataSys.State.None, 300));
+		Session.NoErrors();
+	}
 }

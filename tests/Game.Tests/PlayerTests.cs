@@ -8,7 +8,7 @@ public class PlayerTests
 	[Fact]
 	public void AShotGunmanDropsAGunThatTheHudShowsAndThatFiresItsOwnShot()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		BarPlayer bar = GameMain.GetBarBase().GetBarPlayer(0);
 		Input.Set("Z", 1.0f);
 		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjItem>() != null, 600));
@@ -24,7 +24,7 @@ public class PlayerTests
 	[Fact]
 	public void ABombSetsOffTheBomberThatKillsAnEnemy()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		wgObjEnemy gunman = Gunman(60);
 		Session.Press("C");
 		Assert.Equal(2, GameMain.GetPlayerInfo(0).m_Bomb);
@@ -36,7 +36,7 @@ public class PlayerTests
 	[Fact]
 	public void FourQuickShotsThrowTheLassoThatStunsAnEnemy()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		wgObjEnemy gunman = Gunman(20);
 		for (int i = 0; i < 4; i++)
 		{
@@ -45,14 +45,6 @@ public class PlayerTests
 		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotLasso>() != null, 60));
 		Assert.True(Session.Until(() => gunman.m_Shibire > 0, 60));
 		Session.NoErrors();
-	}
-
-	/// <summary>A new single-player game with Clint, in stage 1 once the pad is on.</summary>
-	static void StartStageOne()
-	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		Session.Load("Stage1_1");
-		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
 	}
 
 	/// <summary>The first gunman that comes within the distance of the middle, where the cursor starts.</summary>

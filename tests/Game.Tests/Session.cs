@@ -83,6 +83,26 @@ public static class Session
 		}
 	}
 
+	/// <summary>A new single-player game with Clint, started at the scene's area as StageSelectDebug starts one, once the pad is on.</summary>
+	public static void SingleGameAt(string scene, int area)
+	{
+		SingleGame(GameMain.ChrIndex.Clint, 0);
+		GameMain.m_StartSceneNum = area;
+		Load(scene);
+		bool on = Until(() => GameMain.ChkPadActive(), 600);
+		// The stage has read it; later starts begin at their first area.
+		GameMain.m_StartSceneNum = 0;
+		Assert.True(on);
+	}
+
+	/// <summary>Holds the stick toward the point: the cursor moves 4 a frame (the player stands while firing).</summary>
+	public static void Steer(Vector3 target)
+	{
+		Vector3 cursor = GameMain.GetPlayer(0).m_ObjCurosr.transform.position;
+		Input.Set("P1 Horizontal", Mathf.Abs(target.x - cursor.x) < 4.0f ? 0.0f : Mathf.Sign(target.x - cursor.x));
+		Input.Set("P1 Vertical", Mathf.Abs(target.y - cursor.y) < 4.0f ? 0.0f : Mathf.Sign(target.y - cursor.y));
+	}
+
 	/// <summary>Moves the title's cursor down to the item (the highlighted panel has attribute 1) and submits it.</summary>
 	public static void ChooseOnTitle(Title title, int item)
 	{

@@ -36,9 +36,7 @@ public class Stage34Tests
 			boss = boss ?? Object.FindObjectOfType<T>();
 			if (boss)
 			{
-				Vector3 aim = boss.transform.position - GameMain.GetPlayer(0).m_ObjCurosr.transform.position;
-				Input.Set("P1 Horizontal", Mathf.Abs(aim.x) < 4 ? 0 : Mathf.Sign(aim.x));
-				Input.Set("P1 Vertical", Mathf.Abs(aim.y) < 4 ? 0 : Mathf.Sign(aim.y));
+				Session.Steer(boss.transform.position);
 				bossCount = Math.Min(bossCount, GameMain._GameMain.m_BossCount);
 				seen |= phase(boss);
 			}

@@ -18,9 +18,7 @@ public class Stage56Tests
 	/// <summary>A new single-player game that starts at the stage's boss area, as StageSelectDebug starts one, with fire held.</summary>
 	static void BossFight(string scene, int area, string achievement)
 	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		GameMain.m_StartSceneNum = area;
-		Session.Load(scene);
+		Session.SingleGameAt(scene, area);
 		try
 		{
 			Input.Set("Z", 1.0f);
@@ -29,7 +27,6 @@ public class Stage56Tests
 		finally
 		{
 			Input.Set("Z", 0.0f);
-			GameMain.m_StartSceneNum = 0;
 		}
 		Assert.Contains(Session.Log, line => line.Contains(achievement));
 		Session.NoErrors();

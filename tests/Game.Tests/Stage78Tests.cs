@@ -17,7 +17,7 @@ public class Stage78Tests
 		bool cleared = Session.Until(() => {
 			wgObjEnSt7BossGun gun = guns.FirstOrDefault(g => g && !g.ChkAtb(wgObjCharacter.AtbBit.Dead));
 			barrierHeld &= gun == null || boss.m_HP == hp;
-			Steer(gun ? gun.transform.position : boss.transform.position);
+			Session.Steer(gun ? gun.transform.position : boss.transform.position);
 			return Session.Log.Any(line => line.Contains("WGR_BOSS7"));
 		}, 3000);
 		Release();
@@ -36,7 +36,7 @@ public class Stage78Tests
 		bool cleared = Session.Until(() => {
 			if (boss)
 			{
-				Steer(boss.transform.position + new Vector3(0, 24, 0));
+				Session.Steer(boss.transform.position + new Vector3(0, 24, 0));
 			}
 			return Session.Log.Any(line => line.Contains("WGR_BOSS8"));
 		}, 3000);
@@ -59,7 +59,7 @@ public class Stage78Tests
 		Input.Set("Z", 1.0f);
 		wgObjEnDynamite dynamite = null;
 		Assert.True(Session.Until(() => {
-			Steer(enemy.transform.position);
+			Session.Steer(enemy.transform.position);
 			dynamite = Object.FindObjectsOfType<wgObjEnDynamite>().FirstOrDefault(d => d.m_Mode == 1);
 			return dynamite != null;
 		}, 600));
@@ -79,7 +79,7 @@ public class Stage78Tests
 		wgObjEnSt7D craft = Object.FindObjectOfType<wgObjEnSt7D>();
 		Assert.True(Session.Until(() => {
 			Vector3 target = craft.transform.position + new Vector3(16, 0, 0);
-			Steer(target);
+			Session.Steer(target);
 			return Mathf.Abs(cursor.transform.position.x - target.x) < 4.0f && Mathf.Abs(cursor.transform.position.y - target.y) < 4.0f;
 		}, 120));
 		Release();
@@ -91,25 +91,13 @@ public class Stage78Tests
 		Session.NoErrors();
 	}
 
-	/// <summary>A new single-player game started at the stage's area as StageSelectDebug starts one; the enemy once it is there and the pad is on.</summary>
+	/// <summary>A new single-player game started at the stage's area; the enemy once it is there.</summary>
 	static T StartArea<T>(string scene, int area) where T : wgObjEnemy
 	{
-		Session.SingleGame(GameMain.ChrIndex.Clint, 0);
-		GameMain.m_StartSceneNum = area;
-		Session.Load(scene);
+		Session.SingleGameAt(scene, area);
 		T enemy = null;
-		Assert.True(Session.Until(() => (enemy = Object.FindObjectOfType<T>()) != null && GameMain.ChkPadActive(), 300));
-		// The stage has read it; later starts begin at their first area.
-		GameMain.m_StartSceneNum = 0;
+		Assert.True(Session.Until(() => (enemy = Object.FindObjectOfType<T>()) != null, 300));
 		return enemy;
-	}
-
-	/// <summary>Holds the stick toward the point: the cursor moves 4 a frame (the player stands while firing).</summary>
-	static void Steer(Vector3 target)
-	{
-		Vector3 cursor = GameMain.GetPlayer(0).m_ObjCurosr.transform.position;
-		Input.Set("P1 Horizontal", Mathf.Abs(target.x - cursor.x) < 4.0f ? 0.0f : Mathf.Sign(target.x - cursor.x));
-		Input.Set("P1 Vertical", Mathf.Abs(target.y - cursor.y) < 4.0f ? 0.0f : Mathf.Sign(target.y - cursor.y));
 	}
 
 	static void Release()
