@@ -9,7 +9,7 @@ public class PlayerTests
 	[Fact]
 	public void AShotGunmanDropsAGunThatTheHudShowsAndThatFiresItsOwnShot()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		BarPlayer bar = GameMain.GetBarBase().GetBarPlayer(0);
 		Input.Set("Z", 1.0f);
 		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjItem>() != null, 600));
@@ -25,7 +25,7 @@ public class PlayerTests
 	[Fact]
 	public void ABombSetsOffTheBomberThatKillsAnEnemy()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		wgObjEnemy gunman = Gunman(60);
 		Session.Press("C");
 		Assert.Equal(2, GameMain.GetPlayerInfo(0).m_Bomb);
@@ -37,7 +37,7 @@ public class PlayerTests
 	[Fact]
 	public void FourQuickShotsThrowTheLassoThatStunsAnEnemy()
 	{
-		StartStageOne();
+		Session.SingleGameAt("Stage1_1", 0);
 		wgObjEnemy gunman = Gunman(20);
 		for (int i = 0; i < 4; i++)
 		{
@@ -51,7 +51,7 @@ public class PlayerTests
 	[Fact]
 	public void AnItemThatBulletsCursorFollowsIsCountedOnceForTheTally()
 	{
-		StartStageOne(GameMain.ChrIndex.Bullet);
+		Session.SingleGameAt("Stage1_1", 0, GameMain.ChrIndex.Bullet);
 		int count = GameMain.m_StageItemBonus;
 		HashSet<wgObjItem> taken = new HashSet<wgObjItem>();
 		Input.Set("Z", 1.0f);
@@ -63,14 +63,6 @@ public class PlayerTests
 		Assert.NotEmpty(taken);
 		Assert.Equal(taken.Count, GameMain.m_StageItemBonus - count);
 		Session.NoErrors();
-	}
-
-	/// <summary>A new single-player game with Clint (or the character), in stage 1 once the pad is on.</summary>
-	static void StartStageOne(GameMain.ChrIndex character = GameMain.ChrIndex.Clint)
-	{
-		Session.SingleGame(character, 0);
-		Session.Load("Stage1_1");
-		Assert.True(Session.Until(() => GameMain.ChkPadActive(), 600));
 	}
 
 	/// <summary>The first gunman that comes within the distance of the middle, where the cursor starts.</summary>
