@@ -39,9 +39,11 @@ public static class Stages56
 	{
 		if (scene == "Stage5_1")
 		{
-			// Areas 1-4 of the train (wgObjEnSt5Train's steps), then the boss area.
+			// Areas 1-4 of the train (wgObjEnSt5Train's steps), then the boss area, numbered 1-5 as
+			// StageSelectDebug starts them; a game starts at 0, whose timer runs out at once.
 			return new StageCourse.Area[]
 			{
+				new StageCourse.Area(false, s => s.Scene(0x01, 0)),
 				new StageCourse.Area(false, s => {
 					RideTrain(s, 0);
 					s.Label("a0").Spawn("ObjEnST5A", 0, 40, 20, 0, ItemType.Nop, wgObjEnemy.ScoreType.Score300).Wait(120)
@@ -178,8 +180,8 @@ public static class Stages56
 	/// <summary>
 	/// The train: its background (m_BG, shaken with the ground), and a car for each area, placed where
 	/// the train stops in that area (wgObjEnSt5Train's ScroolX): each car bobs (wgObjEnSt5TrainSub)
-	/// and holds the SFCBG that its guns damage when they fall. A gun of area k lives while the
-	/// area index is below its m_Aria (k+1); area 2's guns hold ID 531, which the train waits on.
+	/// and holds the SFCBG that its guns damage when they fall. A gun of area k (1-5) lives while the
+	/// area index is below its m_Aria (k+1); area 3's guns hold ID 531, which the train waits on.
 	/// </summary>
 	static void Train5(GameObject holder, List<GameObject> prefabs)
 	{
@@ -212,13 +214,13 @@ public static class Stages56
 			wgObjEnSt5TrainGun.GunMode.ST5I, wgObjEnSt5TrainGun.GunMode.ST5Jx1 };
 		for (int i = 0; i < carX.Length; i++)
 		{
-			Gun(Car(train.m_BG, carX[i], 128, 128), modes[i], i + 1, 0, gun).m_ID = i == 2 ? 531 : 0;
+			Gun(Car(train.m_BG, carX[i], 128, 128), modes[i], i + 2, 0, gun).m_ID = i == 2 ? 531 : 0;
 		}
 		// The boss's car: the big gun's fall damages 512 by 256 of it.
 		wgObjEnSt5TrainSub boss = Car(train.m_BG, 1120, 512, 256);
-		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Bossx1, 5, -60, bossGun);
-		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Bossx2, 5, 60, bossGun);
-		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Boss, 5, 0, bossGun).m_HP = 16;
+		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Bossx1, 6, -60, bossGun);
+		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Bossx2, 6, 60, bossGun);
+		Gun(boss, wgObjEnSt5TrainGun.GunMode.ST5Boss, 6, 0, bossGun).m_HP = 16;
 	}
 
 	static void Stage6(GameObject holder, List<GameObject> prefabs)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class Stage56Tests
@@ -6,7 +7,26 @@ public class Stage56Tests
 	[Fact]
 	public void TheStageFiveBossFallsToHeldFireAndTheTallyFollows()
 	{
-		BossFight("Stage5_1", 4, "WGR_BOSS5");
+		BossFight("Stage5_1", 5, "WGR_BOSS5");
+	}
+
+	[Fact]
+	public void AreaOneOfStageFiveStartsTheTrainAtItsFirstArea()
+	{
+		// As StageSelectDebug's first stage-5 button starts it.
+		GameMain.m_StartSceneNum = 1;
+		try
+		{
+			Session.Load("Stage5_1");
+			Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjEnSt5Train>() != null, 60));
+			Session.Frames(10);
+		}
+		finally
+		{
+			GameMain.m_StartSceneNum = 0;
+		}
+		Assert.Equal(0.0f, Object.FindObjectOfType<wgObjEnSt5Train>().transform.position.x);
+		Session.NoErrors();
 	}
 
 	[Fact]
