@@ -1,6 +1,8 @@
 // The host's part: builders of the front-end scenes (Common, MakerLogo, Title, menus, player and stage select, ranking).
 using System;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class MenuScenes
@@ -58,6 +60,27 @@ public static class MenuScenes
 		title.m_MultiMenu = menu.gameObject;
 		title.m_MultiPanel = SceneKit.Children<SFCGSpriteRenderer>(menu, "Panel", title.m_MultiPanel.Length);
 		title.m_MultiCursorSpr = SceneKit.Child<SFCGSpriteRenderer>(menu, "Cursor");
+		// The debug panel, with the setting GAME_DEBUG=1 (as the stages' GameDebug): one button a
+		// method, captioned with its name; the event system selects the first (Vertical moves, Submit clicks).
+		if (Environment.GetEnvironmentVariable("GAME_DEBUG") == "1")
+		{
+			Transform panel = SceneKit.Child<Transform>(title, "DebugPanel");
+			title.m_DebugPanel = panel.gameObject;
+			title.m_EventSystem = SceneKit.Child<EventSystem>(title, "EventSystem");
+			UnityAction[] clicks = { () => title.StartCoroutine("DebugAllUnlockSeq"), title.DebugFlagColorOn, title.DebugFlagHardOn,
+				title.DebugFlagSoundOn, title.DebugClearAllAchievement };
+			string[] names = { "DebugAllUnlockSeq", "DebugFlagColorOn", "DebugFlagHardOn", "DebugFlagSoundOn", "DebugClearAllAchievement" };
+			for (int i = 0; i < clicks.Length; i++)
+			{
+				Button button = SceneKit.Child<Button>(panel, names[i]);
+				button.onClick.AddListener(clicks[i]);
+				SceneKit.Child<Text>(button, "Text").text = names[i];
+				if (i == 0)
+				{
+					title.m_EventSystem.firstSelectedGameObject = button.gameObject;
+				}
+			}
+		}
 		SceneKit.Activate();
 	}
 

@@ -1,4 +1,6 @@
+using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class MenuTests
@@ -25,6 +27,33 @@ public class MenuTests
 		SaveDataManager.Load();
 		Assert.True(Session.Until(() => SaveDataManager.state == SaveDataSys.State.None, 300));
 		Assert.Equal(9, Common.m_SaveData.m_BGMVolume);
+		Session.NoErrors();
+	}
+
+	[Fact]
+	public void TheTitlesDebugPanelUnlocksHardTheOldSoundAndTheColoursAndSavesThem()
+	{
+		Environment.SetEnvironmentVariable("GAME_DEBUG", "1");
+		try
+		{
+			Session.Load("Title");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DEBUG", null);
+		}
+		Session.Frames(30);
+		Session.Press("Submit");
+		Assert.True(Session.Until(() => SaveDataManager.state == SaveDataSys.State.None, 300));
+
+		Common.m_SaveData.m_HardModeDisclosure = false;
+		Common.m_SaveData.m_OldSoundDisclosure = false;
+		Common.m_SaveData.m_ColorMax[0] = 4;
+		SaveDataManager.Load();
+		Assert.True(Session.Until(() => SaveDataManager.state == SaveDataSys.State.None, 300));
+		Assert.True(Common.m_SaveData.m_HardModeDisclosure);
+		Assert.True(Common.m_SaveData.m_OldSoundDisclosure);
+		Assert.Equal(8, Common.m_SaveData.m_ColorMax[0]);
 		Session.NoErrors();
 	}
 }
