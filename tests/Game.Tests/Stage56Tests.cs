@@ -14,17 +14,9 @@ public class Stage56Tests
 	public void AreaOneOfStageFiveStartsTheTrainAtItsFirstArea()
 	{
 		// As StageSelectDebug's first stage-5 button starts it.
-		GameMain.m_StartSceneNum = 1;
-		try
-		{
-			Session.Load("Stage5_1");
-			Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjEnSt5Train>() != null, 60));
-			Session.Frames(10);
-		}
-		finally
-		{
-			GameMain.m_StartSceneNum = 0;
-		}
+		Session.SingleGameAt("Stage5_1", 1);
+		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjEnSt5Train>() != null, 60));
+		Session.Frames(10);
 		Assert.Equal(0.0f, Object.FindObjectOfType<wgObjEnSt5Train>().transform.position.x);
 		Session.NoErrors();
 	}
