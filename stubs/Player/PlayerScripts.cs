@@ -91,9 +91,8 @@ public static class PlayerScripts
 		s.Anm(5).Wait(16).End();
 		StagePrefabs.Find<wgObjPlShotDoris>(prefabs, "ObjPlShotDoris").m_AnmData = s.Build();
 
-		// An item's own animation (its type), played as it pops up and again when it is taken,
-		// keeps shots and bombs off it (its code lets shots at it once it has risen); a bonus
-		// shows its score (20-23), then goes.
+		// An item's animation (its type; as it pops up and when taken) keeps shots and bombs off it,
+		// its code lets shots at it once risen; a bonus shows its score (20-23), then goes.
 		s = new AnmScript();
 		for (int anm = (int)ItemType.Nop; anm < (int)ItemType.Score500; anm++)
 		{

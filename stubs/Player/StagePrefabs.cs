@@ -72,14 +72,14 @@ public static class StagePrefabs
 		return enemy;
 	}
 
-	/// <summary>What a death sets: no shot, lasso, bomb or clear sweep hits the enemy again, and it is Dead.</summary>
+	/// <summary>What a death sets: no shot, lasso, bomb or clear hits it again.</summary>
 	public const wgObjCharacter.AtbBit Gone = wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Lasso | wgObjCharacter.AtbBit.Bomb
 		| wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Dead;
 
 	/// <summary>
-	/// The death every enemy script shares (animation 3): the enemy is Gone, a burst (the old
-	/// effects' movement 50), a wait, the end, after which the enemy's dead step releases it; with
-	/// release, the script releases the enemy itself (for those whose dead step only plays the animation).
+	/// The death every enemy script shares (animation 3): Gone, a burst (the old effects' movement
+	/// 50), a wait, the end, after which the enemy's dead step releases it; with release, the script
+	/// releases the enemy itself (for those whose dead step only plays the animation).
 	/// </summary>
 	public static AnmScript Dead(AnmScript s, int frames, bool release = false)
 	{

@@ -115,8 +115,7 @@ public static class StageScenes
 		{
 			obj.m_ObjStage = wgObjSys.OBJ_STAGE.System;
 		}
-		// GameMain steps after the enemies, so that an enemy shot down in the frame before has run
-		// its death script (StagePrefabs.Gone) when the clear sweeps them.
+		// After the enemies: one shot down the frame before has run its death script when the clear sweeps.
 		main.m_ObjStage = wgObjSys.OBJ_STAGE.EnemyShot;
 		// The objects that ask for a pause are not held by it.
 		pause.m_PauseMask &= ~wgObjSys.PAUSE_MASK.Main;
