@@ -103,6 +103,14 @@ public static class Session
 		Input.Set("P1 Vertical", Mathf.Abs(target.y - cursor.y) < 4.0f ? 0.0f : Mathf.Sign(target.y - cursor.y));
 	}
 
+	/// <summary>Lets go of fire and the stick.</summary>
+	public static void Release()
+	{
+		Input.Set("Z", 0.0f);
+		Input.Set("P1 Horizontal", 0.0f);
+		Input.Set("P1 Vertical", 0.0f);
+	}
+
 	/// <summary>Moves the title's cursor down to the item (the highlighted panel has attribute 1) and submits it.</summary>
 	public static void ChooseOnTitle(Title title, int item)
 	{

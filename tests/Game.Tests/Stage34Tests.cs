@@ -42,9 +42,7 @@ public class Stage34Tests
 			}
 			return Session.Loaded("CutInStageClear");
 		}, 2500);
-		Input.Set("Z", 0.0f);
-		Input.Set("P1 Horizontal", 0.0f);
-		Input.Set("P1 Vertical", 0.0f);
+		Session.Release();
 		Assert.True(cleared);
 		Assert.True(seen);
 		Assert.Equal(0, bossCount);

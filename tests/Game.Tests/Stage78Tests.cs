@@ -20,7 +20,7 @@ public class Stage78Tests
 			Session.Steer(gun ? gun.transform.position : boss.transform.position);
 			return Session.Log.Any(line => line.Contains("WGR_BOSS7"));
 		}, 3000);
-		Release();
+		Session.Release();
 		Assert.True(cleared);
 		Assert.True(barrierHeld);
 		Assert.Equal(2, boss.m_GunDeadCount);
@@ -40,7 +40,7 @@ public class Stage78Tests
 			}
 			return Session.Log.Any(line => line.Contains("WGR_BOSS8"));
 		}, 3000);
-		Release();
+		Session.Release();
 		Assert.True(cleared);
 		Assert.True(Session.Until(() => Session.Loaded("CutInEdDemo"), 600));
 		Assert.True(GameMain.isStageClear[7]);
@@ -63,7 +63,7 @@ public class Stage78Tests
 			dynamite = Object.FindObjectsOfType<wgObjEnDynamite>().FirstOrDefault(d => d.m_Mode == 1);
 			return dynamite != null;
 		}, 600));
-		Release();
+		Session.Release();
 		// It falls to the ground and burns there; the player walks up to it and picks it up with a shot.
 		Assert.True(Session.Until(() => dynamite.ChkDynamite() && dynamite.Step0() == 5, 120));
 		Assert.True(Session.Until(() => {
@@ -71,7 +71,7 @@ public class Stage78Tests
 			Input.Set("P1 Horizontal", Mathf.Sign(dx));
 			return Mathf.Abs(dx) < 8.0f;
 		}, 300));
-		Release();
+		Session.Release();
 		Session.Press("Z");
 		Assert.True(dynamite == null);
 		Assert.True(player.ChkFlag(wgObjPlayer.Flag.Dynamite));
@@ -82,7 +82,7 @@ public class Stage78Tests
 			Session.Steer(target);
 			return Mathf.Abs(cursor.transform.position.x - target.x) < 4.0f && Mathf.Abs(cursor.transform.position.y - target.y) < 4.0f;
 		}, 120));
-		Release();
+		Session.Release();
 		float hp = craft.m_HP;
 		Session.Press("Z");
 		Assert.True(Session.Until(() => Object.FindObjectOfType<wgObjPlShotDynamite>() != null, 30));
@@ -98,12 +98,5 @@ public class Stage78Tests
 		T enemy = null;
 		Assert.True(Session.Until(() => (enemy = Object.FindObjectOfType<T>()) != null, 300));
 		return enemy;
-	}
-
-	static void Release()
-	{
-		Input.Set("Z", 0.0f);
-		Input.Set("P1 Horizontal", 0.0f);
-		Input.Set("P1 Vertical", 0.0f);
 	}
 }
