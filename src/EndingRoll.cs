@@ -33,9 +33,9 @@ public class EndingRoll : MonoBehaviour {
 			if(da1!=System.String.Empty&&da1!="\r"){
 				// 日本語スタートマークが来た時点で搭乗は終わりにする
 				if(da1[0]=='^'){
-					// Lines after the '^' mark are Japanese-only: in Japanese mode the roll stops
+					// Lines after the '^' mark are Japanese-only: outside Japanese mode the roll stops
 					// here, otherwise only the mark line itself is skipped.
-					if(JP)break;
+					if(!JP)break;
 					else continue;
 				}
 				GameObject go=(GameObject)Instantiate(m_EndRollAsciiRenderer,new Vector3(-100,m_LinePosY,0),Quaternion.identity);
