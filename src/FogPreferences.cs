@@ -36,7 +36,11 @@ public class SceneEffectParameter : MonoBehaviour
 		{
 			if ( mInstance == null )
 			{
-				mInstance = new SceneEffectParameter() ;
+				mInstance = FindObjectOfType<SceneEffectParameter>() ;
+				if ( mInstance == null )
+				{
+					mInstance = new GameObject("SceneEffectParameter").AddComponent<SceneEffectParameter>() ;
+				}
 			}
 			return mInstance ;
 		}
@@ -176,8 +180,8 @@ public class FogPreferences : MonoBehaviour
 		// is 1 at distance 0 and 0 at 20.
 		float ze = ZFogEnd / Mathf.Sqrt (Mathf.Log(2));
 		float zd = ZFogEnd / Mathf.Log(2) ;		
-		float zscale = -1.0f / (ZFogEnd - ZFogStart);
-		float zoffset = ZFogEnd / (ZFogEnd - ZFogStart);
+		float zscale = ZFogEnd != ZFogStart ? -1.0f / (ZFogEnd - ZFogStart) : 0.0f;
+		float zoffset = ZFogEnd != ZFogStart ? ZFogEnd / (ZFogEnd - ZFogStart) : 1.0f;
 		Shader.SetGlobalVector ("unity_FogParams2", new Vector4(ze, zd, zscale, zoffset));
 		
 		//Y高さフォグ
