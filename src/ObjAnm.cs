@@ -1448,6 +1448,14 @@ case 0x802:	{	//	生成フラグ判定
 							this.m_AnmPos += 4;
 						}
 					}
+					else
+					{
+						return true;
+					}
+				}
+				else
+				{
+					return true;
 				}
 			}	break;
 
