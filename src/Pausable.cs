@@ -68,11 +68,12 @@ public class Pausable : MonoBehaviour {
 	private RigidbodyVelocity[] m_rigidbodyVelocities;
 	private Rigidbody[] m_pausingRigidbodies;
 	private Behaviour[] m_pausingMonoBehaviours;
+	private ParticleSystem[] m_pausingParticles;
 
 	private float tttspd;
 
 	void Awake () {
-		m_ignoreGameObjects = new GameObject[]{};
+		if(m_ignoreGameObjects == null) m_ignoreGameObjects = new GameObject[]{};
 	}
 	
 	private void LateUpdate() {
@@ -90,8 +91,8 @@ public class Pausable : MonoBehaviour {
 
 		// Covers this object and all children; this component is skipped so it keeps watching the
 		// flag, and objects with a Terrain are left alone.
-		var monoBehaviours = base.GetComponentsInChildren<Behaviour>();
-		foreach(var monoBehaviour in monoBehaviours) {
+		m_pausingMonoBehaviours = Array.FindAll(base.GetComponentsInChildren<Behaviour>(), (obj) => obj.enabled);
+		foreach(var monoBehaviour in m_pausingMonoBehaviours) {
 			// destoyed
 			if(monoBehaviour == null) {continue;}
 
@@ -104,8 +105,8 @@ public class Pausable : MonoBehaviour {
 			monoBehaviour.enabled = false;
 		}
 		
-		var particles = base.GetComponentsInChildren<ParticleSystem>();
-		foreach(var particle in particles) {
+		m_pausingParticles = Array.FindAll(base.GetComponentsInChildren<ParticleSystem>(), (obj) => obj.isPlaying);
+		foreach(var particle in m_pausingParticles) {
 			// Passing true also pauses child particle systems.
 			particle.Pause(true);
 		}
@@ -115,8 +116,7 @@ public class Pausable : MonoBehaviour {
 		// FixedUpdate in resume
 		this.FixedResume();
 		
-		var monoBehaviours = base.GetComponentsInChildren<Behaviour>();
-		foreach(var monoBehaviour in monoBehaviours) {
+		foreach(var monoBehaviour in m_pausingMonoBehaviours) {
 			// detroyed
 			if(monoBehaviour == null) {continue;}
 			
@@ -129,9 +129,9 @@ public class Pausable : MonoBehaviour {
 			monoBehaviour.enabled = true;
 		}
 
-		var particles = base.GetComponentsInChildren<ParticleSystem>();
-		foreach(var particle in particles) {
-			particle.Play(true);
+		foreach(var particle in m_pausingParticles) {
+			if(particle == null) {continue;}
+			particle.Play(false);
 		}
 	}
 

@@ -91,8 +91,10 @@ namespace UnityEngine
 		public ParticleSystemSimulationSpace simulationSpace;
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 		public void Emit(int count) { }
-		public void Play(bool withChildren = true) { }
-		public void Pause(bool withChildren = true) { }
+		// Plays from the start, as with play on awake.
+		public bool isPlaying { get; private set; } = true;
+		public void Play(bool withChildren = true) { isPlaying = true; }
+		public void Pause(bool withChildren = true) { isPlaying = false; }
 		public int GetParticles(Particle[] particles)
 		{
 			int count = Math.Min(particles.Length, m_Particles.Length);
