@@ -247,7 +247,7 @@ public class RankingBoard : MonoBehaviour
 
         tab.m_NameLocal = "????";
         // Null marks "not received yet"; the GetOwnRank callback fills it, and the null check
-        // below restores an empty entry when the call failed or returned nothing.
+        // below restores an empty entry when the call failed, returned nothing or was skipped.
         tab.m_ScoreEntryLocal = null;
         if (RankingMain.m_NetworkSkip == false)
         {
@@ -294,10 +294,6 @@ public class RankingBoard : MonoBehaviour
                 netResult = SingletonMonoBehaviour<NetManager>.instance.result;
                 Debug.Log("GetOwnRank: " + (Time.unscaledTime - spendTime) + " sec., netResult = " + netResult);
             }
-            if (tab.m_ScoreEntryLocal == null)
-            {
-                tab.m_ScoreEntryLocal = new GameMain.ScoreEntry();
-            }
 
             if (netResult == NetSys.Result.OK)
             {
@@ -326,6 +322,10 @@ public class RankingBoard : MonoBehaviour
                 Common.SetCaptionText("ScoreRankingFailedGetRankList", 0.0f);
             }
             Common.EnableNetworkAnm(false);
+        }
+        if (tab.m_ScoreEntryLocal == null)
+        {
+            tab.m_ScoreEntryLocal = new GameMain.ScoreEntry();
         }
 
         // Read whether or not the network was skipped, so the local name falls back to "????" only
