@@ -88,7 +88,7 @@ public class SoundBankPreviewer_Menu : MonoBehaviour {
 	}
 	private SoundItem currentSoundItem {
 		get {
-			// After a bank change the index is kept, so it can fall outside a smaller bank.
+			// The index is reset on a bank change, so it stays inside the current bank.
 			return currentSoundBank.soundItems[_soundItemIdx];
 		}
 	}
@@ -160,6 +160,7 @@ public class SoundBankPreviewer_Menu : MonoBehaviour {
 					soundBankNo = soundBanks.Length - 1;
 				}
 				SoundManager.SetSoundBankNo(soundBankNo);
+				_soundItemIdx = 0;
 			}
 			if (Input.GetKeyDown(KeyCode.S)) {
 				int soundBankNo = SoundManager.currentSoundBankNo;
@@ -169,6 +170,7 @@ public class SoundBankPreviewer_Menu : MonoBehaviour {
 					soundBankNo = 0;
 				}
 				SoundManager.SetSoundBankNo(soundBankNo);
+				_soundItemIdx = 0;
 			}
 			if ((Key.Left & keyD) != 0) {
 				if (_soundItemIdx > 0) {
