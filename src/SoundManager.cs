@@ -260,9 +260,10 @@ public class SoundManager : MonoBehaviour
     // 破棄されたら参照をクリアする（次回参照時に再取得します）
     public void OnDestroy()
     {
-        // Only the reference is cleared; _initializeState keeps its value, so a later access does
-        // not load the mixer or banks again.
+        // The reference and _initializeState are cleared, so a later access loads the mixer and
+        // banks again.
         _instance = null;
+        _initializeState = InitializeState.None;
     }
 
     // 非同期ロードの初期化を開始する。
