@@ -98,8 +98,9 @@ public class SoundSource : MonoBehaviour {
                 this.stopVolume.Set(1.0f, 0.0f);
                 UpdateVolume(0f);
                 UpdatePan(0f);
-                // Streaming clips are asked to load their data before the wait for Loaded.
-                if (audioSource.clip.loadType == AudioClipLoadType.Streaming)
+                // Streaming clips and clips whose data is unloaded are asked to load their data
+                // before the wait for Loaded.
+                if (audioSource.clip != null && (audioSource.clip.loadType == AudioClipLoadType.Streaming || audioSource.clip.loadState == AudioDataLoadState.Unloaded))
                 {
                     audioSource.clip.LoadAudioData();
                 }
@@ -138,8 +139,8 @@ public class SoundSource : MonoBehaviour {
                     step = Step.Stopped;
                 } else {
                     audioSource.Play();
-                    // Remaining time is taken from the clip length and ignores pitch.
-                    _restTime = audioSource.clip.length;
+                    // Remaining time is taken from the clip length scaled by pitch.
+                    _restTime = audioSource.clip.length / Mathf.Abs(audioSource.pitch);
                     step = Step.Playing;
                 }
                 break;
@@ -147,7 +148,7 @@ public class SoundSource : MonoBehaviour {
             case Step.Playing:
             {
                 var deltaTime = Time.deltaTime;
-                _restTime -= deltaTime;
+                if (_pauseBits == 0U) _restTime -= deltaTime;
                 UpdateVolume(deltaTime);
                 UpdatePan(deltaTime);
                 if (this.stopRequested) {
@@ -168,7 +169,7 @@ public class SoundSource : MonoBehaviour {
             case Step.Stopping:
             {
                 var deltaTime = Time.deltaTime;
-                _restTime -= deltaTime;
+                if (_pauseBits == 0U) _restTime -= deltaTime;
                 UpdateVolume(deltaTime);
                 UpdatePan(deltaTime);
                 if(audioSource == null || playFinished || !stopVolume.isActive) {
@@ -189,9 +190,8 @@ public class SoundSource : MonoBehaviour {
 
     // 音量を更新する
     private void UpdateVolume(float t) {
-        // With short-circuit evaluation, stopVolume is not advanced on a frame when _volume
-        // reports a change.
-        if(_volume.Update(t) || stopVolume.Update(t)) {
+        // Both volumes are advanced on every frame.
+        if(_volume.Update(t) | stopVolume.Update(t)) {
             if(audioSource != null) {
                 audioSource.volume = info.volume * _volume.value * stopVolume.value;
             }
@@ -309,7 +309,7 @@ public class SoundSource : MonoBehaviour {
 
     private bool playFinished {
         get {
-            // A paused sound never counts as finished, although _restTime keeps decreasing during
+            // A paused sound never counts as finished, and _restTime does not decrease during
             // the pause.
             return _pauseBits == 0U && (audioSource != null && !audioSource.loop && _restTime <= 0f);
         }
