@@ -51,6 +51,9 @@ public class nnEffAnmBase : MonoBehaviour {
 	//タイマー更新
 	public	bool TimerUpdate()
 	{
+		if( !mPlay ){
+				return false;
+		}
 		// Larger TimeScale runs slower: with TimeScale 2, one real second advances the timer 0.5.
 		mTimer += Time.deltaTime / TimeScale;
 		
