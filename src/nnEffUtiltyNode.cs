@@ -85,7 +85,7 @@ public class nnEffUtiltyNode : MonoBehaviour
 		// frozen.
 		mBillborEnable = !OneShot;
 
-		if (PriOfs != 0)
+		if (PriOfs != 0 && Camera.main)
 		{
 			MeshFilter MF = this.GetComponent<MeshFilter>();
 			if (MF && MF.sharedMesh)
