@@ -117,7 +117,8 @@ public class nnEffUtiltyParticle : MonoBehaviour
 			return;
 		}
 
-		// A zero size would divide by zero, so it is swapped for a tiny positive value.
+		// A zero size would divide by zero, so that axis is placed on the box centre instead of
+		// being wrapped.
 		Vector3 Size = Area;
 		if (Size.x == 0){Size.x = 3e-45f;}
 		if (Size.y == 0){Size.y = 3e-45f;}
@@ -136,9 +137,9 @@ public class nnEffUtiltyParticle : MonoBehaviour
 			LocalPos -= WorldOrigen;
 			// Example: Size.x 4, offset 409 gives 409/4 % 1 = 0.25, so 1 is added to the box's
 			// minimum corner.
-			LocalPos.x = (LocalPos.x / Size.x % 1) * Size.x;
-			LocalPos.y = (LocalPos.y / Size.y % 1) * Size.y;
-			LocalPos.z = (LocalPos.z / Size.z % 1) * Size.z;
+			LocalPos.x = Area.x == 0 ? 0 : (LocalPos.x / Size.x % 1) * Size.x;
+			LocalPos.y = Area.y == 0 ? 0 : (LocalPos.y / Size.y % 1) * Size.y;
+			LocalPos.z = Area.z == 0 ? 0 : (LocalPos.z / Size.z % 1) * Size.z;
 			LocalPos += Center;
 
 			mParticles[i].position = LocalPos;
