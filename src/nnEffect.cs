@@ -94,7 +94,7 @@ public class nnEffect : MonoBehaviour
 		// だめだ！　どこにくっついてるのかわからない！
 		mMyAnimator = gameObject.GetComponent<Animator>();
 		//もしもアニメーターがいる場合は
-		if( mMyAnimator && mMyAnimator.runtimeAnimatorController && mMyAnimator.runtimeAnimatorController.animationClips[0] ){
+		if( mMyAnimator && mMyAnimator.runtimeAnimatorController && mMyAnimator.runtimeAnimatorController.animationClips.Length > 0 && mMyAnimator.runtimeAnimatorController.animationClips[0] ){
 			// Only the first clip is read; any other clips do not extend the lifetime.
 			mDuration = mMyAnimator.runtimeAnimatorController.animationClips[0].length;
 		}
