@@ -60,6 +60,7 @@ public class wgObjEnSt7Boss : wgObjEnemy {
     public override void _Init() {
         base._Init();
         m_ZakoCount = 0;
+        m_ZakoAtk = false;
     }
 
     //--------------------------------------------------
@@ -133,6 +134,7 @@ public class wgObjEnSt7Boss : wgObjEnemy {
 
         isGatling = false;
         m_TateYureHigh = false;
+        m_ZakoAtk = false;
     }
     // バリア中はダメージを受けずエフェクトのみ出す
     public override void SetDamage(wgObjPlayer m_Player, float Damage, wgObjCharacter.AtbBit Bit, int Combo = 1)
@@ -166,6 +168,7 @@ public class wgObjEnSt7Boss : wgObjEnemy {
         // that speed by 5% per frame.
         m_Spd.x = (Idx == 0) ? -6 : 6;
         isGatling = false;
+        m_ZakoAtk = false;
         m_GunDeadCount++;
         Step0Set(7);
     }
