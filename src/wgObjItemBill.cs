@@ -198,6 +198,9 @@ public class wgObjItemBill : wgObjEnemy
 		
 		m_Player = Player;
 		
+		isDead = false;
+		m_MeshRenderer.enabled = true;
+		
 		SetAtb(AtbBit.Player|AtbBit.Hori|AtbBit.Verti|AtbBit.Lasso);
 			
 		m_Shibire = 0;

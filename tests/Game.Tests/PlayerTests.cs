@@ -65,6 +65,24 @@ public class PlayerTests
 		Session.NoErrors();
 	}
 
+	[Fact]
+	public void BillsTakenLateInTheirLivesStillScoreWhenTheyReachTheHud()
+	{
+		Session.SingleGameAt("Stage1_1", 0);
+		wgObjPlayer player = GameMain.GetPlayer(0);
+		// Dying bills, as a money bag drops them: their 100 to 149 frames run from the drop.
+		List<wgObjItemBill> bills = Enumerable.Range(0, 20).Select(i => player.ObjGen("ObjItemBill", new Vector3(i * 8 - 80, 150, 0)).GetComponent<wgObjItemBill>()).ToList();
+		bills.ForEach(bill => bill.isDead = true);
+		Session.Frames(130);
+		List<wgObjItemBill> left = bills.Where(bill => bill != null).ToList();
+		Assert.NotEmpty(left);
+		int score = (int)GameMain.GetPlayerInfo(0).m_Score;
+		left.ForEach(bill => bill.SetDamage(player, 1, wgObjCharacter.AtbBit.Shot));
+		Session.Frames(30);
+		Assert.Equal(score + 1000 * left.Count, (int)GameMain.GetPlayerInfo(0).m_Score);
+		Session.NoErrors();
+	}
+
 	/// <summary>The first gunman that comes within the distance of the middle, where the cursor starts.</summary>
 	static wgObjEnemy Gunman(float distance)
 	{
