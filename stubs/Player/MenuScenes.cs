@@ -239,7 +239,7 @@ public static class MenuScenes
 		SceneKit.Activate();
 	}
 
-	/// <summary>RankingMain (which GamePlaySceneMain.cs holds): one board, title and background per RankingBoard.Mode.</summary>
+	/// <summary>RankingMain: one board, title and background per RankingBoard.Mode.</summary>
 	private static void BuildRanking()
 	{
 		RankingMain main = SceneKit.Add<RankingMain>("Ranking");
