@@ -855,7 +855,7 @@ case 0x305:	{	//	キャラクター向き制御
 			}	break;
 
 case 0x306:	{	//	ユーザー数による分岐
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 				if ( ObjChk( chara ) )
 				{
 					// A user count of 1 picks the target at +2, 2 picks +3, and so on. A count of
@@ -1359,7 +1359,7 @@ case 0x450:	{	//	エネミー共通イベント設定
 //	ステージギミック
 //--------------------------------
 case 0x800:	{	//	エネミー発生
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 
 				if ( ObjChk( chara ) )
 				{
@@ -1462,7 +1462,7 @@ case 0x802:	{	//	生成フラグ判定
 
 case 0x803:	{	//	生成したキャラクターの制御
 
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 				if ( ObjChk( chara ) )
 				{
 					//	セットアップ
@@ -1509,7 +1509,7 @@ case 0x803:	{	//	生成したキャラクターの制御
 			}	break;
 
 case 0x804:	{	//	生成したエネミーの制御
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 
 				if ( ObjChk( chara ) )
 				{
@@ -1545,7 +1545,7 @@ case 0x804:	{	//	生成したエネミーの制御
 
 case 0x805:	{	//	特定IDのキャラクターを制御対象にする
 
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 
 				if ( ObjChk( chara ) )
 				{
@@ -1597,7 +1597,7 @@ case 0x806:	{	//	条件による分岐
 
 case 0x807:	{	//	シーン中のジェネレーターを有効にする
 
-				wgObjBase chara = (wgObjBase)this.m_Base;
+				wgObjBase chara = this.m_Base;
 
 				if ( ObjChk( chara ) )
 				{
