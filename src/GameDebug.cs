@@ -68,7 +68,7 @@ public class GameDebug : MonoBehaviour
 	{
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.Reset");
+			UnityEngine.Debug.Log("GameDebug.Reset");
 		}
 	}
 
@@ -77,7 +77,7 @@ public class GameDebug : MonoBehaviour
 		m_BuildIndex = UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.Awake");
+			UnityEngine.Debug.Log("GameDebug.Awake");
 		}
 	}
 
@@ -85,7 +85,7 @@ public class GameDebug : MonoBehaviour
 	{
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.OnEnable");
+			UnityEngine.Debug.Log("GameDebug.OnEnable");
 		}
 	}
 
@@ -93,7 +93,7 @@ public class GameDebug : MonoBehaviour
 	{
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.Start");
+			UnityEngine.Debug.Log("GameDebug.Start");
 		}
 	}
 
@@ -101,7 +101,7 @@ public class GameDebug : MonoBehaviour
 	{
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.OnDisable");
+			UnityEngine.Debug.Log("GameDebug.OnDisable");
 		}
 	}
 
@@ -109,7 +109,7 @@ public class GameDebug : MonoBehaviour
 	{
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.OnDestroy");
+			UnityEngine.Debug.Log("GameDebug.OnDestroy");
 		}
 	}
 
@@ -144,7 +144,7 @@ public class GameDebug : MonoBehaviour
 		}
 		if (_isEventsLog)
 		{
-			UnityEngine.Debug.Log((object)"GameDebug.Update");
+			UnityEngine.Debug.Log("GameDebug.Update");
 		}
 		// Copies the inspector flag to the static one each frame.
 		Debug = _isDebug;
@@ -221,7 +221,7 @@ public class GameDebug : MonoBehaviour
 		stringBuilder.Append("Components\t" + Resources.FindObjectsOfTypeAll(typeof(Component)).Length + "\n");
 		stringBuilder.Append("AudioClips\t\t" + Resources.FindObjectsOfTypeAll(typeof(AudioClip)).Length + "\n");
 		GUI.Box(new Rect(5f, 5f, 310f, 200f), string.Empty);
-		GUI.Label(new Rect(10f, 5f, 1000f, 200f), ((object)stringBuilder).ToString());
+		GUI.Label(new Rect(10f, 5f, 1000f, 200f), stringBuilder.ToString());
 	}
 
 	private bool DrawDebugLabel(string Label)

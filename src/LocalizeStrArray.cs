@@ -48,7 +48,7 @@ public class LocalizeStrArray : ScriptableObject, ISerializationCallbackReceiver
 		// A missing key logs an error and returns null, so callers must handle null.
 		if (!m_Dict.ContainsKey(key))
 		{
-			Debug.LogError((object)("キーワード[" + Keyword + "]がみつかりませんでした"));
+			Debug.LogError("キーワード[" + Keyword + "]がみつかりませんでした");
 			return null;
 		}
 		switch (Mode)

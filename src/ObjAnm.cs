@@ -1228,7 +1228,7 @@ case 0x402:	{	//	ヒットエフェクト出力
 						int spd_y = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 9 ];
 						int acc_x = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 10 ];
 						int acc_y = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 11 ];
-						wgObjEffOld set_effect = gen.GetComponent<wgObjEffOld>() as wgObjEffOld;
+						wgObjEffOld set_effect = gen.GetComponent<wgObjEffOld>();
 						set_effect.DFlagHRev = effect.DFlagHRev;
 						set_effect.SetPram( effect, EffNo, spd_x, spd_y, acc_x, acc_y );
 					}
@@ -1266,7 +1266,7 @@ case 0x403:	{	//	エフェクト出力
 					int ds = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 16 ];
 					int f1 = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 17 ];
 
-					wgObjEffNew set_effect = gen.GetComponent<wgObjEffNew>() as wgObjEffNew;
+					wgObjEffNew set_effect = gen.GetComponent<wgObjEffNew>();
 					set_effect.DFlagHRev = effect.DFlagHRev;
 					// The low 8 bits select the effect and bit 0x100 requests parenting. For
 					// example, 0x105 is effect 5, attached to this effect.
@@ -1302,7 +1302,7 @@ case 0x404:	{	//	パーティクル出力
 					int ran  = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 12 ];
 					int land = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 13 ];
 					int typ  = this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 14 ];
-					wgObjParticle set_effect = gen.GetComponent<wgObjParticle>() as wgObjParticle;
+					wgObjParticle set_effect = gen.GetComponent<wgObjParticle>();
 					set_effect.SetPram( effect, EffNo, spd, cnt, ran, land, typ );
 
 					//	親子付け
@@ -1328,7 +1328,7 @@ case 0x405:	{	//	ライト用エフェクト出力
 
 					GameObject gen = this.m_Base.ObjGen( "ObjEffTileLight", adjPos, 0 );
 
-					wgObjEffTileLight eff = gen.GetComponent<wgObjEffTileLight>() as wgObjEffTileLight;
+					wgObjEffTileLight eff = gen.GetComponent<wgObjEffTileLight>();
 
 					eff.SetPram( Int2Float( this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 6 ] ),
 								 Int2Float( this.m_Base.m_AnmData.m_IntBuf[ this.m_AnmPos + 7 ] ),

@@ -51,7 +51,7 @@ public class wgObjBG : wgObjEnemy , System.IComparable {
 		base._Init();
 
 		// May be null; ChkHit, BreakCell and _Step all test m_SFCBG before use.
-		m_SFCBG =(SFCBG)GetComponent<SFCBG>();
+		m_SFCBG =GetComponent<SFCBG>();
 		StageRoot._StageRoot.AddDamageMap(this);
 	}
 
@@ -86,8 +86,8 @@ public class wgObjBG : wgObjEnemy , System.IComparable {
 		// Converts a local point to an 8-pixel cell index with the texture centred on the origin,
 		// e.g. local x 0 on a 256-wide map gives cell 16; Y is negated because cell rows count
 		// downward.
-		int cx =Mathf.RoundToInt(local.x+((Texture)m_SFCBG.m_rtIndex).width/2)/8;
-		int cy =Mathf.RoundToInt(-local.y+((Texture)m_SFCBG.m_rtIndex).height/2)/8;
+		int cx =Mathf.RoundToInt(local.x+m_SFCBG.m_rtIndex.width/2)/8;
+		int cy =Mathf.RoundToInt(-local.y+m_SFCBG.m_rtIndex.height/2)/8;
 		SFCBG.Cell cell =m_SFCBG.GetCellAtb( cx, cy );
 		if( cell == null ) {
 			return false;
@@ -114,8 +114,8 @@ public class wgObjBG : wgObjEnemy , System.IComparable {
 		}
 
 		Vector3 local =this.transform.InverseTransformPoint( WorldPos );
-		int cx =Mathf.RoundToInt(local.x+((Texture)m_SFCBG.m_rtIndex).width*0.5f)/8;
-		int cy =Mathf.RoundToInt(-local.y+((Texture)m_SFCBG.m_rtIndex).height*0.5f)/8;
+		int cx =Mathf.RoundToInt(local.x+m_SFCBG.m_rtIndex.width*0.5f)/8;
+		int cy =Mathf.RoundToInt(-local.y+m_SFCBG.m_rtIndex.height*0.5f)/8;
 		SFCBG.Cell cell =m_SFCBG.GetCellAtb( cx, cy );
 		if( cell == null ) {
 			return ret;
@@ -173,8 +173,8 @@ public class wgObjBG : wgObjEnemy , System.IComparable {
 
 		// 破片生成.
 		float rateX =(float)(cx*8 + (cell.SizeW) * 4);
-		rateX-=((Texture)m_SFCBG.m_rtIndex).width*0.5f;
-		Vector3 genpos=new Vector3(rateX+this.transform.position.x, -(cy*8 + (cell.SizeH) * 4 - ((Texture)m_SFCBG.m_rtIndex).height*0.5f)+this.transform.position.y, 0 );
+		rateX-=m_SFCBG.m_rtIndex.width*0.5f;
+		Vector3 genpos=new Vector3(rateX+this.transform.position.x, -(cy*8 + (cell.SizeH) * 4 - m_SFCBG.m_rtIndex.height*0.5f)+this.transform.position.y, 0 );
 		// One debris piece per 4 cells, at least 1; num/3 below can be 0 and then spawns nothing.
 		int num =Mathf.Max(1,(cell.SizeW)*(cell.SizeH)/4);
 

@@ -128,7 +128,7 @@ public class wgObjPlayer : wgObjCharacter
 		base._Init();
 		if ((bool)m_ObjCurosr)
 		{
-			((Component)m_ObjCurosr).transform.SetPosX(((Component)this).transform.position.x);
+			m_ObjCurosr.transform.SetPosX(this.transform.position.x);
 		}
 	}
 
@@ -185,7 +185,7 @@ public class wgObjPlayer : wgObjCharacter
 		{
 			if (!ChkFlag(Flag.JudgeHold))
 			{
-				((Component)this).transform.position += m_JudgeSpd;
+				this.transform.position += m_JudgeSpd;
 			}
 			ClipBorderX();
 		}
@@ -225,11 +225,11 @@ public class wgObjPlayer : wgObjCharacter
 		}
 		if (!ChkFlag(Flag.Dead))
 		{
-			m_TgtPosFormEn = ((Component)this).transform.position;
+			m_TgtPosFormEn = this.transform.position;
 		}
 		if ((bool)m_SpriteRenderer)
 		{
-			((Behaviour)m_SpriteRenderer).enabled = m_BrinkMutekiTimer < 0 || (m_BrinkMutekiTimer & 2) == 0;
+			m_SpriteRenderer.enabled = m_BrinkMutekiTimer < 0 || (m_BrinkMutekiTimer & 2) == 0;
 			// Two palette slots per player colour; during a strike-ready flash, 2 or 4 is added
 			// and masked to 0..7 to cycle the palette.
 			m_SpriteRenderer.m_Atb = PlayerInfo().m_Color * 2;
@@ -359,7 +359,7 @@ public class wgObjPlayer : wgObjCharacter
 			else
 			{
 				// With no direction held, the roll goes away from the cursor.
-				DFlagHRev = ((Component)this).transform.position.x > ((Component)m_ObjCurosr).transform.position.x;
+				DFlagHRev = this.transform.position.x > m_ObjCurosr.transform.position.x;
 			}
 			Step1Inc();
 			break;
@@ -593,15 +593,15 @@ public class wgObjPlayer : wgObjCharacter
 				return;
 			}
 			YGround();
-			Vector3 vector = ((Component)this).transform.position + new Vector3(0f, 32f, 0f);
+			Vector3 vector = this.transform.position + new Vector3(0f, 32f, 0f);
 			if ((PlayerInfo()).m_ChrIndex == GameMain.ChrIndex.Clint)
 			{
 				vector += new Vector3(0f, 8f, 0f);
 			}
-			Vector3 vector2 = ((Component)this).transform.position - ((Component)m_ObjCurosr).transform.position;
+			Vector3 vector2 = this.transform.position - m_ObjCurosr.transform.position;
 			if (PlayerInfo().m_GunType == GunType.LGun)
 			{
-				vector2 = ((Component)this).transform.position - m_ShotWork.m_LGunTgt;
+				vector2 = this.transform.position - m_ShotWork.m_LGunTgt;
 			}
 			if ((int)vector2.x > 0)
 			{
@@ -811,20 +811,20 @@ public class wgObjPlayer : wgObjCharacter
 				if (ChkAtb(AtbBit.Anm3))
 				{
 					ResetAtb(AtbBit.Anm3);
-					GameObject gameObject = ObjGen("ObjPlShotLasso", ((Component)this).transform.position + new Vector3(0f, 32f, 0f));
+					GameObject gameObject = ObjGen("ObjPlShotLasso", this.transform.position + new Vector3(0f, 32f, 0f));
 					wgObjPlShotLasso component = gameObject.GetComponent<wgObjPlShotLasso>();
-					component.SetTarget(((Component)((Component)m_ObjCurosr).GetComponent<wgObjCursor>()).transform.position);
+					component.SetTarget(m_ObjCurosr.GetComponent<wgObjCursor>().transform.position);
 					component.m_Player = this;
 					// Dolis throws two more lassos, 48 units to each side of the cursor.
 					if (m_ChrIndex == GameMain.ChrIndex.Dolis)
 					{
-						gameObject = ObjGen("ObjPlShotLasso", ((Component)this).transform.position + new Vector3(0f, 32f, 0f));
+						gameObject = ObjGen("ObjPlShotLasso", this.transform.position + new Vector3(0f, 32f, 0f));
 						component = gameObject.GetComponent<wgObjPlShotLasso>();
-						component.SetTarget(((Component)((Component)m_ObjCurosr).GetComponent<wgObjCursor>()).transform.position + new Vector3(-48f, 0f, 0f));
+						component.SetTarget(m_ObjCurosr.GetComponent<wgObjCursor>().transform.position + new Vector3(-48f, 0f, 0f));
 						component.m_Player = this;
-						gameObject = ObjGen("ObjPlShotLasso", ((Component)this).transform.position + new Vector3(0f, 32f, 0f));
+						gameObject = ObjGen("ObjPlShotLasso", this.transform.position + new Vector3(0f, 32f, 0f));
 						component = gameObject.GetComponent<wgObjPlShotLasso>();
-						component.SetTarget(((Component)((Component)m_ObjCurosr).GetComponent<wgObjCursor>()).transform.position + new Vector3(48f, 0f, 0f));
+						component.SetTarget(m_ObjCurosr.GetComponent<wgObjCursor>().transform.position + new Vector3(48f, 0f, 0f));
 						component.m_Player = this;
 					}
 				}
@@ -856,7 +856,7 @@ public class wgObjPlayer : wgObjCharacter
 		if (ChkAtb(AtbBit.Anm3))
 		{
 			ResetAtb(AtbBit.Anm3);
-			GameObject gameObject = ObjGen("ObjPlShotBomber", ((Component)this).transform.position);
+			GameObject gameObject = ObjGen("ObjPlShotBomber", this.transform.position);
 			wgObjPlShotBomber component = gameObject.GetComponent<wgObjPlShotBomber>();
 			component.m_Player = this;
 		}
@@ -891,7 +891,7 @@ public class wgObjPlayer : wgObjCharacter
 	public void StrikeHit(wgObjCharacter Obj)
 	{
 		Rect atkRect = Obj.m_AtkRect;
-		Vector3 position = ((Component)Obj).transform.position;
+		Vector3 position = Obj.transform.position;
 		atkRect.x = (Obj.DFlagHRev ? (0f - atkRect.x) : atkRect.x) + position.x;
 		atkRect.y = (Obj.DFlagVRev ? (0f - atkRect.y) : atkRect.y) + position.y;
 		wgObjSys.CrawObject(8, delegate(wgObjBase wgObj, object Data)
@@ -912,7 +912,7 @@ public class wgObjPlayer : wgObjCharacter
 				{
 					vector.x = 0f - vector.x;
 				}
-				vector += ((Component)Obj).transform.position;
+				vector += Obj.transform.position;
 				vector.z += 3f;
 				GameObject gameObject = ObjGen("ObjEffOld", vector);
 				wgObjEffOld component = gameObject.GetComponent<wgObjEffOld>();
@@ -1007,9 +1007,9 @@ public class wgObjPlayer : wgObjCharacter
 			if (ChkAtb(AtbBit.Anm3))
 			{
 				ResetAtb(AtbBit.Anm3);
-				GameObject gameObject = ObjGen("ObjPlShotDynamite", ((Component)this).transform.position + new Vector3(0f, 32f, 0f));
+				GameObject gameObject = ObjGen("ObjPlShotDynamite", this.transform.position + new Vector3(0f, 32f, 0f));
 				wgObjPlShotDynamite component = gameObject.GetComponent<wgObjPlShotDynamite>();
-				component.SetTarget(((Component)((Component)m_ObjCurosr).GetComponent<wgObjCursor>()).transform.position);
+				component.SetTarget(m_ObjCurosr.GetComponent<wgObjCursor>().transform.position);
 				component.m_Player = this;
 				Step1Inc();
 			}
@@ -1070,7 +1070,7 @@ public class wgObjPlayer : wgObjCharacter
 		switch (m_Step1)
 		{
 		case 0:
-			((Component)this).transform.AddPosY(250f);
+			this.transform.AddPosY(250f);
 			if (m_ChrIndex == GameMain.ChrIndex.Bullet)
 			{
 				((wgObjPlayerBullet)this).m_Drone.PlReset();
@@ -1105,7 +1105,7 @@ public class wgObjPlayer : wgObjCharacter
 		switch (m_Step1)
 		{
 		case 0:
-			((Component)this).transform.AddPosY(250f);
+			this.transform.AddPosY(250f);
 			if (m_ChrIndex == GameMain.ChrIndex.Bullet)
 			{
 				((wgObjPlayerBullet)this).m_Drone.PlReset();
@@ -1158,22 +1158,22 @@ public class wgObjPlayer : wgObjCharacter
 		switch (m_Step1)
 		{
 		case 0:
-			((Component)this).transform.SetPosY(StageRoot.Ground);
-			((Component)this).transform.AddPosY(32f);
+			this.transform.SetPosY(StageRoot.Ground);
+			this.transform.AddPosY(32f);
 			// The player enters from the edge of the side it stands on, then walks inward with
 			// XCalcMuki, which skips the border clip.
-			DFlagHRev = ((Component)this).transform.position.x > 0f;
+			DFlagHRev = this.transform.position.x > 0f;
 			if (m_ChrIndex == GameMain.ChrIndex.Dolis)
 			{
-				((Component)this).transform.AddPosX((!DFlagHRev) ? (-192) : 192);
+				this.transform.AddPosX((!DFlagHRev) ? (-192) : 192);
 			}
 			else if (m_ChrIndex == GameMain.ChrIndex.Bullet)
 			{
-				((Component)this).transform.AddPosX((!DFlagHRev) ? (-74) : 74);
+				this.transform.AddPosX((!DFlagHRev) ? (-74) : 74);
 			}
 			else
 			{
-				((Component)this).transform.AddPosX((!DFlagHRev) ? (-110) : 110);
+				this.transform.AddPosX((!DFlagHRev) ? (-110) : 110);
 			}
 			m_Timer = 0f;
 			Step1Inc();
@@ -1222,12 +1222,12 @@ public class wgObjPlayer : wgObjCharacter
 
 	protected void YGround()
 	{
-		((Component)this).transform.SetPosY(StageRoot.Ground);
+		this.transform.SetPosY(StageRoot.Ground);
 	}
 
 	protected void XCalcMuki(float Spd, bool BorderClip = true)
 	{
-		((Component)this).transform.AddPosX(((!m_MFlagHRev) ? 1f : (-1f)) * Spd);
+		this.transform.AddPosX(((!m_MFlagHRev) ? 1f : (-1f)) * Spd);
 		if (BorderClip)
 		{
 			ClipBorderX();
@@ -1237,12 +1237,12 @@ public class wgObjPlayer : wgObjCharacter
 	protected bool YCalcJump(float Acc)
 	{
 		m_Spd.y += Acc;
-		((Component)this).transform.AddPosY(m_Spd.y);
+		this.transform.AddPosY(m_Spd.y);
 		// Landing is only checked while falling, so a jump that starts on the ground is not cut
 		// short on its first frame.
-		if (m_Spd.y < 0f && ((Component)this).transform.position.y <= StageRoot.Ground)
+		if (m_Spd.y < 0f && this.transform.position.y <= StageRoot.Ground)
 		{
-			((Component)this).transform.SetPosY(StageRoot.Ground);
+			this.transform.SetPosY(StageRoot.Ground);
 			return true;
 		}
 		return false;
@@ -1267,7 +1267,7 @@ public class wgObjPlayer : wgObjCharacter
 			return;
 		}
 		Vector3 position = m_ObjCurosr.transform.position;
-		float num = Mathf.Round(position.x) - Mathf.Round(((Component)this).transform.position.x);
+		float num = Mathf.Round(position.x) - Mathf.Round(this.transform.position.x);
 		if (num < 0f)
 		{
 			DFlagHRev = true;
@@ -1285,7 +1285,7 @@ public class wgObjPlayer : wgObjCharacter
 			return;
 		}
 		Vector3 position = m_ObjCurosr.transform.position;
-		float num = Mathf.Round(position.x) - Mathf.Round(((Component)this).transform.position.x);
+		float num = Mathf.Round(position.x) - Mathf.Round(this.transform.position.x);
 		if (num < 0f)
 		{
 			DFlagHRev = false;
@@ -1298,19 +1298,19 @@ public class wgObjPlayer : wgObjCharacter
 
 	protected bool ClipBorderX()
 	{
-		Vector3 position = ((Component)GameMain.GetSubCamera()).transform.position;
+		Vector3 position = GameMain.GetSubCamera().transform.position;
 		// The player is kept 8 units inside the screen edges around the sub camera.
 		float num = position.x - GameMain.ScrW / 2;
-		if (((Component)this).transform.position.x < num + 8f)
+		if (this.transform.position.x < num + 8f)
 		{
-			((Component)this).transform.SetPosX(num + 8f);
+			this.transform.SetPosX(num + 8f);
 			return true;
 		}
-		Vector3 position2 = ((Component)GameMain.GetSubCamera()).transform.position;
+		Vector3 position2 = GameMain.GetSubCamera().transform.position;
 		float num2 = position2.x + GameMain.ScrW / 2;
-		if (((Component)this).transform.position.x > num2 - 8f)
+		if (this.transform.position.x > num2 - 8f)
 		{
-			((Component)this).transform.SetPosX(num2 - 8f);
+			this.transform.SetPosX(num2 - 8f);
 			return true;
 		}
 		return false;
@@ -1356,7 +1356,7 @@ public class wgObjPlayer : wgObjCharacter
 			{
 				return false;
 			}
-			float num = Mathf.Abs(((Component)dynamite).transform.position.x - ((Component)this).transform.position.x);
+			float num = Mathf.Abs(dynamite.transform.position.x - this.transform.position.x);
 			if (_Len > num)
 			{
 				_Len = num;
@@ -1392,10 +1392,10 @@ public class wgObjPlayer : wgObjCharacter
 			{
 				return false;
 			}
-			Vector3 position = ((Component)enemy).transform.position;
+			Vector3 position = enemy.transform.position;
 			// An enemy that can be struck within 40 units on x arms the close strike, and the
 			// crawl stops at the first one found.
-			if ((int)Mathf.Abs(position.x - ((Component)this).transform.position.x) < 40)
+			if ((int)Mathf.Abs(position.x - this.transform.position.x) < 40)
 			{
 				SetAtb(AtbBit.Strike);
 				m_WindowFace = BarPlayer.WindowType.FaceStare;
@@ -1898,7 +1898,7 @@ public class wgObjPlayer : wgObjCharacter
 	{
 		Step0Set(9);
 		// When already on the ground, the fall phase of the paralysis is skipped.
-		if (((Component)this).transform.position.y == StageRoot.Ground)
+		if (this.transform.position.y == StageRoot.Ground)
 		{
 			Step1Set(2);
 		}
