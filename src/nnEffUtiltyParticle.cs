@@ -120,9 +120,6 @@ public class nnEffUtiltyParticle : MonoBehaviour
 		// A zero size would divide by zero, so that axis is placed on the box centre instead of
 		// being wrapped.
 		Vector3 Size = Area;
-		if (Size.x == 0){Size.x = 3e-45f;}
-		if (Size.y == 0){Size.y = 3e-45f;}
-		if (Size.z == 0){Size.z = 3e-45f;}
 
 		Vector3 Center = GetLimitCenter();
 		// Shifting the origin 100 area sizes back keeps positions positive for the % operator,
@@ -137,9 +134,9 @@ public class nnEffUtiltyParticle : MonoBehaviour
 			LocalPos -= WorldOrigen;
 			// Example: Size.x 4, offset 409 gives 409/4 % 1 = 0.25, so 1 is added to the box's
 			// minimum corner.
-			LocalPos.x = Area.x == 0 ? 0 : (LocalPos.x / Size.x % 1) * Size.x;
-			LocalPos.y = Area.y == 0 ? 0 : (LocalPos.y / Size.y % 1) * Size.y;
-			LocalPos.z = Area.z == 0 ? 0 : (LocalPos.z / Size.z % 1) * Size.z;
+			LocalPos.x = Size.x == 0 ? 0 : (LocalPos.x / Size.x % 1) * Size.x;
+			LocalPos.y = Size.y == 0 ? 0 : (LocalPos.y / Size.y % 1) * Size.y;
+			LocalPos.z = Size.z == 0 ? 0 : (LocalPos.z / Size.z % 1) * Size.z;
 			LocalPos += Center;
 
 			mParticles[i].position = LocalPos;
